@@ -1,0 +1,163 @@
+using UnityEngine;
+
+public class GenPlanet : MonoBehaviour
+{
+    public class planet
+    {
+        public string name { get; set; }
+        public string all { get; set; }
+        public string type { get; set; }
+        public string mass { get; set; }
+        public string atmosphere { get; set; }
+        public string day { get; set; }
+        public string resources { get; set; }
+        public int temple = 0;
+    }
+    public string atmosphere;
+    public string mass;
+    public string type;
+    public string resources;
+    public string planetName;
+    public string day;
+
+    public GameObject Planet;
+    public Sprite[] sprites;
+
+    public CustomText ct;
+
+    public int first = 0;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public planet GenAll(bool ww = false)
+    {
+        ct.Reset();
+        string tp = "";
+        string t = "Name: ";
+        GenName();
+        string nm = planetName;
+        t = t + planetName;
+        t += "|Type: ";
+       GenType(ww);
+        tp = type;
+        t += type;
+        t += "|Mass: ";
+        GenMass();
+        t += mass + " earths";
+        t += "||Atmosphere: ";
+        GenAtmo();
+        t += atmosphere;
+        t += "||Day Length: ";
+        GenDay();
+        t = t + "||" +day+ " Seconds";
+
+        planet plnt = new planet {name = nm, all = t, type = tp, mass = mass,
+            atmosphere = atmosphere, day = day, resources = resources,temple=0};
+
+        FindObjectOfType<PlanetSelect>().planets.Add(plnt);
+        return plnt;
+    }
+
+    public void GenType(bool ww = false)
+    {
+        if (ww)
+        {
+            if (first++ == 0)
+            {
+                string[] typ2 = { "Water World", "Earth Like" };
+                int x2 = Random.Range(1, 999);
+                type = typ2[x2 % typ2.Length];
+                return;
+            }
+        }
+        if (ww)
+        {
+            string[] typ = { "Water World", "Gas Giant", "Earth Like", "Savanna" };
+            int x1 = Random.Range(1, 999);
+            type = typ[x1 % typ.Length];
+            return;
+        }
+        {
+            string[] typ = { "Water World", "Gas Giant", "Earth Like", "Rocky", "Savanna" };
+            int x = Random.Range(1, 999);
+            type = typ[x % typ.Length];
+        }
+    }
+
+    public void GenDay()
+    {
+        float daylen = Random.Range(20f, 70f);
+
+        day = ((int)daylen*20).ToString();
+    }
+    public void GenMass()
+    {
+        float mss = Random.Range(0.1f, 3.01f);
+        float mssbgs = Random.Range(3.2f, 29f);
+        if (type == "Gas Giant")
+        {
+            mass = mssbgs.ToString("F2");
+            return;
+        }
+        mass = mss.ToString("F2");
+    }
+    public void GenAtmo()
+    {
+        string[] typ1 = { "Thick", "Thin", "None" };
+        string[] typ2 = { "Oxygen", "Carbon", "Carbon DiOxide", "Nitrogen" };
+        int x = Random.Range(1, 999);
+        string col1 = typ1[x % typ1.Length];
+        string col2 = typ2[x % typ2.Length];
+        if(type == "Gas Giant")
+        {
+            col1 = "Thick";
+            
+        }
+        if (col1 == "Thick" && type == "Rocky")
+        {
+            col1 = "Thin";
+            atmosphere = "|" + col1 + " " + col2;
+            return;
+        }
+        if(col1 == "None" && type != "Rocky")
+        {
+            col1 = "Thin";
+            atmosphere = "|" + col1 + " " + col2;
+            return;
+        }
+        atmosphere = "|" + col1 +" "+ col2;
+        
+    }
+
+    public void GenRes()
+    {
+        if(atmosphere == "|None")
+        {
+            resources = "||Mineral|Metals";
+            return;
+        }
+        resources = "||Mineral|Metals|Organic";
+    }
+
+    public void GenName()
+    {
+        string[] typ1 = { "Kepler", "Pyscyum", "Glyese", "Herculys", "WASP", "Pegasy", "Cancry", "Cygny", "LYRA", 
+            "LYBRA", "LYNX", "PYXYS" };
+        int x = Random.Range(1, 999);
+        string[] typ2 = { "a","b", "c", "v", "w", "p", "x", "s" };
+        if(x%3 == 0)
+        {
+            planetName = typ1[x % typ1.Length] + " " + x.ToString() + typ2[x % typ2.Length];
+            return;
+        }
+        planetName = typ1[x % typ1.Length] +" "+ x.ToString();
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class ShadowStrength : MonoBehaviour
+{
+    public float Str = 0.8f;
+    public float btm = 0.1f;
+    public float div =  7f;
+    private int ck = 5;
+    private int vc;
+    CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+    private timeOfDay tmd;
+    public GameObject ChaosCreature;
+    private Transform bdy;
+    private bool ovrd;
+    public int rand = 95;
+    public int und;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        var tmdJ = GameObject.Find("TimeControl");
+        bdy = GameObject.Find("Body").transform;
+        var ps = FindObjectOfType<PlanetSelect>();
+        if (ps != null) {
+            if (ps.underworld > 3) {
+                ovrd = true;
+                if (ChaosCreature != null) {
+                    tmk.Start(10);
+                }
+            }
+            und = ps.underworld;
+            if (und < 0 || und > 12) {
+                und = 0;
+            }
+        }
+        if (tmdJ == null) {
+            tmd = FindObjectOfType<timeOfDay>();
+            return;
+        } else {
+            tmd = tmdJ.GetComponent<timeOfDay>();
+        }
+        var TimeD = tmd.Time / div;
+        if (TimeD > Str) {
+            TimeD = Str;
+        }
+        if (TimeD < btm) {
+            TimeD = btm;
+        }
+        var cl = this.gameObject.GetComponent<SpriteRenderer>().color;
+        this.gameObject.GetComponent<SpriteRenderer>().color = new Color(cl.r, cl.g, cl.b, TimeD);
+        vc = 0;
+    }
+
+    
+
+    // Update is called once per frame
+    void FixedUpdate() {
+
+        if (tmd != null) {
+            if (vc == ck) {
+
+                if (Vector3.Distance(bdy.position, this.transform.position) < 30) {
+
+                    var TimeD = tmd.Time;
+                    if (tmd.incr < 0 && TimeD < 3f && ChaosCreature != null) {
+                        tmk.Start(10);
+                    }
+                    TimeD = TimeD / div;
+                    if (TimeD > Str) {
+                        TimeD = Str;
+                    }
+                    if (TimeD < btm) {
+                        TimeD = btm;
+                    }
+                    var cl = this.gameObject.GetComponent<SpriteRenderer>().color;
+                    this.gameObject.GetComponent<SpriteRenderer>().color = new Color(cl.r, cl.g, cl.b, TimeD);
+                    ck = 5;
+                } else {
+                    ck = 60;
+                }
+                vc = 0;
+            }
+            vc++;
+        }
+        if (tmk.CheckStatus()) {
+            if (Random.Range(0, 100) > (rand - und)) {
+                if (tmd.Time < 3f || ovrd) {
+                    if (tmd.spawn) {
+                        var folliage = GameObject.Find("Folliage");
+                        var Element = Instantiate(ChaosCreature, this.transform.position + new Vector3(0, 0.5f, -0.1f), ChaosCreature.transform.rotation);
+                        Element.transform.parent = folliage.transform;
+                    }
+                }
+            }
+            tmk.Start(10);
+        }
+    }
+}

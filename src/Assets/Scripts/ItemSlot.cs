@@ -1,0 +1,507 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ItemSlot : MonoBehaviour
+{
+    public int quantity;
+    public bool used;
+    public string Name = "empty";
+    public GameObject sprt;
+    public GameObject ShowText;
+
+    private HidePanel hidePanel;
+    private bool firstenter = true;
+    public  MouseItem mouseI;
+    ItemLibrary library;
+    InventorySquares inv;
+    Dictionary<string, string> detail = new Dictionary<string, string>();
+
+    bool local = false;
+    public bool rClick = false;
+    private CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+    void Start()
+    {
+       tmk.Start(0.1f);
+
+        library = FindObjectOfType<ItemLibrary>();
+        nfym = FindObjectOfType<notifyMessage>();
+        mouseI = FindObjectOfType<MouseItem>();
+        GameObject child = gameObject.transform.Find("c2").gameObject;
+        child.transform.localPosition = new Vector3(0, 200,0);
+        GameObject b = GameObject.Find("topBar");
+        hidePanel = GameObject.Find("chest").GetComponent<HidePanel>();
+        inv = GameObject.Find("container").GetComponent<InventorySquares>();
+         v3 = sprt.transform.localPosition;
+    }
+    Vector3 v3;
+    void Update()
+    {
+        if(mouseI == null) {
+            mouseI =    FindObjectOfType<MouseItem>();
+           nfym = FindObjectOfType<notifyMessage>();
+        }
+        if(this.transform.position.y > 3) {
+            local = false;
+        }
+        if(ItemFilters != null && mouseI.ItemName != "empty" && local && ItemFilters.Length > 0) {
+            bool found = false;
+
+            for (int i = 0; i < ItemFilters.Length; i++) {
+                if(mouseI.ItemName == ItemFilters[i]) {
+                    found = true;
+                    break;
+                }                
+            }
+            if (filterBlock) {
+                if (found) {
+                    local = false;
+                    mouseI.Reset();
+                    nfym.CreateMessage("Item Blocked! ",0);
+                }
+
+
+            }else {
+
+                if (!found) {
+                    local = false;
+                    mouseI.Reset();
+                    nfym.CreateMessage("Item Blocked! ", 0);
+                }
+
+            }
+        }
+        if (local)
+        {
+            if (Input.GetMouseButtonDown(0)) // left click
+            {
+                // ------------------- left click 
+                if(mouseI.ItemName == "empty") {
+                    GameItem item = library.GetItemByName(Name);
+                    Sprite sp = null;
+                    Color c = new Color(1, 1, 1, 1);
+                    if(item != null) {
+                        sp = item.MagneticImage;
+                        if(sp == null) {
+                            sp = item.InventoryImage;
+                        }
+                        if (item.ColorOver)
+                        {
+                            c = item.Color;
+                        }
+                    }
+
+                    sprt.GetComponent<SpriteRenderer>().sprite = sp;
+                    sprt.GetComponent<SpriteRenderer>().color = c;
+                    mouseI.SetItem(Name, quantity, sprt, v3);
+                    RemoveQuantity(quantity);
+                }
+                if(Name == "empty") {
+                    if (nfym != null) {
+                        if (ItemFilters != null )
+                        if (ItemFilters.Length >0) {
+                            nfym.CreateBubble(ItemFilters);
+                        }
+                    }
+                }
+            }
+            else if  (Input.GetMouseButtonDown(1)) // right click
+            {
+
+
+                 mouseI.Reset();
+                // right click split in two
+
+                if (quantity !=0) { 
+                    int qt =  quantity/ 2;
+                    if(qt == 0) {
+                        qt = 1;
+                    }
+                    mouseI.itemSlot = this;
+                    mouseI.SetItem( Name, qt, sprt, v3);
+                    RemoveQuantity(qt);
+                }
+            }
+            else if (Input.GetMouseButtonUp(1))// right click end
+            {
+                if(mouseI.ItemName != "empty")
+                {
+                    if ( mouseI.quantity != 0) {
+
+                        if (mouseI.ItemName == Name) // same item put back!
+                        {
+                            AddQuantity(mouseI.quantity);
+                            mouseI.quantity = 0;
+                            mouseI.ItemName = "empty";
+                        }
+                        else if (Name == "empty")
+                        {
+                            // new item!
+                            GameItem item = library.GetItemByName(mouseI.ItemName);
+                            Sprite sp= null;
+                            if(item != null) {
+                                sp = item.InventoryImage;
+                            }
+                                if(sp != null)
+                                {
+                                
+                                Color c = new Color(1, 1, 1, 1);
+
+                                if (item != null)
+                                {
+                                    if (item.ColorOver)
+                                    {
+                                        c = item.Color;
+                                    }
+                                }
+                                    Name = mouseI.ItemName;
+                                        AddQuantity(mouseI.quantity);
+
+                                    sprt.GetComponent<SpriteRenderer>().sprite = sp;
+                                    sprt.GetComponent<SpriteRenderer>().color = c;
+                                mouseI.quantity = 0;
+                                mouseI.ItemName = "empty";
+                            }
+                           
+                        }
+                        mouseI.Reset();
+                    }
+                    else
+                    { // empty or wrong type, cancel    can go in any case, just pile it in with the rest
+                        mouseI.Reset();
+                    }
+                }
+            }
+            else if (Input.GetMouseButtonUp(0)) // left click end
+            {
+                // local release after local mouse click
+                if (mouseI.ItemName != "empty")
+                {
+                    if ( mouseI.quantity != 0) {
+                        if (mouseI.ItemName == Name) // same item put back!
+                        {
+                            AddQuantity(mouseI.quantity);
+                            mouseI.quantity = 0;
+                            mouseI.ItemName = "empty";
+                            mouseI.Reset();
+                        }
+                        else if (Name == "empty")
+                        {
+                            // new item!
+                            GameItem item = library.GetItemByName(mouseI.ItemName);
+                            Sprite sp = null;
+                            if(item != null ) {
+                                sp = item.InventoryImage;
+                            }
+                            if(sp != null)
+                            {
+                                Color c = new Color(1, 1, 1, 1);
+
+                                if (item != null)
+                                {
+                                    if (item.ColorOver)
+                                    {
+                                        c = item.Color;
+                                    }
+                                }
+
+                                Name = mouseI.ItemName;
+                                AddQuantity(mouseI.quantity);
+
+                                sprt.GetComponent<SpriteRenderer>().sprite = sp;
+                                sprt.GetComponent<SpriteRenderer>().color = c;
+                                mouseI.quantity = 0;
+                                mouseI.ItemName = "empty";
+                                mouseI.Reset();
+                            }
+                           
+                        }
+                        else if (mouseI.ItemName != "empty") // wrong type, swap with mouse!
+                        {
+                            string tempName = mouseI.ItemName;
+                            int tempQuant = mouseI.quantity;
+                            mouseI.quantity = 0;
+                            mouseI.ItemName = "empty";
+                            GameItem item = library.GetItemByName(tempName);
+                            Sprite sp = item.InventoryImage;
+                            AddItem(tempName, tempQuant, sp);
+
+                        }
+                        mouseI.Reset();
+                    }
+                    else
+                    { // empty or wrong type, cancel    can go in any case, just pile it in with the rest
+                        mouseI.Reset();
+                    }
+                   
+                }
+
+            }
+        }
+
+
+    }
+    public void AddQuantity(int amount)
+    {
+        quantity += amount;
+        gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+        gameObject.GetComponentInChildren<CustomText>().Reset();
+    }
+    // return amount remaining of request
+    public int RemoveQuantity(int amount)
+    {
+        int xx = amount;
+        if (quantity >= amount)
+        {
+            quantity -= amount;
+            if (quantity <= 0)
+            {
+                Name = "empty";
+                used = false;
+                sprt.GetComponent<SpriteRenderer>().sprite = null;
+                gameObject.GetComponentInChildren<CustomText>().Text = " ";
+                gameObject.GetComponentInChildren<CustomText>().Reset();
+            }
+            else { 
+                gameObject.GetComponentInChildren<CustomText>().Text= quantity.ToString();
+                gameObject.GetComponentInChildren<CustomText>().Reset();
+            }
+            xx = 0;
+        }else {
+            xx -= quantity;
+            quantity = 0;
+            gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+            gameObject.GetComponentInChildren<CustomText>().Reset();
+        }
+        return xx;
+    }
+    // return amount remaining of request
+    public int HasQuantity(int amount)
+    {
+        int xx = amount;
+        if (quantity >= amount)
+        {
+
+            xx = 0;
+        }
+        else
+        {
+            xx -= quantity;
+        }
+        return xx;
+    }
+
+    public ItemSlot Copy() {
+        ItemSlot ddd = new ItemSlot();
+        ddd.Name = Name;
+        ddd.quantity = quantity;
+        foreach(KeyValuePair<string,string> kr in detail) {
+            ddd.AddDetail(kr.Key, kr.Value);
+        }
+
+        return ddd;
+    }
+
+    public void SetItemSlot( string n, int qt ) {
+        if (inv == null)
+        {
+            inv = GameObject.Find("container").GetComponent<InventorySquares>();
+        }
+        if (n != Name)
+        {
+            GameItem item = library.GetItemByName(n);
+            Sprite sp = null;
+            if (item != null) {
+                sp   = item.InventoryImage;
+            }
+            AddItem(n, qt, sp);
+        }
+
+        
+        
+    }
+
+    public void AddItem(string ItemName, int qt, Sprite sp)
+    {
+        if (sp != null)
+        {
+            if (Name == "empty")
+            {
+                detail = new Dictionary<string, string>();
+                Name = ItemName;
+                quantity = qt;
+                sprt.GetComponent<SpriteRenderer>().sprite = sp;
+
+                used = true;
+            }
+            else if (Name == ItemName)
+            {
+                quantity += qt;
+            }
+            else
+            { // different stack in slot: put the old stack back into the inventory
+                string nm = Name;
+                int qt2 = quantity;
+                Name = ItemName;
+                quantity = qt;
+                sprt.GetComponent<SpriteRenderer>().sprite = sp;
+
+                used = true;
+
+                inv.AddItem(nm, qt2);
+
+            }
+            gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+            gameObject.GetComponentInChildren<CustomText>().Reset();
+        }
+        GameItem item2 = library.GetItemByName(ItemName);
+        if (item2 != null) {
+            if (item2.ColorOver) {
+                sprt.GetComponent<SpriteRenderer>().color = item2.Color;
+            }else {
+                sprt.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+            } 
+        }
+          
+    }
+
+    public void SetItemInfo(string ItemName, int qt, bool forceUpdate = false)
+    {
+        if (inv == null) {
+            inv = GameObject.Find("container").GetComponent<InventorySquares>();
+        }
+        if (library == null) {
+            library = FindObjectOfType<ItemLibrary>();
+        }
+
+        if (Name == "empty")
+        {
+            GameItem item =  library.GetItemByName(ItemName);
+            Sprite sp = null;
+            if (item != null   && qt > 0)
+            {
+                sp = item.InventoryImage;
+                if (item.InventoryImage == null)
+                {
+                    sp = item.MagneticImage;
+                }
+                AddItem(ItemName,qt,sp);
+
+            }
+            else {
+                Name = "empty";
+                quantity = 0;
+                gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+                gameObject.GetComponentInChildren<CustomText>().Reset();
+                sprt.GetComponent<SpriteRenderer>().sprite = null;
+            }
+        }
+        else
+        if (qt > 0)
+        { 
+            Name = ItemName;
+            quantity = qt;
+
+            gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+            gameObject.GetComponentInChildren<CustomText>().Reset();
+
+        }
+        else
+        {
+            Name = "empty";
+            quantity = 0;
+            gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+            gameObject.GetComponentInChildren<CustomText>().Reset();
+            sprt.GetComponent<SpriteRenderer>().sprite = null;
+
+        }
+        if (forceUpdate) {
+            GameItem item = library.GetItemByName(ItemName);
+            Sprite sp = null;
+            if (item != null && qt > 0)
+            {
+                sp = item.InventoryImage;
+                if (item.InventoryImage == null)
+                {
+                    sp = item.MagneticImage;
+                }
+                sprt.GetComponent<SpriteRenderer>().sprite = sp;
+            }
+            else
+            {
+                Name = "empty";
+                quantity = 0;
+                gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+                gameObject.GetComponentInChildren<CustomText>().Reset();
+                sprt.GetComponent<SpriteRenderer>().sprite = null;
+            }
+        }
+
+    }
+
+    public Color FromValue(int r, int g, int b, int a) {
+        Color ddd = new Color(r/255f,g/255f,b/255f,a/255f);
+        return ddd;
+    }
+
+    public void OnMouseDown()
+    {
+        
+    }
+    public void AddDetail( string key, string value ) {
+        if ( !detail.ContainsKey(key) ) {
+            detail.Add(key, value);
+        
+        }
+    }
+
+    public  string[] ItemFilters;
+    public bool filterBlock = false;
+    notifyMessage nfym;
+
+
+    public void OnMouseOver()
+    {
+
+        mouseI.capture = true;
+        local = true;
+        if(this.transform.position.y < 3) { 
+       
+    
+            if (   local && Name != "empty" && tmk.CheckStatus() ) {
+            string messag = Name;
+            string label = library.GetItemByName(Name).DisplayName;
+            if(label != "empty" )
+                {
+                    messag = label;
+                }
+            GameObject original = GameObject.Find("InfoText");
+            original.GetComponent<InfoText>().SetText(messag);
+
+            tmk.Start(2.25f); // seconds to display status, then nothing
+        }
+        if (firstenter) {
+
+             
+            gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
+            gameObject.GetComponentInChildren<CustomText>().Reset();
+            firstenter = false;
+        }
+
+            GameObject child = gameObject.transform.Find("c2").gameObject;
+            child.transform.localPosition = new Vector3(0, 0, 0);
+
+        }
+    }
+    public void OnMouseExit()
+    {
+        local = false;
+
+        if(this.transform.position.y < 3) {
+            GameObject child = gameObject.transform.Find("c2").gameObject;
+            child.transform.localPosition = new Vector3(0, 200, 0);
+
+        }
+        mouseI.capture = false;
+    }
+
+}

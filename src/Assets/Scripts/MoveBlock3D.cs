@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MoveBlock3D : MonoBehaviour {
+
+
+
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+
+public class SwingSword : MonoBehaviour {
+	public string[] hitsTag;
+	public float Damage;
+	public AudioClip deal;
+
+	private bool hit;
+
+	int val = 5;
+
+	Transform t1;
+	Transform t2;
+	Transform t3;
+	Vector3 vt;
+
+	// Start is called before the first frame update
+	void Start() {
+		t1 = transform.GetChild (0);
+		t2 = transform.GetChild (1);
+		t3 = transform.GetChild (2);
+		vt = transform.forward;
+	}
+	// Update is called once per frame
+	void Update() {
+		if (!hit) {
+			Vector3 modify = new Vector3 (0, 0, -4);
+
+			if (transform.eulerAngles.y == 180) {
+				vt = -vt;
+			}
+
+
+			RaycastHit hit;
+			UnitHealth statCode;
+			if (Physics.Raycast (t1.position + modify, vt, out hit, val)) {
+				for (int i = 0; i < hitsTag.Length; i++) {
+					if (hit.transform.tag == hitsTag [i]) {
+						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();
+						if (statCode != null) {
+							statCode.DealDamage (Damage);
+							this.hit = true;
+						} else {
+							FindObjectOfType<shotHit> ().DealDamage (Damage, true);
+							this.hit = true;
+						}
+					}
+				}
+			}
+
+			if (Physics.Raycast (t2.position + modify, vt, out hit, val) && !this.hit) {
+				for (int i = 0; i < hitsTag.Length; i++) {
+					if (hit.transform.tag == hitsTag [i]) {
+						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();
+						if (statCode != null) {
+							statCode.DealDamage (Damage);
+							this.hit = true;
+						} else {
+							FindObjectOfType<shotHit> ().DealDamage (Damage, true);
+							this.hit = true;
+						}
+					}
+				}
+			}
+
+			if (Physics.Raycast (t3.position + modify, vt, out hit, val) && !this.hit) {
+				for (int i = 0; i < hitsTag.Length; i++) {
+					if (hit.transform.tag == hitsTag [i]) {
+						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();
+						if (statCode != null) {
+							statCode.DealDamage (Damage);
+							this.hit = true;
+						} else {
+							FindObjectOfType<shotHit> ().DealDamage (Damage, true);
+							this.hit = true;
+						}
+					}
+				}
+			}
+
+			if (this.hit && deal != null) {
+				GameObject.Find ("SoundFX").GetComponent<AudioSource> ().clip = deal;
+				GameObject.Find ("SoundFX").GetComponent<AudioSource> ().Play ();
+			}
+		}
+	}
+}

@@ -1,0 +1,55 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+public class Ship : MonoBehaviour
+{
+    public float speed = .9f;
+
+    private CustomText.TimeKeeper ttm = new CustomText.TimeKeeper();
+
+    public bool start;
+
+    private GameObject g;
+    private GameObject gr;
+
+    private int count;
+
+    private void Awake() {
+
+        
+        
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        ttm.Start(.01f);
+        g = GameObject.Find("pirate");
+
+        gr = GameObject.Find("RunRobo");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        if(start) {
+            if(ttm.CheckStatus()) {
+
+                g.transform.position = g.transform.position + new Vector3(speed,0,0);
+                gr.transform.position = gr.transform.position + new Vector3(speed,0,0);
+                ttm.Start(.01f);
+                count++;
+            }
+
+            if(count > 100) {
+                start = false;
+
+                SceneManager.LoadScene("ship");
+            }
+
+
+        }
+        
+    }
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using CustomText;
+
+public class GroundPlant : MonoBehaviour {
+	
+	CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+	public Sprite[] sprites;
+	public GameObject prefab;
+	public Vector3 add;
+	public Vector3 addPart;
+	public Vector3 preAdd;
+	public float max = 10f;
+	public float current;
+	public float increment = 0.1f;
+	public bool finished;
+	public string Drop = "";
+	public int quantity = 1;
+	
+	void Start () {
+		this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[0];
+		tmk.Start(Random.Range(0.1f, 0.5f));
+	}
+	
+	void Update () {
+		if(tmk.CheckStatus()) {
+			if(!finished) {
+				current += increment;
+				int com = (int)((current/max) * sprites.Length);
+				if(com > sprites.Length-1) {
+					com = sprites.Length - 1;
+				}
+				if(com < 0) {
+					com = 0;
+				}
+				if(current >= max) {
+					this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[sprites.Length-1];
+					Spread ();					
+				} else {
+					this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[com];		
+				}
+				tmk.Start(20f + Random.Range(0.1f, 0.5f));
+			} else {
+				this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[sprites.Length-1];	
+				tmk.Stop();
+			}
+			}
+	}
+	public void Spread () {
+		float x = Random.Range(-5f, 5f);
+		float y = Random.Range(-5f, 5f);
+		RaycastHit rch;
+		if(Physics.Raycast(this.transform.position + new Vector3(x,y,-4f),Vector3.forward, 
+								out rch, 10f)) {
+			if(rch.transform.tag == "floor") {
+					GameObject cloneMe = GameObject.Instantiate(this.gameObject,
+					rch.point + add, this.transform.rotation);
+					cloneMe.transform.parent = GameObject.Find("Folliage").transform;
+					cloneMe.GetComponent<GroundPlant>().current = 0f;
+					finished = true;
+					tmk.Stop();
+			}
+		} 
+	
+	}
+
+	public void Hit() {
+		if(Drop != "") {
+			if(finished) {
+				for(int i = 0; i < quantity; i++) {
+					GameObject obj = FindObjectOfType<InventorySquares>().GetMagneticItem(Drop,1);
+					if(obj != null) {
+						Instantiate(obj, this.transform.position + preAdd + new Vector3(Random.Range(0.1f,0.2f), Random.Range(0.1f,0.2f),0f),
+							obj.transform.rotation);
+					}
+				}
+			}
+		}
+		Instantiate(prefab, this.transform.position + addPart, this.transform.rotation);
+		Destroy(this.gameObject);
+	}
+
+}

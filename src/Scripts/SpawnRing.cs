@@ -1,0 +1,33 @@
+using UnityEngine;
+using CustomText;
+
+public class SpawnRing : MonoBehaviour {
+
+    public CircleProgress progress;
+    public GameObject Creature;
+	public SpriteRenderer sprite;
+	public Color Clr;
+	private float z;
+	CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+
+	void Start () {
+		sprite = this.transform.Find("soul").GetComponent<SpriteRenderer>();
+		sprite.color = Clr;
+		tmk.Start(0.1f);
+	}
+
+	void Update () {
+		if(tmk.CheckStatus()) {
+			z++;
+			progress.Setup(z, 12f);
+			if(z > 12f) {
+				if(Creature != null) {
+					GameObject.Instantiate(Creature, this.transform.position, Creature.transform.rotation);
+					Destroy(this.gameObject);
+				}
+			} else {
+				tmk.Start(0.7f);
+			}
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SquirrelGather : MonoBehaviour {
+
+	public string Plant;
+
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}

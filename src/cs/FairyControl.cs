@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FairyControl : MonoBehaviour {
+    public CropGrow[] Crops;
+    public List<UsableItem> Signs;
+
+    public List<FairyTask> tasks;
+
+    public float cropTer = 24;
+    public float signTer = 16;
+
+    public List<string> HarvestableCrops;
+
+    bool dailyCheck = false;
+
+    public bool Enabled;
+
+    timeOfDay tmd;
+
+    CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+    // Use this for initialization
+    void Start () {
+	    if(FindObjectOfType<FairyHut>()!=null)
+        {
+            Enabled = true;
+        }
+        else
+        {
+            Enabled = false;
+        }
+        tmd = FindObjectOfType<timeOfDay>();
+        tmk.Start(3);
+	}
+    public Vector3 FromStringV3(string v)
+    {
+        string[] parts = v.Split(',');
+        float px = 0; float py = 0; float pz = 0;
+        if (parts.Length == 3)
+        {
+            px = (float)Convert.ToDouble(parts[0]);
+            py = (float)Convert.ToDouble(parts[1]);
+            pz = (float)Convert.ToDouble(parts[2]);
+        }
+        return new Vector3(px, py, pz);
+    }
+    public string ConvertV3(Vector3 v)
+    {
+        return v.x.ToString("r") + "," + v.y.ToString("r") + "," + v.z.ToString("r");
+    }
+    public void Load(string[] data, int pos)
+    {
+        tasks = new List<FairyTask>();
+        Destroy(GameObject.Find("FairyControl"));
+        int jTotal = Convert.ToInt32(data[pos]);
+        for (int j = 0; j < jTotal; j++)
+        {
+            if (data[pos + 1 + j].Length > 0)
+            {
+                string[] model = data[pos + 1 + j].Split(',');
+                tasks.Add(new FairyTask() { TaskID = model[0], TaskName = model[1], TaskType = model[2], AssignedFairyID = model[3], TaskReference = Convert.ToInt32(model[4]), TaskPosition = Convert.ToInt32(model[5]), Complete = Convert.ToBoolean(model[6]), TaskLocation = FromStringV3(model[7] + "," + model[8] + "," + model[9]) });
+            }
+        }
+    }
+    public string CreateSave()
+    {
+        int len = 0;
+        string txt = "";
+        if(tasks != null)
+        {
+            for (int i = 0; i < tasks.Count; i++)
+            {
+                if (tasks[i].AssignedFairyID != "")
+                {
+                    len++;
+                    txt += "\r\n";
+                    txt += tasks[i].TaskID + ",";
+                    txt += tasks[i].TaskName + ",";
+                    txt += tasks[i].TaskType + ",";
+                    txt += tasks[i].AssignedFairyID + ",";
+                    txt += tasks[i].TaskReference.ToString() + ",";
+                    txt += tasks[i].TaskPosition.ToString() + ",";
+                    txt += tasks[i].Complete.ToString() + ",";
+                    txt += ConvertV3(tasks[i].TaskLocation);
+                }
+            }
+        }
+        return len.ToString() + txt + "\r\n";
+    }
+    public void UpdateCrops(bool clear = false)
+    {
+        int incr = 0;
+        CropGrow[] crp = FindObjectsOfType<CropGrow>();
+        Crops = new CropGrow[crp.Length];
+        Signs = new List<UsableItem>();
+        if (tasks == null || clear)
+        {
+            tasks = new List<FairyTask>();
+        }
+        for (int i = 0; i < crp.Length; i++)
+        {
+            if (crp[i].crnt >= crp[i].max)
+            {
+                if (crp[i].transform.parent.gameObject.name == "Buildings" || crp[i].transform.parent.parent.gameObject.name == "Buildings")
+                {
+                    if (HarvestableCrops.Contains(crp[i].CropName))
+                    {
+                        Crops[incr] = crp[i];
+                        tasks.Add(new FairyTask() { TaskID = "", TaskName = crp[i].CropName.Replace("package", ""), TaskType = "Harvest", TaskLocation = crp[i].transform.position, TaskReference = incr });
+                        incr++;
+                    }
+                }
+            }
+        }
+        UsableItem[] us = FindObjectsOfType<UsableItem>();
+        for (int i = 0; i < us.Length; i++)
+        {
+            if (us[i].objName == "sign")
+            {
+                bool add = true;
+                foreach (CropGrow crop in crp)
+                {
+                    if (Vector3.Distance(us[i].transform.position, crop.transform.position) < 3)
+                    {
+                        add = false;
+                        break;
+                    }
+                }
+                if (add)
+                {
+                    Signs.Add(us[i]);
+                    tasks.Add(new FairyTask() { TaskID = "", TaskName = us[i].mode, TaskType = "Plant", TaskLocation = us[i].transform.position, TaskReference = i });
+                }
+            }
+        }
+    }
+    public FairyTask GetTask(Vector3 fPos, FairyUnit fairy, FairyHut fHut)
+    {
+        if (tasks != null)
+        {
+            for (int i = 0; i < tasks.Count; i++)
+            {
+                int j = UnityEngine.Random.Range(0, tasks.Count);
+                //fairy has skill, check for ability to do
+                if (j < tasks.Count)
+                {
+                    if (fairy.HasSkill(tasks[j].TaskName.Replace("package","")) > -1 && fHut.TaskAssignment.Replace("package","") == tasks[j].TaskName.Replace("package", ""))
+                    {
+                        //task assigned
+                        if (tasks[j].TaskType == "Plant")
+                        {
+                            //plant task
+                            if (Vector3.Distance(tasks[j].TaskLocation, fHut.transform.position) < 14)
+                            {
+                                //within terriotory
+                                if (tasks[j].AssignedFairyID == fairy.id)
+                                {
+                                    //fairy assigned
+                                    tasks[j].AssignedFairyID = fairy.id;
+                                    return tasks[j];
+                                }
+                                else if (tasks[j].AssignedFairyID == "")
+                                {
+                                    //assign to fairy
+                                    tasks[j].AssignedFairyID = fairy.id;
+                                    return tasks[j];
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (tasks[j].TaskReference < Crops.Length && Crops[tasks[j].TaskReference] != null)
+                            {
+                                if (Vector3.Distance(Crops[tasks[j].TaskReference].transform.position, fHut.transform.position) < 14)
+                                {
+                                    //within territory
+                                    return tasks[j];
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        return null;
+    }
+
+	void Update () {
+		if(Enabled)
+        {
+            if (tmd != null)
+            {
+                if (tmd.Time > 4)
+                {
+                    if (!dailyCheck)
+                    {
+                        //morning stuff
+                        UpdateCrops(true);
+                        dailyCheck = true;
+                    }
+                }
+                else
+                {
+                    if (dailyCheck)
+                    {
+                        //change day boolean back
+                        dailyCheck = false;
+                    }
+                }
+            }
+            else
+            {
+                tmd= FindObjectOfType<timeOfDay>();
+            }
+        }
+        else
+        {
+            if (tmk.CheckStatus())
+            {
+                if (FindObjectOfType<FairyHut>() != null)
+                {
+                    Enabled = true;
+                }
+                else
+                {
+                    Enabled = false;
+                }
+                tmk.Start(8f);
+            }
+        }
+	}
+}

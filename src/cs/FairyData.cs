@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class FairyHut:MonoBehaviour
+{
+    void Start()
+    {
+        if(HutID=="")
+        {
+            HutID = "Hut_" + Time.fixedTime.ToString() + UnityEngine.Random.Range(0.1f, 1f).ToString();
+        }
+
+        tmd = FindObjectOfType<timeOfDay>();
+        tmk.Start(3);
+    }
+    public GameObject Fairy;
+    public GameObject menu;
+    public string HutID="";
+    public string HutName;
+
+    public string TaskAssignment = "none";
+
+    public List<FairyUnit> Fairies;
+    CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
+    timeOfDay tmd;
+    void OnMouseDown()
+    {
+        new XObject().CloseXobj();
+        GameObject xob = (GameObject)Instantiate(menu, GameObject.Find("Camera").transform.position + new Vector3(0,0,2.33f), menu.transform.rotation);
+        foreach (SetFairyTask scr in xob.GetComponentsInChildren<SetFairyTask>())
+        {
+            scr.hut = this;
+        }
+        
+    }
+    void Update()
+    {
+        if (tmk.CheckStatus())
+        {
+            if (Fairies != null)
+            {
+                if (Fairies.Count > 0 && tmd.Time > 4 && tmd.incr>0)
+                {
+                    for (int i = 0; i < Fairies.Count; i++)
+                    {
+                        if (Fairies[i].InHut)
+                        {
+                            GameObject go = (GameObject)Instantiate(Fairy, transform.position + new Vector3(0, -1, -0.1f), Fairy.transform.rotation);
+                            Fairies[i].InHut = false;
+                            Fairies[i].hutId = HutID;
+                            if(Fairies[i].HasSkill(TaskAssignment)<0 && TaskAssignment!="none")
+                            {
+                                Fairies[i].Skills.Add(new FairySkill() { SkillName = TaskAssignment, SkillLevel = 1 });
+                            }
+                            go.transform.parent = GameObject.Find("Buildings").transform;
+                            go.GetComponent<FairyMove>().FairyIdentity = Fairies[i];
+                            break;
+                        }
+                    }
+                }
+                if (Fairies.Count < 3)
+                {
+                    List <FairySkill> skls=new List<FairySkill>() { new FairySkill() { SkillName = TaskAssignment, SkillLevel = 1 } }.ToList();
+                    if (TaskAssignment == "none")
+                    {
+                        skls = new List<FairySkill>();
+                        
+                    }
+                    Fairies.Add(new FairyUnit() { Status = "Move", ShowName = "noname", InHut = true, id = Time.fixedTime.ToString() + UnityEngine.Random.Range(0.1f, 1f).ToString(), Skills = skls });
+                }
+            }
+            else
+            {
+                    Fairies = new List<FairyUnit>();
+            }
+            tmk.Start(3);
+        }
+    }    
+}
+
+[System.Serializable]
+public class FairyUnit
+{
+    public string id="";
+    public string hutId="";
+    public string ShowName="";
+    public string Status="";
+    public bool InHut = true;
+    public int Experience;
+    public bool Friend;
+    public List<FairySkill> Skills;
+    public List<FairyStatus> Statuses;
+    public List<FairyItem> Items;
+
+    public int HasSkill(string skill)
+    {
+        if(Skills != null)
+        {
+            foreach (FairySkill skla in Skills)
+            {
+                if (skla.SkillName == skill)
+                {
+                    return skla.SkillLevel;
+                }
+            }
+        }
+        return -1;
+    }
+
+    public bool LevelSkill(string skill)
+    {
+        if (Skills != null)
+        {
+            for (int i = 0; i < Skills.Count; i++)
+            {
+                if (Skills[i].SkillName == skill)
+                {
+                    Skills[i].SkillLevel += 1;
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+
+    public string GetStatus(string stat)
+    {
+        return "empty";
+    }
+
+    public void SetStatus(string stat)
+    {
+        for (int i = 0; i < Statuses.Count; i++)
+        {
+            if (Statuses[i].StatusName == stat)
+            {
+            }
+        }
+    }
+
+    public List<string> AbleTasks()
+    {
+        return Skills.Select(item => item.SkillName).ToList();
+    }
+}
+
+[System.Serializable]
+public class FairySkill
+{
+    public string SkillName="";
+    public int SkillLevel;
+}
+
+[System.Serializable]
+public class FairyStatus
+{
+    public string StatusName="";
+    public int StatusLevel;
+}
+
+[System.Serializable]
+public class FairyTask
+{
+    public string TaskID="";
+    public string TaskName="";
+    public string TaskType="";
+    public string AssignedFairyID="";
+    public int TaskReference;
+    public int TaskPosition;
+    public bool Complete;
+    public Vector3 TaskLocation;
+}
+
+[System.Serializable]
+public class FairyItem
+{
+    public int Quantity;
+    public string ItemName="";
+}
