@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CustomText;
+using static CustomText;
 
 public class FairyMove : MonoBehaviour {
 

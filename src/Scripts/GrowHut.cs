@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomText;
+using static CustomText;
 
 public class GrowHut : MonoBehaviour {
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomText;
+using static CustomText;
 public class BatMove : MonoBehaviour
 {
     public float TriggerDist = 3.5f;

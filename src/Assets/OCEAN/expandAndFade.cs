@@ -1,4 +1,4 @@
-using CustomText;
+using static CustomText;
 using UnityEngine;
 
 public class expandAndFade : MonoBehaviour

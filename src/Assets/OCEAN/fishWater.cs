@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomText;
+using static CustomText;
 using System.Linq;
 
 public class fishWater : MonoBehaviour

@@ -10,7 +10,7 @@ public class LoadSpecific : MonoBehaviour {
 	public float fuel = 0;
 	public float Sound = 0.5f;
 	public float difficulty = 0;
-	public string folderTemp = "SavedGames\\tempSave\\";
+	public string folderTemp = "SavedGames/tempSave/";
 	bool end = false;
 	// Use this for initialization
 	void Start () {

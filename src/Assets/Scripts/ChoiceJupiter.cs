@@ -16,8 +16,8 @@ public class ChoiceJupiter : MonoBehaviour
     private void OnMouseUp() {
         GameObject camera = GameObject.Find("Camera");
         camera.transform.position = new Vector3(80,camera.transform.position.y,camera.transform.position.z);
-        GameObject.Find("TextS").GetComponentInChildren<AdvancedRPG.CustomText>().Reset();
-        GameObject.Find("TextS").GetComponentInChildren<AdvancedRPG.CustomText>().scName = "starsTravel";
+        GameObject.Find("TextS").GetComponentInChildren<CustomText>().Reset();
+        GameObject.Find("TextS").GetComponentInChildren<CustomText>().scName = "starsTravel";
         GameObject.Find("robo (1)").GetComponent<Animator>().Play("stars");
     }
 }

@@ -7,7 +7,7 @@ public class SaveLoad : MonoBehaviour
 	GameObject[] mapTileObjs;
 	Material[] mapTileMaterials;
 	public string fileName = "testSave.falData";
-	public string folderName = @"SavedGames\tempSave\";
+	public string folderName = "SavedGames/tempSave/";
 	public GameObject planet;
 	public GameObject HelpMenu;
 
@@ -1197,7 +1197,7 @@ public class SaveLoad : MonoBehaviour
 					}
 				}
 
-				if (tag == "floor" && !mapTileMaterials[ml].name.Contains("Stone"))
+				if (tag == "floor" && !mapTileMaterials[ml].name.Contains("Stone") && !mapTileMaterials[ml].name.Contains("GG") && !mapTileMaterials[ml].name.Contains("Lava"))
 				{
 					merge = (float)Convert.ToDouble(obj[start+4]);
 					gmerge = (float)Convert.ToDouble(obj[start+5]);

@@ -78,7 +78,7 @@ public class StarMapGen : MonoBehaviour
     {
         foreach (GenPlanet.planet p in star.planets)
         {
-            if (System.IO.File.Exists("SavedGames\\tempSave\\" + star.starName + "_" + p.name + ".falData"))
+            if (System.IO.File.Exists("SavedGames/tempSave/" + star.starName + "_" + p.name + ".falData"))
             {
                 return true;
             }

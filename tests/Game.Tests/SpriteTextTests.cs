@@ -1,0 +1,47 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SpriteTextTests
+    {
+        const string Scene = @"
+new Library
+add Library TextLibrary
+set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
+new Letter
+add Letter SpriteRenderer
+prefab Letter
+new Text
+add Text CustomText
+set Text.CustomText.spritePrefab @Letter
+set Text.CustomText.Text hi|you
+";
+
+        static string[] Letters()
+        {
+            return GameObject.Find("Text").GetComponentsInChildren<SpriteRenderer>().Select(r => r.sprite.name).ToArray();
+        }
+
+        [Fact]
+        public void DrawsEachLetterWithItsSpriteAndBreaksLinesAtBar()
+        {
+            Play.Run(Scene + "set Text.CustomText.DrawSpeed 0\nrun 2");
+            Assert.Equal(new[] { "h", "i", "y", "o", "u" }, Letters());
+            Transform t = GameObject.Find("Text").transform;
+            Assert.Equal(t.GetChild(0).position.y, t.GetChild(1).position.y);
+            Assert.True(t.GetChild(2).position.y < t.GetChild(0).position.y);
+            Assert.Equal(t.GetChild(0).position.x, t.GetChild(2).position.x);
+        }
+
+        [Fact]
+        public void WithDrawSpeedLettersAppearOneAtATime()
+        {
+            Play.Run(Scene + "set Text.CustomText.DrawSpeed 0.1\nwait 0.15");
+            Assert.Equal(new[] { "h" }, Letters());
+            Play.Then("wait 0.3");
+            Assert.Equal(new[] { "h", "i", "y" }, Letters()); // the line break takes its own tick
+        }
+    }
+}
