@@ -287,7 +287,7 @@ namespace Player
                 {
                     const BindingFlags pub = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
                     foreach (FieldInfo f in s.GetFields(pub)) output.WriteLine("    " + f.Name + " = " + Text(f.GetValue(c)));
-                    foreach (PropertyInfo p in s.GetProperties(pub).Where(p => p.GetIndexParameters().Length == 0))
+                    foreach (PropertyInfo p in s.GetProperties(pub).Where(p => p.GetIndexParameters().Length == 0 && !(c is Renderer && p.Name == "material")))
                         output.WriteLine("    " + p.Name + " = " + Text(p.GetValue(c)));
                 }
                 if (c is Behaviour b && !b.enabled) output.WriteLine("    enabled = False");
