@@ -74,7 +74,11 @@ namespace Player
             {
                 case "new":
                     GameObject go = new GameObject(a[0]);
-                    if (a.Count > 1) go.transform.parent = Obj(a[1]).transform;
+                    if (a.Count > 1)
+                    {
+                        go.transform.parent = Obj(a[1]).transform;
+                        go.transform.localPosition = Vector3.zero; // a new child sits on its parent, as in the editor
+                    }
                     break;
                 case "add":
                     Obj(a[0]).AddComponent(TypeOf(a[1]));
@@ -167,6 +171,12 @@ namespace Player
             int last = target.LastIndexOf('.');
             string member = target.Substring(last + 1), rest = target.Substring(0, last);
             int mid = rest.LastIndexOf('.');
+            while (target.Contains("[") && mid >= 0 && !IsType(rest.Substring(mid + 1)))
+            {
+                member = rest.Substring(mid + 1) + "." + member;
+                rest = rest.Substring(0, mid);
+                mid = rest.LastIndexOf('.');
+            }
             if (mid < 0 || !IsType(rest.Substring(mid + 1)))
             {
                 GameObject go = Obj(rest);
@@ -182,9 +192,42 @@ namespace Player
                 return;
             }
             Component c = Comp(Obj(rest.Substring(0, mid)), rest.Substring(mid + 1));
-            MemberInfo m = Member(c.GetType(), member);
-            if (m is FieldInfo f) f.SetValue(c, Convert(f.FieldType, values));
-            else ((PropertyInfo)m).SetValue(c, Convert(((PropertyInfo)m).PropertyType, values));
+            SetPath(c, member.Split('.'), 0, values);
+        }
+
+        // MEMBER, or ARRAY[i].MEMBER... into the elements of an array or list (grown to hold i), as the inspector does.
+        static void SetPath(object target, string[] path, int at, List<string> values)
+        {
+            string name = path[at];
+            int index = -1, br = name.IndexOf('[');
+            if (br >= 0) { index = int.Parse(name.Substring(br + 1, name.Length - br - 2)); name = name.Substring(0, br); }
+            MemberInfo m = Member(target.GetType(), name);
+            Type type = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
+            Action<object> set = v => { if (m is FieldInfo fi) fi.SetValue(target, v); else ((PropertyInfo)m).SetValue(target, v); };
+            if (index < 0 && at == path.Length - 1) { set(Convert(type, values)); return; }
+            object value = m is FieldInfo fv ? fv.GetValue(target) : ((PropertyInfo)m).GetValue(target);
+            Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+            if (type.IsArray)
+            {
+                Array arr = (Array)value ?? Array.CreateInstance(et, 0);
+                if (arr.Length <= index)
+                {
+                    Array grown = Array.CreateInstance(et, index + 1);
+                    Array.Copy(arr, grown, arr.Length);
+                    arr = grown;
+                }
+                set(arr);
+                value = arr;
+            }
+            else if (value == null) { value = Activator.CreateInstance(type); set(value); }
+            IList list = (IList)value;
+            while (list is not Array && list.Count <= index) list.Add(et.IsValueType ? Activator.CreateInstance(et) : null);
+            for (int i = 0; i <= index; i++)
+                if (list[i] == null && et != typeof(string) && !typeof(Object).IsAssignableFrom(et)) list[i] = Activator.CreateInstance(et, true);
+            if (at == path.Length - 1) { list[index] = Convert(et, values); return; }
+            object element = list[index];
+            SetPath(element, path, at + 1, values);
+            list[index] = element;
         }
 
         static bool IsType(string name)
@@ -232,6 +275,14 @@ namespace Player
             if (t == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n.Length > 2 ? n[2] : 0);
             if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
             if (w == "null") return null;
+            if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && w.Contains("="))
+            {
+                // An element of a [Serializable] class, as the inspector fills it: FIELD=VALUE;FIELD=VALUE...
+                object o = Activator.CreateInstance(t);
+                foreach (string[] kv in w.Split(';').Select(p => p.Split(new[] { '=' }, 2)))
+                    ((FieldInfo)Member(t, kv[0])).SetValue(o, Convert(((FieldInfo)Member(t, kv[0])).FieldType, new List<string> { kv[1] }));
+                return o;
+            }
             if (w.StartsWith("@"))
             {
                 GameObject go = Obj(w.Substring(1));
@@ -301,6 +352,8 @@ namespace Player
             if (v is Object obj) return obj.name;
             if (v is string s) return "\"" + s + "\"";
             if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Text)) + "]";
+            if (v.GetType().IsClass && v.GetType().IsSerializable)
+                return "{" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + "=" + Text(f.GetValue(v)))) + "}";
             return System.Convert.ToString(v, inv);
         }
     }

@@ -67,7 +67,6 @@ public class ShowPanel : MonoBehaviour
 
     public void Disable() {
 
-        disable = true;
 
 
         if(isPrefab) {
@@ -89,7 +88,6 @@ public class ShowPanel : MonoBehaviour
         }
         }
 
-        hideShow(false);
     }
 
     public void Enable() {

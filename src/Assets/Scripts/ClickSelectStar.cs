@@ -20,8 +20,7 @@ public class ClickSelectStar : MonoBehaviour
             {
                 Destroy(sis.transform.parent.parent.gameObject);
             }
-            Instantiate<GameObject>(MenuStarGo, new Vector3(0f, 0f, -25.8F), MenuStarGo.transform.rotation);
-            ShowInfoStar SIS = FindObjectOfType<ShowInfoStar>();
+            ShowInfoStar SIS = Instantiate<GameObject>(MenuStarGo, new Vector3(0f, 0f, -25.8F), MenuStarGo.transform.rotation).GetComponentInChildren<ShowInfoStar>();
             SIS.nameCT.Text = "Star Name: " + StarName;
             SIS.fuelCT.Text = "Fuel Cost: " + (dist*11);
             SIS.fuelCost = dist * 11f;

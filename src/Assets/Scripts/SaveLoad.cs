@@ -1551,6 +1551,7 @@ public class SaveLoad : MonoBehaviour
 				}
 			}
 		}
+		if (star.starName != null) stars.Add (star);
 		return stars;
 	}
 
@@ -1596,94 +1597,6 @@ public class SaveLoad : MonoBehaviour
 					form += "\r\n" + ConvertV3(stars[i].position);
 					form += "\r\n";
 
-					PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
-					foreach (var items in stars[i].planets)
-					{
-						if (ps != null)
-						{
-							if (ps.ChosenPlanet.name == items.name)
-							{
-								form += "^" + items.name;
-							} else {
-								form += "@" + items.name;
-							}
-						} else {
-							form += "@" + items.name;
-						}
-						form += "\r\n" + items.type;
-						form += "\r\n" + items.atmosphere;
-						form += "\r\n" + items.day;
-						form += "\r\n" + items.mass;
-						form += "\r\n" + items.resources;
-						form += "\r\n" + items.temple.ToString();
-						form += "\r\n";
-					}
-				} else {
-					form += "*" + stars[i].starName;
-					form += "\r\n" + ConvertV3(stars[i].position);
-					form += "\r\n";
-					foreach (var items in stars[i].planets)
-					{
-						form += "@" + items.name;
-						form += "\r\n" + items.type;
-						form += "\r\n" + items.atmosphere;
-						form += "\r\n" + items.day;
-						form += "\r\n" + items.mass;
-						form += "\r\n" + items.resources;
-						form += "\r\n" + items.temple.ToString();
-						form += "\r\n";
-					}
-				}
-
-				if (i == selectedOne)
-				{
-					form += "!" + stars[i].starName;
-					form += "\r\n" + ConvertV3(stars[i].position);
-					form += "\r\n";
-					PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
-					foreach (var items in stars[i].planets)
-					{
-						if (ps != null)
-						{
-							if (ps.ChosenPlanet.name == items.name)
-							{
-								form += "^" + items.name;
-							} else {
-								form += "@" + items.name;
-							}
-						} else {
-							form += "@" + items.name;
-						}
-						form += "\r\n" + items.type;
-						form += "\r\n" + items.atmosphere;
-						form += "\r\n" + items.day;
-						form += "\r\n" + items.mass;
-						form += "\r\n" + items.resources;
-						form += "\r\n" + items.temple.ToString();
-						form += "\r\n";
-					}
-				} else {
-					form += "*" + stars[i].starName;
-					form += "\r\n" + ConvertV3(stars[i].position);
-					form += "\r\n";
-					foreach (var items in stars[i].planets)
-					{
-						form += "@" + items.name;
-						form += "\r\n" + items.type;
-						form += "\r\n" + items.atmosphere;
-						form += "\r\n" + items.day;
-						form += "\r\n" + items.mass;
-						form += "\r\n" + items.resources;
-						form += "\r\n" + items.temple.ToString();
-						form += "\r\n";
-					}
-				}
-
-				if (i == selectedOne)
-				{
-					form += "!" + stars[i].starName;
-					form += "\r\n" + ConvertV3(stars[i].position);
-					form += "\r\n";
 					PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 					foreach (var items in stars[i].planets)
 					{

@@ -39,7 +39,7 @@ public class MapTile : MonoBehaviour
 
     // MapMaterials: 0 sea, 9 pond water (as SaveLoad stores them), floors found by name: Grass, GG, Savanna, Desert
     public Material[] MapMaterials;
-    // MapObjs: found by name: Tree, Bush, Boulder, Crystal, Cactus, Rocket, OrderTemple, ChaosTemple
+    // MapObjs: found by name: Tree, Bush, Boulder, Crystal, Cactus, Rocket
     public GameObject[] MapObjs;
     public Transform rotate;
 
@@ -100,12 +100,6 @@ public class MapTile : MonoBehaviour
                 Vector3 at = sq.LocationPoint + new Vector3(Random.Range(-1.5f, 1.5f), Random.Range(-1.5f, 1.5f), -0.5f);
                 Instantiate(ob, at, ob.transform.rotation).transform.parent = folliage;
             }
-        }
-
-        if (plant != null && (plant.ChosenPlanet.temple == 3 || plant.ChosenPlanet.temple == 4))
-        {
-            GameObject tmp = Obj(plant.ChosenPlanet.temple == 3 ? "OrderTemple" : "ChaosTemple");
-            Instantiate(tmp, new Vector3(mTiles.position.x + 4, mTiles.position.y + 28, Altitude - 0.5f), tmp.transform.rotation).transform.parent = folliage;
         }
 
         if (rocket)

@@ -1,0 +1,173 @@
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 15: trade with a space merchant (tradeMenu, its eight SaleItem rows, changeTradePage, colorOnMouseOver).
+    public class TradeTests
+    {
+        // The trade menu with its merchant (seeded), the inventory (24 squares), the tower and its package, the messages.
+        static string Scene()
+        {
+            StringBuilder s = new StringBuilder(@"
+seed 5
+new text
+add text TextLibrary
+set text.TextLibrary.Alphabet" + string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i)) + @"
+new glyph
+add glyph SpriteRenderer
+prefab glyph
+new lib
+add lib ItemLibrary
+new icon
+add icon SpriteRenderer
+set icon.SpriteRenderer.sprite &icon
+new Body
+pos Body 100,100,0
+new Buildings
+new MouseHandle
+add MouseHandle SpriteRenderer
+new CursorMove
+add CursorMove SpriteRenderer
+new mouse
+add mouse MouseItem
+new chest
+add chest HidePanel
+new sq
+add sq ItemSlot
+new img sq
+add sq/img SpriteRenderer
+set sq.ItemSlot.sprt @sq/img
+new c2 sq
+new num sq
+add sq/num CustomText
+set sq/num.CustomText.Text "" ""
+set sq/num.CustomText.spritePrefab @glyph
+prefab sq
+new mag
+add mag magneticItem
+add mag SpriteRenderer
+prefab mag
+new corner
+pos corner -20,-20,0
+new container
+add container InventorySquares
+add container AudioSource
+set container.InventorySquares.Square @sq
+set container.InventorySquares.Corner @corner
+set container.InventorySquares.MagneticItem @mag
+new msg
+add msg SpriteRenderer
+new OnlyText msg
+add msg/OnlyText CustomText
+set msg/OnlyText.CustomText.Text "" ""
+set msg/OnlyText.CustomText.spritePrefab @glyph
+prefab msg
+new note
+add note notifyMessage
+set note.notifyMessage.prefab @msg
+set note.notifyMessage.cmra ""@Main Camera""
+new dock
+add dock tradeShipDock
+new light
+pos light 5,-3,0
+new package
+new image package
+add package/image SpriteRenderer
+add package clickHarvest
+prefab package
+new trade
+add trade tradeMenu
+set trade.tradeMenu.tower @light
+set trade.tradeMenu.package @package
+");
+            string[] rows = { "b1", "b2", "b3", "b4", "s1", "s2", "s3", "s4" };
+            for (int i = 0; i < rows.Length; i++)
+            {
+                string r = rows[i];
+                s.Append($"new {r} trade\nadd {r} SaleItem\nnew image {r}\nadd {r}/image SpriteRenderer\n");
+                foreach (string t in new[] { "gold", "silver", "copper", "qty" })
+                    s.Append($"new {t} {r}\nadd {r}/{t} CustomText\nset {r}/{t}.CustomText.Text \" \"\nset {r}/{t}.CustomText.spritePrefab @glyph\n");
+                s.Append($"new button {r}\nnew sprite {r}/button\nadd {r}/button/sprite SpriteRenderer\nadd {r}/button/sprite BoxCollider2D\n"
+                    + $"add {r}/button/sprite colorOnMouseOver\nset trade.tradeMenu.{r} @{r}\npos {r} {(i < 4 ? -4 : 4)},{4 - 2 * (i % 4)},0\n");
+            }
+            s.Append(@"
+new pages trade
+new nextSell trade/pages
+pos trade/pages/nextSell 4,-5,0
+add trade/pages/nextSell BoxCollider2D
+add trade/pages/nextSell changeTradePage
+set trade/pages/nextSell.changeTradePage.buybutton false
+");
+            return s.ToString();
+        }
+
+        // Plays the scene with every traded item and coin in the item library (the player cannot fill GameItem[]), then runs it.
+        static void Open()
+        {
+            Play.Run(Scene());
+            Sprite icon = GameObject.Find("icon").GetComponent<SpriteRenderer>().sprite;
+            ItemLibrary lib = Object.FindObjectOfType<ItemLibrary>();
+            lib.Items = Object.FindObjectOfType<tradeMenu>().listedDetails.Select(d => d.ItemName)
+                .Concat(new[] { "goldcoin", "silvercoin", "coppercoin" }).Distinct()
+                .Select(n => new GameItem { ItemName = n, DisplayName = n, InventoryImage = icon }).ToArray();
+            Play.Then("run 2");
+        }
+
+        static SaleItem Row(string name) { return GameObject.Find(name).GetComponent<SaleItem>(); }
+        static InventorySquares Inventory() { return Object.FindObjectOfType<InventorySquares>(); }
+        static int Money() { return Inventory().TotalCount("goldcoin") * 100 + Inventory().TotalCount("silvercoin") * 10 + Inventory().TotalCount("coppercoin"); }
+        static int Price(SaleItem r) { return r.costG * 100 + r.costS * 10 + r.costC; }
+        static string[] Sells() { return new[] { "s1", "s2", "s3", "s4" }.Select(r => Row(r).item).ToArray(); }
+        static string[] Messages()
+        {
+            return Object.FindObjectsOfType<CustomText>().Where(t => t.gameObject.name == "OnlyText").Select(t => t.Text).ToArray();
+        }
+
+        [Fact]
+        public void BuyingPaysAndDropsThePackageSellingTakesTheItemAndPaysCoinsPagingShowsTheNextRows()
+        {
+            Open();
+            SaleItem b1 = Row("b1"), s1 = Row("s1");
+            Assert.True(b1.buy);
+            Assert.False(s1.buy);
+            Assert.Equal(b1.costG.ToString(), GameObject.Find("b1").transform.Find("gold").GetComponent<CustomText>().Text);
+            Assert.Equal(b1.maxQ.ToString(), GameObject.Find("b1").transform.Find("qty").GetComponent<CustomText>().Text);
+
+            string bought = b1.item;
+            int price = Price(b1);
+            Play.Then("call container.InventorySquares.SetItem goldcoin 20 0\nclick b1/button/sprite");
+            Assert.Equal(2000 - price, Money());
+            clickHarvest package = GameObject.Find("Buildings").GetComponentsInChildren<clickHarvest>().Single();
+            Assert.Equal(new[] { bought }, package.ItemName);
+            Assert.Equal(new[] { 1 }, package.quantity);
+            Assert.True(Vector3.Distance(package.transform.position, GameObject.Find("light").transform.position) < 1);
+
+            string sold = s1.item;
+            int pay = Price(s1);
+            Play.Then($"call container.InventorySquares.SetItem {sold} 1 5\nclick s1/button/sprite");
+            Assert.Equal(0, Inventory().TotalCount(sold));
+            magneticItem[] coins = Object.FindObjectsOfType<magneticItem>();
+            Assert.Equal(pay, coins.Sum(c => c.quantity[0] * (c.ItemName[0] == "goldcoin" ? 100 : c.ItemName[0] == "silvercoin" ? 10 : 1)));
+            Assert.All(coins, c => Assert.True(Vector3.Distance(GameObject.Find("light").transform.position, c.transform.position) < 0.01f));
+
+            string[] page = Sells();
+            Play.Then("click trade/pages/nextSell");
+            Assert.Empty(page.Intersect(Sells()));
+        }
+
+        [Fact]
+        public void WithoutCoinsOrTheItemNothingChangesHandsAndTheCodesMessageShows()
+        {
+            Open();
+            int stock = Row("b1").maxQ;
+            Play.Then("click b1/button/sprite\nclick s1/button/sprite");
+            Assert.Empty(GameObject.Find("Buildings").GetComponentsInChildren<clickHarvest>());
+            Assert.Equal(stock, Row("b1").maxQ);
+            Assert.Empty(Object.FindObjectsOfType<magneticItem>());
+            Assert.Equal(new[] { "Not Enough Funds!  ", "Not Enough Item in inventory! " }, Messages().OrderBy(m => m));
+        }
+    }
+}
