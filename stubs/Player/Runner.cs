@@ -78,10 +78,12 @@ namespace Player
                     {
                         go.transform.parent = Obj(a[1]).transform;
                         go.transform.localPosition = Vector3.zero; // a new child sits on its parent, as in the editor
+                        go.transform.localRotation = Quaternion.Euler(0, 0, 0);
+                        go.transform.localScale = new Vector3(1, 1, 1);
                     }
                     break;
                 case "add":
-                    Obj(a[0]).AddComponent(TypeOf(a[1]));
+                    Engine.InitSerialized(Obj(a[0]).AddComponent(TypeOf(a[1])));
                     break;
                 case "set": Set(a[0], a.Skip(1).ToList()); break;
                 case "pos": Obj(a[0]).transform.position = (Vector3)Convert(typeof(Vector3), a.Skip(1).ToList()); break;

@@ -336,6 +336,25 @@ namespace UnityEngine
             if (to is Renderer r) r.ownMat = false;
         }
 
+        // As the inspector leaves a component it adds: serialized text empty, arrays and lists empty, serializable classes made.
+        internal static void InitSerialized(object target)
+        {
+            foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.DeclaringType.Assembly == typeof(Engine).Assembly || !Serialized(f) || f.GetValue(target) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType) f.SetValue(target, Activator.CreateInstance(t));
+                else if (t.IsClass && !typeof(Object).IsAssignableFrom(t))
+                {
+                    object v = Activator.CreateInstance(t, true);
+                    InitSerialized(v);
+                    f.SetValue(target, v);
+                }
+            }
+        }
+
         static bool Serialized(FieldInfo f)
         {
             if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;

@@ -47,7 +47,14 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) { return Engine.FindAll(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type).ToArray(); }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            // As in Unity, the array's element type is the type asked for, so `as ChangeColor[]` works.
+            Component[] all = Engine.FindAll(type).ToArray();
+            Object[] found = (Object[])Array.CreateInstance(type, all.Length);
+            Array.Copy(all, found, all.Length);
+            return found;
+        }
         public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T)).Cast<T>().ToArray(); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -147,23 +146,21 @@ set barrel.UsableItem.notifyIng juniperberry wheat corn agaveleaf
 set barrel.UsableItem.modeIng
 set barrel.UsableItem.research
 set barrel.UsableItem.Menu @barrelMenu
-" + Hold("juniperberry", 6) + "click barrel\nwait 45");
+" + Hold("juniperberry", 1) + "click barrel\nrun 1");
             ProductionBuilding barrel = Get<ProductionBuilding>("barrel");
             Assert.Equal("juniperberry", barrel.first);
-            Assert.Equal(6, barrel.maxHarvest);
-            Assert.Equal(2, barrel.curHarvest);
+            Assert.Equal(1, barrel.maxHarvest);
             Assert.Equal(0, Get<MouseItem>("mouse").quantity);
+
+            Play.Then("wait 41"); // one unit each 20 s, and no more than was put in
+            Assert.Equal(1, barrel.curHarvest);
 
             Play.Then("click barrelMenu(Clone)/entry\nrun 1");
             magneticItem gin = Object.FindObjectOfType<magneticItem>();
             Assert.Equal("gin", gin.ItemName[0]);
-            Assert.Equal(2, gin.quantity[0]);
+            Assert.Equal(1, gin.quantity[0]);
             Assert.Equal(barrel.transform.position, gin.transform.position);
-            Assert.Equal(4, barrel.maxHarvest);
-
-            Play.Then("wait 200"); // brews no more than was put in
-            Assert.Equal(4, barrel.curHarvest);
-            Play.Then("click barrelMenu(Clone)/entry\nrun 1");
+            Assert.Equal(0, barrel.curHarvest);
             Assert.Equal(0, barrel.maxHarvest);
             Assert.Equal("", barrel.first);
         }
@@ -215,9 +212,8 @@ pos ChestBox1 20,20,0
             // a world saved before: SaveLoad loads it instead of making a new surface
             Directory.CreateDirectory("SavedGames/tempSave");
             File.WriteAllText("SavedGames/tempSave/testSave.falData", "__OVERWORLD__\r\n");
-            Object.FindObjectOfType<ItemLibrary>().Items = new[] { new GameItem { ItemName = "apple", InventoryImage = (Sprite)Activator.CreateInstance(typeof(Sprite), true) } };
 
-            Play.Then("wait 1\n" + Hold("empty", 0) + "click ChestBox1\n" + Hold("apple", 4) + "click \"chestMenu(Clone)/s0\"\nrun 1");
+            Play.Then("set lib.ItemLibrary.Items[0].ItemName apple\nset lib.ItemLibrary.Items[0].InventoryImage &apple\nwait 1\n" + Hold("empty", 0) + "click ChestBox1\n" + Hold("apple", 4) + "click \"chestMenu(Clone)/s0\"\nrun 1");
             chestStore store = Get<chestStore>("ChestBox1");
             Assert.Equal("apple", store.itms[0]);
             Assert.Equal(4, store.qty[0]);

@@ -1,0 +1,201 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 11 and 12: pickups (magneticItem) into the inventory (InventorySquares, ItemSlot, MouseItem), eating (Consume),
+    // levels (LvlButton), energy and the heart bar (energyLevel, shotHit, heartLevel).
+    public class InventoryTests
+    {
+        // Text, the item library (stone, wood, apple), the inventory (24 squares from 100,-10; slots 0-3 named s0-s3 once
+        // running), the pickup prefab, the robot's Body at 50,0 and its stats, and a bush at 40,0 that drops 2 stone and 3 wood.
+        const string Scene = @"
+new text
+add text TextLibrary
+set text.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ &g &@ &/ &, &' &q
+new glyph
+add glyph SpriteRenderer
+prefab glyph
+new Camera
+add Camera Camera
+new SoundFX
+add SoundFX AudioSource
+new ifBackground
+add ifBackground SpriteRenderer
+new InfoText
+add InfoText CustomText
+set InfoText.CustomText.Text """"
+set InfoText.CustomText.spritePrefab @glyph
+add InfoText InfoText
+new lib
+add lib ItemLibrary
+set lib.ItemLibrary.Items[0].ItemName stone
+set lib.ItemLibrary.Items[0].DisplayName stone
+set lib.ItemLibrary.Items[0].InventoryImage &stone
+set lib.ItemLibrary.Items[1].ItemName wood
+set lib.ItemLibrary.Items[1].DisplayName wood
+set lib.ItemLibrary.Items[1].InventoryImage &wood
+set lib.ItemLibrary.Items[2].ItemName apple
+set lib.ItemLibrary.Items[2].DisplayName apple
+set lib.ItemLibrary.Items[2].InventoryImage &apple
+new chest
+add chest HidePanel
+new MouseHandle
+add MouseHandle SpriteRenderer
+new CursorMove
+add CursorMove SpriteRenderer
+new mouse
+add mouse MouseItem
+set mouse.MouseItem.hold false
+new sq
+add sq ItemSlot
+add sq BoxCollider2D
+new img sq
+add sq/img SpriteRenderer
+set sq.ItemSlot.sprt @sq/img
+new c2 sq
+new num sq
+add sq/num CustomText
+set sq/num.CustomText.Text """"
+set sq/num.CustomText.spritePrefab @glyph
+prefab sq
+new pickup
+add pickup SpriteRenderer
+add pickup magneticItem
+prefab pickup
+new corner
+pos corner 100,-10,0
+new container
+add container InventorySquares
+add container AudioSource
+set container.InventorySquares.Square @sq
+set container.InventorySquares.Corner @corner
+set container.InventorySquares.MagneticItem @pickup
+new Body
+new Wheel Body
+new Head Body
+pos Body 50,0,0
+new stat
+prefab stat
+new robot
+pos robot 10,0,0
+add robot BoxCollider2D
+add robot Consume
+set robot.Consume.ShowStat @stat
+new alc robot
+add robot/alc heartLevel
+new shot robot
+add robot/shot shotHit
+new heart robot/shot
+add robot/shot/heart heartLevel
+set robot/shot/heart.heartLevel.Distance 5
+new energy robot
+add robot/energy energyLevel
+add robot/energy SpriteRenderer
+set robot.Consume.alc @robot/alc
+new CodeSource
+add CodeSource CodeSource
+new bush
+pos bush 40,0,0
+add bush BoxCollider2D
+add bush clickHarvest
+set bush.clickHarvest.Dist 20
+set bush.clickHarvest.ItemName stone wood
+set bush.clickHarvest.quantity 2 3
+mouse 30,30
+run 2
+set ""container/sq(Clone).name"" s0
+set ""container/sq(Clone).name"" s1
+set ""container/sq(Clone).name"" s2
+set ""container/sq(Clone).name"" s3
+";
+
+        static InventorySquares Inventory() { return Object.FindObjectOfType<InventorySquares>(); }
+        static ItemSlot Slot(int i) { return GameObject.Find("s" + i).GetComponent<ItemSlot>(); }
+        static magneticItem[] Pickups() { return Object.FindObjectsOfType<magneticItem>(); }
+
+        [Fact]
+        public void HarvestDropsPickupsThatFlyIntoTheInventoryOnceTheBodyIsNear()
+        {
+            string printed = Play.Run(Scene + "click bush\nrun 5");
+            Assert.Null(GameObject.Find("bush"));
+            Assert.Equal(new[] { "stone", "wood" }, Pickups().Select(p => p.GetComponent<SpriteRenderer>().sprite.name).OrderBy(n => n));
+            Assert.Equal(0, Inventory().TotalCount("stone")); // the body is 10 away, beyond Dist 7
+
+            printed += Play.Then("pos Body 41,0,0\nwait 1");
+            Assert.Empty(Pickups());
+            Assert.Equal(("stone", 2), (Slot(0).Name, Slot(0).quantity));
+            Assert.Equal(("wood", 3), (Slot(1).Name, Slot(1).quantity));
+            Assert.DoesNotContain("Exception", printed);
+        }
+
+        [Fact]
+        public void APickupGivesItsXpAndWaitsAtTheBodyWhileTheInventoryIsFull()
+        {
+            Play.Run(Scene);
+            Object.Instantiate(Inventory().GetMagneticItem("stone", 1, 30), new Vector3(49, 0, 0), Quaternion.identity);
+            Play.Then("wait 1");
+            Assert.Equal(1, Inventory().TotalCount("stone"));
+            Assert.Equal(30, Object.FindObjectOfType<Consume>().xp);
+
+            for (int i = 0; i < 24; i++) Inventory().SetItem("wood", 1, i);
+            Object.Instantiate(Inventory().GetMagneticItem("apple", 1, 30), new Vector3(49, 0, 0), Quaternion.identity);
+            Play.Then("wait 1");
+            Assert.Single(Pickups());
+            Assert.Equal(30, Object.FindObjectOfType<Consume>().xp);
+            Assert.Equal(0, Inventory().TotalCount("apple"));
+        }
+
+        [Fact]
+        public void TheMouseMovesAStackToAnotherSlotAndRightClickSplitsOne()
+        {
+            Play.Run(Scene + "call container.InventorySquares.AddItem stone 2\ncall container.InventorySquares.AddItem wood 3\n"
+                + "mouse 100,-10\nrun 2\ndown 0\nmouse 104.2,-10\nrun 2\nup 0\nrun 1");
+            Assert.Equal(("empty", 0), (Slot(0).Name, Slot(0).quantity));
+            Assert.Equal(("stone", 2), (Slot(2).Name, Slot(2).quantity));
+
+            Play.Then("mouse 102.1,-10\nrun 2\ndown 1\nmouse 100,-10\nrun 2\nup 1\nrun 1");
+            Assert.Equal(("wood", 1), (Slot(0).Name, Slot(0).quantity));
+            Assert.Equal(("wood", 2), (Slot(1).Name, Slot(1).quantity));
+            Assert.Equal("empty", Object.FindObjectOfType<MouseItem>().ItemName);
+        }
+
+        [Fact]
+        public void EatingHealsLevelsSpendXpEnergyDrainsAndDamageShowsOnTheHeart()
+        {
+            string printed = Play.Run(Scene + "call container.InventorySquares.AddItem apple 3\nmouse 100,-10\nrun 2\ndown 0\nmouse 10,0\nrun 2\nup 0\nrun 1");
+            shotHit shot = Object.FindObjectOfType<shotHit>();
+            Assert.Equal(130f, shot.hp); // 100 + 10 for each of the three apples held
+            Assert.Equal(0, Inventory().TotalCount("apple"));
+
+            printed += Play.Then(@"
+set robot.Consume.Levels[0].LvlName health
+set robot.Consume.xp 200
+new lvlHealth
+pos lvlHealth 20,0,0
+add lvlHealth SpriteRenderer
+add lvlHealth BoxCollider2D
+add lvlHealth AudioSource
+add lvlHealth DisplayInfo
+add lvlHealth LvlButton
+set lvlHealth.LvlButton.LvlName health
+new lvl lvlHealth
+add lvlHealth/lvl CustomText
+set lvlHealth/lvl.CustomText.Text """"
+set lvlHealth/lvl.CustomText.spritePrefab @glyph
+run 2
+click lvlHealth");
+            Consume consume = Object.FindObjectOfType<Consume>();
+            Assert.Equal(2, consume.GetLevel("health"));
+            Assert.Equal(80, consume.xp); // level 1 to 2 costs 120
+            Assert.Equal(187.2f, shot.maxhp, 3);
+
+            printed += Play.Then("call robot/shot.shotHit.DealDamage 40 false\nwait 3");
+            Assert.True(Object.FindObjectOfType<energyLevel>().currentE < 200);
+            Assert.Equal(90f, shot.hp);
+            Assert.Equal(-0.4f - 2.1f + 2.1f * 90f / 187.2f, GameObject.Find("heart").transform.localPosition.y, 3);
+            Assert.DoesNotContain("Exception", printed);
+        }
+    }
+}

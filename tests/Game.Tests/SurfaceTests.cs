@@ -1,0 +1,377 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 9, 10, 16, 17 and 24: moving and harvesting on the map, side view and rocket repair, crops, bees, day and night.
+    public class SurfaceTests
+    {
+        static readonly string Alphabet = string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i));
+
+        // The planet surface's common objects: sprite text, item library, inventory, held item, messages, stats,
+        // the robot (wheel, body, arms with their tools), the equipment boxes and the two weapon slots.
+        static string Surface()
+        {
+            string items = string.Concat(new[] { "wood", "stone", "berry", "sword", "bow", "iron", "coconut" }
+                .Select(n => $" ItemName={n};DisplayName={n};InventoryImage=&{n}"));
+            string s = $@"
+seed 3
+new text
+add text TextLibrary
+set text.TextLibrary.Alphabet{Alphabet}
+new glyph
+add glyph SpriteRenderer
+prefab glyph
+new lib
+add lib ItemLibrary
+set lib.ItemLibrary.Items{items}
+new SoundFX
+add SoundFX AudioSource
+new Camera
+add Camera Camera
+pos Camera 0,60,-10
+new Buildings
+new Folliage
+new Misc
+new MouseHandle
+add MouseHandle SpriteRenderer
+new CursorMove
+add CursorMove SpriteRenderer
+new mouse
+add mouse MouseItem
+set mouse.MouseItem.hold false
+new CodeSource
+add CodeSource CodeSource
+new chest
+add chest HidePanel
+new sq
+add sq ItemSlot
+add sq BoxCollider2D
+new img sq
+add sq/img SpriteRenderer
+set sq.ItemSlot.sprt @sq/img
+new c2 sq
+new num sq
+add sq/num CustomText
+set sq/num.CustomText.Text "" ""
+set sq/num.CustomText.spritePrefab @glyph
+prefab sq
+new mag
+add mag magneticItem
+add mag SpriteRenderer
+prefab mag
+new corner
+pos corner -20,-20,0
+new container
+add container InventorySquares
+add container AudioSource
+set container.InventorySquares.Square @sq
+set container.InventorySquares.Corner @corner
+set container.InventorySquares.MagneticItem @mag
+new msg
+add msg SpriteRenderer
+new OnlyText msg
+add msg/OnlyText CustomText
+set msg/OnlyText.CustomText.Text "" ""
+set msg/OnlyText.CustomText.spritePrefab @glyph
+prefab msg
+new note
+add note notifyMessage
+set note.notifyMessage.prefab @msg
+new ifBackground
+add ifBackground SpriteRenderer
+new InfoText
+add InfoText CustomText
+set InfoText.CustomText.spritePrefab @glyph
+set InfoText.CustomText.Text "" ""
+add InfoText InfoText
+new Stats
+pos Stats 0,65,0
+add Stats Consume
+new heart Stats
+add Stats/heart heartLevel
+new health Stats
+add Stats/health shotHit
+set Stats/health.shotHit.heart @Stats/heart
+new energy Stats
+add Stats/energy energyLevel
+add Stats/energy SpriteRenderer
+set Stats/energy.energyLevel.lossRate 0
+set Stats.Consume.alc @Stats/heart
+new Robot
+new Wheel Robot
+pos Wheel 0,-0.8,0
+add Wheel RotateWheel
+new Body Robot
+new Head Robot
+pos Head 0,0.6,0
+new EyeL Robot
+new EyeR Robot
+new roboProp Robot
+add roboProp RotateAround
+add roboProp AudioSource
+new line roboProp
+new line2 roboProp
+set roboProp.RotateAround.speed 3
+set roboProp.RotateAround.axAud &chop
+set roboProp.RotateAround.pkAud &mine
+new equip
+add equip equipInfo
+";
+            foreach (var (side, x) in new[] { ("R", 0.3f), ("L", -0.3f) })
+            {
+                string arm = side == "R" ? "RightArm" : "LeftArm", farm = arm + "/" + side + "farm", l = side == "R" ? "" : "L";
+                s += $@"
+new shoulder{side} roboProp
+pos shoulder{side} {x},0.3,0
+new {arm} roboProp
+pos {arm} {x},0,0
+new elbow{side} {arm}
+pos {arm}/elbow{side} {x},-0.3,0
+new {side}farm {arm}
+pos {farm} {x},-0.6,0
+new Pick{l} {farm}
+new axe{l} {farm}
+new Fishing{(side == "R" ? "" : "2")} {farm}
+set roboProp.RotateAround.{(side == "R" ? "Point" : "Point2")} @shoulder{side}
+set roboProp.RotateAround.{(side == "R" ? "PointRight" : "PointLeft")} @{arm}/elbow{side}
+set roboProp.RotateAround.{arm} @{arm}
+set roboProp.RotateAround.{side}farm @{farm}
+set roboProp.RotateAround.Pick{l} @{farm}/Pick{l}
+set roboProp.RotateAround.axe{l} @{farm}/axe{l}
+set roboProp.RotateAround.Fishing{(side == "R" ? "" : "2")} @{farm}/Fishing{(side == "R" ? "" : "2")}
+";
+            }
+            foreach (string box in new[] { "axeBox", "pickBox", "whCheck", "wpCheck" })
+                s += $"new {box}\nadd {box} CheckBox\nnew tick {box}\nset {box}.CheckBox.CheckObj @{box}/tick\n";
+            s += "set equip.equipInfo.axe @axeBox\nset equip.equipInfo.pick @pickBox\n";
+            foreach (string slot in new[] { "EquipWeapon", "SecondWeapon" })
+                s += $"new {slot}\nadd {slot} ItemSlot\nnew img {slot}\nadd {slot}/img SpriteRenderer\nset {slot}.ItemSlot.sprt @{slot}/img\n"
+                    + $"new c2 {slot}\nnew num {slot}\nadd {slot}/num CustomText\nset {slot}/num.CustomText.Text \" \"\nset {slot}/num.CustomText.spritePrefab @glyph\n";
+            return s;
+        }
+
+        static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+        static int Held(string item) { return Object.FindObjectOfType<InventorySquares>().TotalCount(item); }
+        static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+
+        // Job 9: a click on a tree (axe) and a rock (pick) in reach harvests them with the arms; W and D move the robot,
+        // which runs into a sapling and a ripe bush on its way; SwapWeapon swaps the weapon slots.
+        [Fact]
+        public void OnTheMapTheRobotMovesHarvestsTreesAndRocksKnocksDownPlantsAndSwapsWeapons()
+        {
+            string printed = Play.Run(Surface() + @"
+add ""Main Camera"" MoveBlockScene
+set ""Main Camera.MoveBlockScene.SceneCont"" @Robot
+set ""Main Camera.MoveBlockScene.Wheel"" @Wheel
+set ""Main Camera.MoveBlockScene.Robo"" @roboProp
+set ""Main Camera.MoveBlockScene.EyeL"" @EyeL
+set ""Main Camera.MoveBlockScene.EyeR"" @EyeR
+new nut
+add nut SpriteRenderer
+prefab nut
+new tree
+pos tree 1.5,0.5,0
+add tree BoxCollider
+add tree HarvestableItem
+set tree.HarvestableItem.sourceName tree
+set tree.HarvestableItem.MapRun true
+set tree.HarvestableItem.SetHarvest true
+set tree.HarvestableItem.ItemName wood
+set tree.HarvestableItem.quantity 2
+set tree.HarvestableItem.DropItems ItemName=coconut;Quantity=1
+add tree CoconutDrop
+set tree.CoconutDrop.Prefab @nut
+new Coco tree
+new coconut tree/Coco
+new rock
+pos rock -1.5,0.2,0
+add rock BoxCollider
+add rock HarvestableItem
+set rock.HarvestableItem.sourceName rock
+set rock.HarvestableItem.MapRun true
+set rock.HarvestableItem.SetHarvest true
+set rock.HarvestableItem.ItemName stone iron
+set rock.HarvestableItem.quantity 3 1
+new saplingSet
+new sapling saplingSet
+pos sapling 0.6,0,0
+set sapling.tag sapling
+add sapling BoxCollider
+add sapling saplingTree
+new leaf sapling
+add leaf GravityLeaf
+set leaf.GravityLeaf.wait true
+set leaf.GravityLeaf.raycast false
+new cut
+prefab cut
+new bush
+pos bush 1.6,0,0
+set bush.tag sapling
+add bush SpriteRenderer
+add bush BoxCollider
+add bush GroundPlant
+set bush.GroundPlant.sprites &bush0 &bush1
+set bush.GroundPlant.prefab @cut
+set bush.GroundPlant.finished true
+set bush.GroundPlant.Drop berry
+set bush.GroundPlant.quantity 2
+call EquipWeapon.ItemSlot.SetItemInfo sword 1
+call SecondWeapon.ItemSlot.SetItemInfo bow 5
+run 2
+click tree
+");
+            RotateAround arms = Get<RotateAround>("roboProp");
+            Assert.Equal("pick1", arms.action); // the right arm took the axe and swings
+            printed += Play.Then("wait 3\nclick rock");
+            Assert.Null(GameObject.Find("tree"));
+            Assert.NotNull(GameObject.Find("nut(Clone)")); // a chop shook a coconut down
+            Assert.Equal(new[] { 2, 1 }, new[] { Held("wood"), Held("coconut") });
+            Assert.Equal("pick1", arms.action2); // the rock is on the left: the left arm took the pick
+            printed += Play.Then("wait 3");
+            Assert.Equal(new[] { 3, 1 }, new[] { Held("stone"), Held("iron") });
+            Assert.Equal(200 - 2 * 0.6f, Get<energyLevel>("energy").currentE, 3);
+
+            printed += Play.Then("press W 20\nrun 40");
+            Assert.True(At("Robot").y > 0.3f);
+            printed += Play.Then("press S 20\nrun 40\npress D 90\nrun 60");
+            Assert.True(At("Robot").x > 1f);
+            Assert.False(Get<BoxCollider>("sapling").enabled);
+            Assert.True(At("leaf").y < -1f); // the sapling's leaf fell
+            Assert.Null(GameObject.Find("bush"));
+            Assert.NotNull(GameObject.Find("cut(Clone)"));
+            Assert.Equal(2, Held("berry"));
+
+            printed += Play.Then("press SwapWeapon");
+            Assert.DoesNotContain("Exception", printed);
+            Assert.Equal(("bow", 5), (Get<ItemSlot>("EquipWeapon").Name, Get<ItemSlot>("EquipWeapon").quantity));
+            Assert.Equal(("sword", 1), (Get<ItemSlot>("SecondWeapon").Name, Get<ItemSlot>("SecondWeapon").quantity));
+        }
+        // Job 10: a right click drives the robot to that x, the camera follows within its bounds; the iron and the wood
+        // dragged from the inventory onto the rocket complete it, the robot drives in and the rocket flies to "spacePirates".
+        [Fact]
+        public void InTheSideViewTheRobotDrivesWhereClickedAndTheRepairedRocketLaunches()
+        {
+            string printed = Play.Run(Surface() + @"
+new junk
+add junk JunkyardDefault
+set junk.JunkyardDefault.items iron wood
+set junk.JunkyardDefault.amount 2 1
+new mover
+add mover Move2D
+set mover.Move2D.Robo @Robot
+set mover.Move2D.Wheel @Wheel
+set mover.Move2D.Camera_m ""@Main Camera""
+set mover.Move2D.EyeL @EyeL
+set mover.Move2D.EyeR @EyeR
+set mover.Move2D.Min_x -5
+set mover.Move2D.Max_x 8
+set mover.Move2D.Speed 2
+set mover.Move2D.rSpeed 3
+new rocket
+pos rocket 11,0,0
+add rocket BoxCollider2D
+add rocket AudioSource
+add rocket AddIngredient
+new RoboHead rocket
+pos RoboHead 11,1,0
+new rocketFire rocket
+set rocket.AddIngredient.move @mover
+set rocket.AddIngredient.Robo @Robot
+set rocket.AddIngredient.RoboHead @RoboHead
+set rocket.AddIngredient.rocketFire @rocketFire
+set rocket.AddIngredient.currentScene jkyd
+set rocket.AddIngredient.ingred iron wood
+set rocket.AddIngredient.quantitys 2 1
+wait 1.2
+click 4,0 1
+run 30
+");
+            Assert.InRange(At("Robot").x, 0.5f, 3.9f);
+            Assert.InRange(At("Main Camera").x, 0.5f, 3.9f);
+            Assert.NotEqual(0f, GameObject.Find("Wheel").transform.eulerAngles.z); // the wheel turns
+            printed += Play.Then("wait 3");
+            Assert.Equal(4f, At("Robot").x, 3);
+            Assert.Equal(4f, At("Main Camera").x, 3);
+            printed += Play.Then("click 12,0 1\nwait 4");
+            Assert.Equal(12f, At("Robot").x, 3);
+            Assert.Equal(8f, At("Main Camera").x, 3); // Max_x
+
+            printed += Play.Then("mouse -20,-20\ndown 0\nmouse 11,0\nup 0");
+            AddIngredient rocket = Get<AddIngredient>("rocket");
+            Assert.Equal(new[] { 0, 1 }, rocket.quantitys);
+            Assert.False(rocket.metReq);
+            Assert.Equal(0, Held("iron"));
+            printed += Play.Then("mouse -17.9,-20\ndown 0\nmouse 11,0\nup 0\nwait 1");
+            Assert.True(rocket.metReq);
+            Assert.Equal(11f, At("Robot").x, 3); // driven into the rocket
+            Assert.DoesNotContain("[scene]", printed);
+            printed += Play.Then("wait 3");
+            Assert.Contains("[scene] spacePirates", printed);
+            Assert.DoesNotContain("Exception", printed);
+        }
+        // Job 16: a crop grows through its sprites; a click drops nothing while it grows, and when ripe (empty hand, in reach)
+        // drops its items into the inventory and starts again; a harvester drone takes a ripe crop away.
+        [Fact]
+        public void CropsGrowAreHarvestedByClickAndRegrowAndTheHarvesterTakesARipeOne()
+        {
+            string printed = Play.Run(Surface() + @"
+new plot Folliage
+new berryCrop plot
+pos berryCrop 1,-0.5,0
+set berryCrop.tag crop
+add berryCrop SpriteRenderer
+add berryCrop BoxCollider2D
+add berryCrop CropGrow
+set berryCrop.CropGrow.sprites &seed &sprout &bush &ripe
+set berryCrop.CropGrow.max 10
+set berryCrop.CropGrow.timeInterval 3
+set berryCrop.CropGrow.CropName berry
+add berryCrop harvestOnClick
+set berryCrop.harvestOnClick.objName Berry
+set berryCrop.harvestOnClick.ItemName berry
+set berryCrop.harvestOnClick.quantity 3
+set berryCrop.harvestOnClick.ingredList
+set berryCrop.harvestOnClick.qtyList
+set berryCrop.harvestOnClick.requiredTech
+new field Folliage
+new corn field
+pos corn 100,0,0
+set corn.tag crop
+add corn CropGrow
+add corn SpriteRenderer
+set corn.CropGrow.sprites &c0 &c1 &cripe
+set corn.CropGrow.max 10
+set corn.CropGrow.crnt 12
+new beam
+prefab beam
+new harvester
+pos harvester 103,3,0
+add harvester HarvesterMove
+set harvester.HarvesterMove.Light @beam
+set harvester.HarvesterMove.Speed 1
+new back harvester
+add harvester/back SpriteRenderer
+wait 2
+");
+            CropGrow crop = Get<CropGrow>("berryCrop");
+            SpriteRenderer look = Get<SpriteRenderer>("berryCrop");
+            Assert.Equal("sprout", look.sprite.name);
+            printed += Play.Then("wait 10\nclick berryCrop\nwait 1");
+            Assert.Equal("bush", look.sprite.name);
+            Assert.Equal(0, Held("berry"));
+            Assert.Equal("harvester", GameObject.Find("corn").transform.parent.name); // the drone lifts the ripe corn
+            printed += Play.Then("wait 20");
+            Assert.Equal("ripe", look.sprite.name);
+            Assert.Null(GameObject.Find("corn"));
+            printed += Play.Then("click berryCrop\nwait 2");
+            Assert.Equal(3, Held("berry"));
+            Assert.Equal(0f, crop.crnt);
+            Assert.Null(look.sprite);
+            printed += Play.Then("wait 40");
+            Assert.Equal("sprout", look.sprite.name); // growing again
+            Assert.DoesNotContain("Exception", printed);
+        }
+    }
+}
