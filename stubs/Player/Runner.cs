@@ -159,12 +159,16 @@ namespace Player
             return t;
         }
 
+        // TYPE, or TYPE#N for the N-th component of that type on the object.
         static Component Comp(GameObject go, string type)
         {
-            Type t = TypeOf(type);
-            return go.GetComponents<Component>().FirstOrDefault(c => c.GetType() == t)
-                ?? go.GetComponents<Component>().FirstOrDefault(c => t.IsInstanceOfType(c))
-                ?? throw new ArgumentException(go.name + " has no " + type);
+            string[] p = type.Split('#');
+            Type t = TypeOf(p[0]);
+            Component[] all = go.GetComponents<Component>().Where(c => c.GetType() == t).ToArray();
+            if (all.Length == 0) all = go.GetComponents<Component>().Where(c => t.IsInstanceOfType(c)).ToArray();
+            int n = p.Length > 1 ? int.Parse(p[1]) : 1;
+            if (all.Length < n) throw new ArgumentException(go.name + " has no " + type);
+            return all[n - 1];
         }
 
         // NAME.TYPE.MEMBER, or NAME.MEMBER for the GameObject's tag, name, active or layer.
@@ -225,7 +229,11 @@ namespace Player
             IList list = (IList)value;
             while (list is not Array && list.Count <= index) list.Add(et.IsValueType ? Activator.CreateInstance(et) : null);
             for (int i = 0; i <= index; i++)
-                if (list[i] == null && et != typeof(string) && !typeof(Object).IsAssignableFrom(et)) list[i] = Activator.CreateInstance(et, true);
+                if (list[i] == null && et != typeof(string) && !typeof(Object).IsAssignableFrom(et))
+                {
+                    list[i] = Activator.CreateInstance(et, true);
+                    Engine.InitSerialized(list[i]);
+                }
             if (at == path.Length - 1) { list[index] = Convert(et, values); return; }
             object element = list[index];
             SetPath(element, path, at + 1, values);
@@ -234,6 +242,7 @@ namespace Player
 
         static bool IsType(string name)
         {
+            name = name.Split('#')[0];
             return game.GetTypes().Any(x => x.Name == name) || typeof(Object).Assembly.GetTypes().Any(x => x.Name == name && x.IsPublic);
         }
 
@@ -277,14 +286,6 @@ namespace Player
             if (t == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n.Length > 2 ? n[2] : 0);
             if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
             if (w == "null") return null;
-            if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && w.Contains("="))
-            {
-                // An element of a [Serializable] class, as the inspector fills it: FIELD=VALUE;FIELD=VALUE...
-                object o = Activator.CreateInstance(t);
-                foreach (string[] kv in w.Split(';').Select(p => p.Split(new[] { '=' }, 2)))
-                    ((FieldInfo)Member(t, kv[0])).SetValue(o, Convert(((FieldInfo)Member(t, kv[0])).FieldType, new List<string> { kv[1] }));
-                return o;
-            }
             if (w.StartsWith("@"))
             {
                 GameObject go = Obj(w.Substring(1));

@@ -73,26 +73,26 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
         {
-            hitInfo = Hits(origin, direction, maxDistance).FirstOrDefault();
+            hitInfo = Hits(origin, direction, maxDistance, layerMask).FirstOrDefault();
             return hitInfo.transform != null;
         }
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = -5)
         {
-            return Hits(ray.origin, ray.direction, maxDistance).ToArray();
+            return Hits(ray.origin, ray.direction, maxDistance, layerMask).ToArray();
         }
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5)
         {
-            return Hits(origin, direction, maxDistance).ToArray();
+            return Hits(origin, direction, maxDistance, layerMask).ToArray();
         }
 
-        // The 3D colliders whose bounds the ray crosses, nearest first.
-        static IEnumerable<RaycastHit> Hits(Vector3 origin, Vector3 direction, float maxDistance)
+        // The 3D colliders on the mask's layers whose bounds the ray crosses, nearest first.
+        static IEnumerable<RaycastHit> Hits(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             Vector3 d = direction.normalized;
             var hits = new List<RaycastHit>();
-            foreach (Collider c in Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled))
+            foreach (Collider c in Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled && (layerMask & (1 << c.go.layer)) != 0))
             {
                 Vector3 min, max;
                 Engine.Bounds(c, out min, out max);

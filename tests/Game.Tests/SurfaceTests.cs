@@ -13,8 +13,8 @@ namespace Game.Tests
         // the robot (wheel, body, arms with their tools), the equipment boxes and the two weapon slots.
         static string Surface()
         {
-            string items = string.Concat(new[] { "wood", "stone", "berry", "sword", "bow", "iron", "coconut" }
-                .Select(n => $" ItemName={n};DisplayName={n};InventoryImage=&{n}"));
+            string items = string.Concat(new[] { "wood", "stone", "berry", "sword", "bow", "iron", "coconut" }.Select((n, i) =>
+                $"set lib.ItemLibrary.Items[{i}].ItemName {n}\nset lib.ItemLibrary.Items[{i}].DisplayName {n}\nset lib.ItemLibrary.Items[{i}].InventoryImage &{n}\n"));
             string s = $@"
 seed 3
 new text
@@ -25,8 +25,7 @@ add glyph SpriteRenderer
 prefab glyph
 new lib
 add lib ItemLibrary
-set lib.ItemLibrary.Items{items}
-new SoundFX
+{items}new SoundFX
 add SoundFX AudioSource
 new Camera
 add Camera Camera
@@ -54,7 +53,6 @@ set sq.ItemSlot.sprt @sq/img
 new c2 sq
 new num sq
 add sq/num CustomText
-set sq/num.CustomText.Text "" ""
 set sq/num.CustomText.spritePrefab @glyph
 prefab sq
 new mag
@@ -73,7 +71,6 @@ new msg
 add msg SpriteRenderer
 new OnlyText msg
 add msg/OnlyText CustomText
-set msg/OnlyText.CustomText.Text "" ""
 set msg/OnlyText.CustomText.spritePrefab @glyph
 prefab msg
 new note
@@ -84,7 +81,6 @@ add ifBackground SpriteRenderer
 new InfoText
 add InfoText CustomText
 set InfoText.CustomText.spritePrefab @glyph
-set InfoText.CustomText.Text "" ""
 add InfoText InfoText
 new Stats
 pos Stats 0,65,0
@@ -148,13 +144,14 @@ set roboProp.RotateAround.Fishing{(side == "R" ? "" : "2")} @{farm}/Fishing{(sid
             s += "set equip.equipInfo.axe @axeBox\nset equip.equipInfo.pick @pickBox\n";
             foreach (string slot in new[] { "EquipWeapon", "SecondWeapon" })
                 s += $"new {slot}\nadd {slot} ItemSlot\nnew img {slot}\nadd {slot}/img SpriteRenderer\nset {slot}.ItemSlot.sprt @{slot}/img\n"
-                    + $"new c2 {slot}\nnew num {slot}\nadd {slot}/num CustomText\nset {slot}/num.CustomText.Text \" \"\nset {slot}/num.CustomText.spritePrefab @glyph\n";
+                    + $"new c2 {slot}\nnew num {slot}\nadd {slot}/num CustomText\nset {slot}/num.CustomText.spritePrefab @glyph\n";
             return s;
         }
 
         static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
         static int Held(string item) { return Object.FindObjectOfType<InventorySquares>().TotalCount(item); }
         static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+        static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 
         // Job 9: a click on a tree (axe) and a rock (pick) in reach harvests them with the arms; W and D move the robot,
         // which runs into a sapling and a ripe bush on its way; SwapWeapon swaps the weapon slots.
@@ -180,7 +177,7 @@ set tree.HarvestableItem.MapRun true
 set tree.HarvestableItem.SetHarvest true
 set tree.HarvestableItem.ItemName wood
 set tree.HarvestableItem.quantity 2
-set tree.HarvestableItem.DropItems ItemName=coconut;Quantity=1
+set tree.HarvestableItem.DropItems[0].ItemName coconut
 add tree CoconutDrop
 set tree.CoconutDrop.Prefab @nut
 new Coco tree
@@ -332,9 +329,6 @@ add berryCrop harvestOnClick
 set berryCrop.harvestOnClick.objName Berry
 set berryCrop.harvestOnClick.ItemName berry
 set berryCrop.harvestOnClick.quantity 3
-set berryCrop.harvestOnClick.ingredList
-set berryCrop.harvestOnClick.qtyList
-set berryCrop.harvestOnClick.requiredTech
 new field Folliage
 new corn field
 pos corn 100,0,0
@@ -371,6 +365,177 @@ wait 2
             Assert.Null(look.sprite);
             printed += Play.Then("wait 40");
             Assert.Equal("sprout", look.sprite.name); // growing again
+            Assert.DoesNotContain("Exception", printed);
+        }
+        // Job 17: by day the hive sends out its bees, they pollinate a flowering crop and bring honey home; at night they
+        // stay in; taking honey (over 100) from the hive gives a honey jar and sends the bees to attack, unless smoked.
+        [Fact]
+        public void BeesPollinateAndBringHoneyAndDefendTheHiveUnlessSmoked()
+        {
+            string printed = Play.Run(Surface() + @"
+new Sun
+add Sun Light
+new TimeControl
+add TimeControl timeOfDay
+set TimeControl.timeOfDay.Directional @Sun
+set TimeControl.timeOfDay.dayColors 0.2,0.2,0.4 1,1,0.9 1,0.8,0.6
+set TimeControl.timeOfDay.Time 6
+set TimeControl.timeOfDay.Rate 1000
+new bee
+add bee SpriteRenderer
+add bee CircleCollider2D
+add bee BeeMove
+new flip bee
+set bee.BeeMove.Rotate @bee/flip
+new bowArm bee
+add bee/bowArm AudioSource
+add bee/bowArm BowFire
+new arrow bee/bowArm
+add bee/bowArm/arrow SpriteRenderer
+add bee/bowArm/arrow shotArrow
+new bow bee/bowArm
+add bee/bowArm/bow SpriteRenderer
+new rest bee/bowArm
+new pulled bee/bowArm
+pos bee/bowArm/pulled -1,0,0
+set bee/bowArm.BowFire.arrow @bee/bowArm/arrow
+set bee/bowArm.BowFire.bow @bee/bowArm/bow
+set bee/bowArm.BowFire.orgn @bee/bowArm/rest
+set bee/bowArm.BowFire.pulledBack @bee/bowArm/pulled
+set bee/bowArm.BowFire.bowSprites &bow0 &bow1 &bow2 &bow3
+prefab bee
+new jar
+prefab jar
+new hive
+pos hive 2,0.5,0
+add hive SpriteRenderer
+add hive BoxCollider2D
+add hive beeHive
+set hive.beeHive.Bee @bee
+set hive.beeHive.HoneyObj @jar
+set hive.beeHive.Population 2
+set hive.beeHive.FaceSprite &hive0 &hive1 &hive2 &hive3 &hive4 &hive5 &hive6 &hive7 &hive8 &hive9
+set hive.beeHive.acceptedCrop berry
+new flower Folliage
+pos flower 5,2,0
+add flower SpriteRenderer
+add flower CropGrow
+set flower.CropGrow.sprites &f0 &f1 &f2
+set flower.CropGrow.CropName berry
+set flower.CropGrow.max 1000
+wait 12
+");
+            beeHive hive = Get<beeHive>("hive");
+            Assert.Equal(0, hive.Population);
+            Assert.Equal(2, GameObject.Find("Folliage").GetComponentsInChildren<BeeMove>().Length);
+            printed += Play.Then("wait 40");
+            Assert.True(Get<CropGrow>("flower").PolinationBonus > 0);
+            Assert.True(hive.honey > 0.9f);
+
+            printed += Play.Then("set TimeControl.timeOfDay.Time 0.5\nwait 25");
+            Assert.Equal(2, hive.Population); // home for the night
+            Assert.Empty(Object.FindObjectsOfType<BeeMove>());
+            printed += Play.Then("set hive.beeHive.honey 150\nclick hive\nrun 30");
+            Assert.Equal(50f, hive.honey);
+            Assert.Equal(1, Count("jar(Clone)"));
+            BeeMove guard = Object.FindObjectsOfType<BeeMove>().Single();
+            Assert.True(guard.AttackMode);
+            Assert.NotNull(GameObject.Find("arrow(Clone)")); // its bow shoots at the robot
+            printed += Play.Then("wait 2\nset Stats.Consume.Smoke 5\nset hive.beeHive.honey 150\nclick hive\nrun 3");
+            Assert.Equal(2, Count("jar(Clone)"));
+            Assert.Single(Object.FindObjectsOfType<BeeMove>());
+            Assert.DoesNotContain("Exception", printed);
+        }
+        // Job 24: the planet chosen on the select screen sets how fast the day goes; the hour, the sun and the robot's light,
+        // the shadows and the night glow follow the time, and at the day's end time turns back.
+        [Fact]
+        public void TimeOfDayRunsAtTheChosenPlanetsRateAndTheClockLightsShadowsAndGlowFollow()
+        {
+            string printed = Play.Run($@"
+seed 7
+new text
+add text TextLibrary
+set text.TextLibrary.Alphabet{Alphabet}
+new glyph
+add glyph SpriteRenderer
+prefab glyph
+new files
+add files LoadSpecific
+new planet
+add planet PlanetSelect
+new info
+add info CustomText
+set info.CustomText.spritePrefab @glyph
+new gen
+add gen GenPlanet
+set gen.GenPlanet.ct @info
+new Planet
+add Planet SpriteRenderer
+new select
+add select TestGen
+set select.TestGen.gp @gen
+set select.TestGen.ct @info
+set select.TestGen.Planet @Planet
+set select.TestGen.sprites &ww &gg &grass &rock &savanna
+set select.TestGen.number 3
+new goDown
+pos goDown 3,-3,0
+add goDown BoxCollider2D
+add goDown GeneratePlanet
+run 2
+click goDown
+new text
+add text TextLibrary
+set text.TextLibrary.Alphabet{Alphabet}
+new glyph
+add glyph SpriteRenderer
+prefab glyph
+new Body
+new Sun
+add Sun Light
+new RoboLight
+add RoboLight Light
+new TimeControl
+add TimeControl timeOfDay
+set TimeControl.timeOfDay.Directional @Sun
+set TimeControl.timeOfDay.Player @RoboLight
+set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,0.9 1,0.7,0.5
+set TimeControl.timeOfDay.Time 2
+new clock
+add clock CustomText
+set clock.CustomText.spritePrefab @glyph
+add clock timeClock
+new shadow
+pos shadow 2,0,0
+add shadow SpriteRenderer
+add shadow ShadowStrength
+new glow
+add glow SpriteRenderer
+add glow brightNight
+run 10
+");
+            Assert.Contains("[scene] block", printed);
+            float rate = 20f / int.Parse(Object.FindObjectOfType<PlanetSelect>().ChosenPlanet.day);
+            timeOfDay day = Get<timeOfDay>("TimeControl");
+            Assert.Equal(rate, day.incr);
+            Assert.Equal(new Color(0.1f, 0.1f, 0.3f), Get<Light>("Sun").color);
+            Assert.Equal(0.2f, Get<Light>("RoboLight").color.r, 3);
+            Assert.Equal("2", Get<CustomText>("clock").Text);
+            Assert.Equal(2 / 7f, Get<SpriteRenderer>("shadow").color.a, 3);
+            Assert.Equal(0.5f, Get<SpriteRenderer>("glow").color.a, 3);
+
+            printed += Play.Then("wait 10");
+            Assert.InRange((day.Time - 2) / rate, 9.5f, 10.5f);
+            Assert.Equal(day.Time / 7, Get<SpriteRenderer>("shadow").color.a, 2);
+            Assert.Equal(1 / day.Time, Get<SpriteRenderer>("glow").color.a, 2);
+
+            printed += Play.Then("set TimeControl.timeOfDay.Time 9.99\nwait 3");
+            Assert.Equal(-rate, day.incr); // the day's end: time turns back
+            Assert.InRange(day.Time, 9.9f, 10f);
+            Assert.Equal("9", Get<CustomText>("clock").Text);
+            Assert.Equal(0.8f, Get<SpriteRenderer>("shadow").color.a, 3);
+            Assert.True(Get<SpriteRenderer>("glow").color.a < 0.5f);
+            Assert.True(Get<Light>("Sun").color.r > 0.1f); // turning to the day colour
             Assert.DoesNotContain("Exception", printed);
         }
     }
