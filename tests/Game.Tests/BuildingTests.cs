@@ -15,12 +15,7 @@ new lib
 add lib ItemLibrary
 set lib.ItemLibrary.Items
 set lib.ItemLibrary.Displayables
-new tl
-add tl TextLibrary
-set tl.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
+" + Play.Letters + @"
 new msg
 add msg SpriteRenderer
 new OnlyText msg

@@ -8,14 +8,7 @@ namespace Game.Tests
     // Jobs 21 (combat), 22 (dragon), 23 (tin guard and robot dye).
     public class CombatTests
     {
-        const string Letters = @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
-";
+        const string Letters = Play.Letters;
 
         // Aimed shots (shotArrow.aim) hit colliders on layer 9 and chaos arrows layer 8, the layers set in the game's scenes.
         // The robot: "Body" takes hits (tag Player) through shotHit, whose heart shows the hit points.

@@ -6,13 +6,7 @@ namespace Game.Tests
 {
     public class SpriteTextTests
     {
-        const string Scene = @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
+        const string Scene = Play.Letters + @"
 new Text
 add Text CustomText
 set Text.CustomText.spritePrefab @Letter

@@ -8,14 +8,7 @@ namespace Game.Tests
     // Jobs 3-5: stars and planets (TestGen), star map and travel, the space-pirate run.
     public class StarsTests
     {
-        const string Text = @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
-";
+        const string Text = Play.Letters;
 
         // TestGen on a fresh game: four stars with their planets, written to stars.falData.
         const string Stars = "seed 7\nnew Load\nadd Load LoadSpecific\nadd Load dontDestroyLoad" + Text + @"

@@ -7,14 +7,7 @@ namespace Game.Tests
 {
     public class StoryTests
     {
-        const string Library = @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
-";
+        const string Library = Play.Letters;
 
         // The factory: the camera carries factoryStart; Display shows the story, TextDisplay and optionTwoButton the options.
         const string Factory = @"

@@ -66,13 +66,7 @@ add energy SpriteRenderer
 
         static string Underworld()
         {
-            return Common + @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ ""&#"" &@ &/ &, &' &\""
-new Letter
-add Letter SpriteRenderer
-prefab Letter
+            return Common + Play.Letters + @"
 new strongerText
 add strongerText CustomText
 set strongerText.CustomText.spritePrefab @Letter
