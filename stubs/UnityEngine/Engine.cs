@@ -84,7 +84,8 @@ namespace UnityEngine
 
         internal static void PrintException(Exception e)
         {
-            var frame = new System.Diagnostics.StackTrace(e, true).GetFrames()?.FirstOrDefault(f => f.GetMethod() != null);
+            var frame = new System.Diagnostics.StackTrace(e, true).GetFrames()?
+                .FirstOrDefault(f => f.GetMethod() != null && f.GetMethod().DeclaringType?.Assembly != typeof(object).Assembly);
             string where = frame == null ? "" : " (at " + frame.GetMethod().DeclaringType?.Name + "." + frame.GetMethod().Name
                 + (frame.GetFileLineNumber() > 0 ? ":" + frame.GetFileLineNumber() : "") + ")";
             Print(e.GetType().Name + ": " + e.Message + where);
