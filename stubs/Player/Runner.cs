@@ -49,7 +49,7 @@ namespace Player
             catch (Exception e) { output.WriteLine("error: " + line.Trim() + ": " + (e is TargetInvocationException ? e.InnerException : e).Message); }
         }
 
-        // Words split on spaces; double quotes keep spaces; \" is a quote; '#' outside quotes starts a comment.
+        // Words split on spaces; double quotes keep spaces; \" is a quote; '#' at the start of a word starts a comment.
         static List<string> Words(string line)
         {
             var words = new List<string>();
@@ -60,7 +60,7 @@ namespace Player
                 if (escaped) { cur.Append(ch); escaped = false; }
                 else if (ch == '\\') { escaped = true; any = true; }
                 else if (ch == '"') { quoted = !quoted; any = true; }
-                else if (ch == '#' && !quoted) break;
+                else if (ch == '#' && !quoted && !any) break;
                 else if (char.IsWhiteSpace(ch) && !quoted) { if (any) words.Add(cur.ToString()); cur.Clear(); any = false; }
                 else { cur.Append(ch); any = true; }
             }

@@ -154,6 +154,42 @@ click StarsButton
             Assert.Equal(30 - cost, Object.FindObjectOfType<LoadSpecific>().fuel, 3);
         }
 
+        // Fuel cans (10 fuel each) dropped on the rocket's tank add to its fuel and gauge once, not the total again.
+        [Fact]
+        public void FuelDroppedOnTheTankAddsTenACan()
+        {
+            string printed = Play.Run(@"
+new MouseHandle
+add MouseHandle SpriteRenderer
+new CursorMove
+add CursorMove SpriteRenderer
+new mouse
+add mouse MouseItem
+set mouse.MouseItem.hold false
+new Head
+new robot
+add robot shotHit
+new heart robot
+add robot/heart heartLevel
+new tank
+add tank BoxCollider
+add tank addFuel
+new bluewave tank
+add bluewave heartLevel
+run 1
+mouse 0,0
+set mouse.MouseItem.ItemName fuel
+set mouse.MouseItem.quantity 2
+up 0
+set mouse.MouseItem.ItemName fuel
+set mouse.MouseItem.quantity 1
+up 0
+");
+            Assert.Equal(30, Object.FindObjectOfType<addFuel>().fuel);
+            Assert.Equal(30f, GameObject.Find("bluewave").GetComponent<heartLevel>().cHealth);
+            Assert.DoesNotContain("Exception", printed);
+        }
+
         [Fact]
         public void PirateRunLoadsPlanetOnceNoPirateShipIsLeft()
         {

@@ -45,7 +45,7 @@ public class addFuel : MonoBehaviour {
 							g.fuel = fuel;
                         }
 					}
-					hl.SetHealth(fuel);
+					hl.SetHealth(mi.quantity * 10);
 					fuel = (int)hl.cHealth;
 					mi.quantity = 0;
 				}
