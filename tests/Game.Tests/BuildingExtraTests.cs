@@ -21,7 +21,6 @@ namespace Game.Tests
 new roboProp
 new robot
 add robot Consume
-set robot.Consume.Levels
 add robot shotHit
 add robot energyLevel
 new sun

@@ -10,65 +10,18 @@ namespace Game.Tests
     public class BuildingTests
     {
         // The item library, sprite text, messages, research, the held item and the inventory that UsableItem finds.
-        const string Scene = @"
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items
-set lib.ItemLibrary.Displayables
-" + Play.Letters + @"
-new msg
-add msg SpriteRenderer
-new OnlyText msg
-add OnlyText CustomText
-set OnlyText.CustomText.spritePrefab @Letter
-set OnlyText.CustomText.Text """"
-prefab msg
+        static readonly string Scene = Play.Items() + Play.Letters + Play.Messages + Play.Inventory("100,100,0") + @"
 new bubble
 new Item bubble
 add Item SpriteRenderer
 prefab bubble
-new notify
-add notify notifyMessage
-set notify.notifyMessage.prefab @msg
-set notify.notifyMessage.bubble @bubble
-set notify.notifyMessage.cmra ""@Main Camera""
+set note.notifyMessage.bubble @bubble
 new ScienceMenu
 add ScienceMenu researchStatus
 set ScienceMenu.researchStatus.researchNames Smelting Glass
 set ScienceMenu.researchStatus.status true false
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
 new Body
 pos Body 500,500,0
-new mouse
-add mouse MouseItem
-new chest
-add chest HidePanel
-new Square
-add Square ItemSlot
-add Square BoxCollider
-new c2 Square
-new sq Square
-add sq SpriteRenderer
-new num Square
-add num CustomText
-set num.CustomText.spritePrefab @Letter
-set num.CustomText.Text """"
-set Square.ItemSlot.sprt @Square/sq
-prefab Square
-new Corner
-pos Corner 100,100,0
-new pickup
-add pickup magneticItem
-add pickup SpriteRenderer
-prefab pickup
-new container
-add container InventorySquares
-set container.InventorySquares.Square @Square
-set container.InventorySquares.Corner @Corner
-set container.InventorySquares.MagneticItem @pickup
 ";
 
         const string Furnace = @"
@@ -138,8 +91,6 @@ add barrel ProductionBuilding
 add barrel UsableItem
 set barrel.UsableItem.objName barrel
 set barrel.UsableItem.notifyIng juniperberry wheat corn agaveleaf
-set barrel.UsableItem.modeIng
-set barrel.UsableItem.research
 set barrel.UsableItem.Menu @barrelMenu
 " + Hold("juniperberry", 1) + "click barrel\nrun 1");
             ProductionBuilding barrel = Get<ProductionBuilding>("barrel");
@@ -174,19 +125,13 @@ pos x 0,3,0
             for (int i = 0; i < 9; i++)
             {
                 string s = "chestMenu/s" + i;
-                menu += "new s" + i + " chestMenu\nadd " + s + " ItemSlot\nadd " + s + " BoxCollider\npos " + s + " " + (2 * i) + ",0,0\n"
-                    + "new c2 " + s + "\nnew sq " + s + "\nadd " + s + "/sq SpriteRenderer\nnew num " + s + "\nadd " + s + "/num CustomText\n"
-                    + "set " + s + "/num.CustomText.spritePrefab @Letter\nset " + s + "/num.CustomText.Text \"\"\n"
-                    + "set " + s + ".ItemSlot.sprt @" + s + "/sq\n";
+                menu += "new s" + i + " chestMenu\nadd " + s + " BoxCollider\npos " + s + " " + (2 * i) + ",0,0\n" + Play.Slot(s);
             }
             string chest = @"
 add NAME BoxCollider
 add NAME chestStore
 add NAME UsableItem
 set NAME.UsableItem.objName chest
-set NAME.UsableItem.notifyIng
-set NAME.UsableItem.modeIng
-set NAME.UsableItem.research
 set NAME.UsableItem.Menu @chestMenu
 ";
             Play.Run(Scene + menu + "prefab chestMenu\nnew ChestBox\n" + chest.Replace("NAME", "ChestBox") + @"prefab ChestBox

@@ -60,22 +60,7 @@ new DamageNum
 add DamageNum CustomText
 set DamageNum.CustomText.spritePrefab @Letter
 prefab DamageNum
-new Items
-add Items ItemLibrary
-set Items.ItemLibrary.Items[0].ItemName bone
-set Items.ItemLibrary.Items[0].InventoryImage &bone
-new Slot
-prefab Slot
-new Magnet
-add Magnet SpriteRenderer
-add Magnet magneticItem
-prefab Magnet
-new Corner
-new container
-add container InventorySquares
-set container.InventorySquares.Square @Slot
-set container.InventorySquares.Corner @Corner
-set container.InventorySquares.MagneticItem @Magnet
+" + Play.Items("bone") + Play.Inventory("-20,-20,0") + @"
 new Goblin
 set Goblin.tag enemy
 add Goblin BoxCollider
@@ -385,28 +370,9 @@ wait 5");
         [Fact]
         public void TinGuardTakesFuelAndDyesPatrolsAndShootsEnemies()
         {
-            string output = Play.Run(Letters + Pistol("enemy") + @"
-seed 9
-new Message
-add Message SpriteRenderer
-new OnlyText Message
-add OnlyText CustomText
-set OnlyText.CustomText.spritePrefab @Letter
-prefab Message
-new Notify
-add Notify notifyMessage
-set Notify.notifyMessage.prefab @Message
-set Notify.notifyMessage.cmra ""@Main Camera""
-new Items
-add Items ItemLibrary
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new Hand
-add Hand MouseItem
-set Hand.MouseItem.ItemName coal
-set Hand.MouseItem.quantity 4
+            string output = Play.Run("seed 9" + Letters + Pistol("enemy") + Play.Messages + Play.Items() + Play.Mouse + @"
+set mouse.MouseItem.ItemName coal
+set mouse.MouseItem.quantity 4
 new Body
 pos Body 30,30,0
 new TinGuard
@@ -456,7 +422,7 @@ run 5");
             Assert.Equal(-0.12f, GameObject.Find("TinGuard/Flame").transform.localPosition.y, 3);
             Assert.Equal("Fuel Accepted! ", GameObject.Find("OnlyText").GetComponent<CustomText>().Text);
 
-            output += Play.Then("set Hand.MouseItem.ItemName dyeblue\nset Hand.MouseItem.quantity 2\nclick TinGuard\nclick TinGuard\nwait 1");
+            output += Play.Then("set mouse.MouseItem.ItemName dyeblue\nset mouse.MouseItem.quantity 2\nclick TinGuard\nclick TinGuard\nwait 1");
             Assert.Equal(new Color(0, 0, 1), GameObject.Find("TinGuard/Head").GetComponent<SpriteRenderer>().color);
             Assert.Equal(new Color(0, 0, 1), GameObject.Find("Vest").GetComponent<SpriteRenderer>().color);
             Assert.Equal(Color.white, GameObject.Find("Hat").GetComponent<SpriteRenderer>().color);
@@ -486,17 +452,6 @@ add colorP BoxCollider
 add colorP ChangeColor
 set colorP.ChangeColor.color 1,0.8,0 0,0,1 1,0,0 1,1,0 0.5,0,0.5 0.8,0.8,0.8 0,1,0 0.7,0.4,0.2
 ";
-            string slot = @"
-new slotN
-new imgN slotN
-add imgN SpriteRenderer
-new c2 slotN
-new numN slotN
-add numN CustomText
-set numN.CustomText.spritePrefab @Letter
-add slotN ItemSlot
-set slotN.ItemSlot.sprt @imgN
-";
             string box = "new BX\nnew tickN BX\nadd BX CheckBox\nset BX.CheckBox.CheckObj @tickN\n";
             string scene = Letters + @"
 new load
@@ -513,37 +468,10 @@ add TimeControl timeOfDay
 set TimeControl.timeOfDay.Directional @Sun
 set TimeControl.timeOfDay.dayColors 1,1,1 0.2,0.2,0.4 0.8,0.8,0.8
 set TimeControl.timeOfDay.incr 0
-new Items
-add Items ItemLibrary
-new Square
-prefab Square
-new Corner
-new container
-add container InventorySquares
-set container.InventorySquares.Square @Square
-set container.InventorySquares.Corner @Corner
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new Hand
-add Hand MouseItem
+" + Play.Items() + Play.Inventory("-20,-20,0") + Play.Stats + @"
 new Head
-new Stats
-add Stats Consume
-new alc Stats
-add alc heartLevel
-set Stats.Consume.alc @alc
-new health Stats
-add health shotHit
-set health.shotHit.heart @alc
-new energy Stats
-add energy energyLevel
-add energy SpriteRenderer
-new chest
-add chest HidePanel
 " + string.Concat(new[] { "axe", "pick", "fish", "wheel", "weapon" }.Select((b, i) => box.Replace("BX", b + "Box").Replace("N", i.ToString())))
-  + slot.Replace("N", "1") + slot.Replace("N", "2") + slot.Replace("N", "3") + @"
+  + string.Concat(new[] { "slot1", "slot2", "slot3" }.Select(n => "new " + n + "\n" + Play.Slot(n))) + @"
 new equip
 add equip equipInfo
 set equip.equipInfo.axe @axeBox
@@ -563,15 +491,15 @@ add save SaveLoad
 run 1
 ";
             string output = Play.Run(scene + @"
-set Hand.MouseItem.ItemName dyeblue
-set Hand.MouseItem.quantity 1
+set mouse.MouseItem.ItemName dyeblue
+set mouse.MouseItem.quantity 1
 click colorBody
-set Hand.MouseItem.ItemName dyered
-set Hand.MouseItem.quantity 1
+set mouse.MouseItem.ItemName dyered
+set mouse.MouseItem.quantity 1
 click colorArm");
             Assert.Equal(new Color(0, 0, 1), GameObject.Find("lid").GetComponent<SpriteRenderer>().color);
             Assert.Equal(new Color(1, 0, 0), GameObject.Find("r_fore_arm").GetComponent<SpriteRenderer>().color);
-            Assert.Equal(0, GameObject.Find("Hand").GetComponent<MouseItem>().quantity);
+            Assert.Equal(0, GameObject.Find("mouse").GetComponent<MouseItem>().quantity);
 
             output += Play.Then("call save.SaveLoad.SavePlayerInfo\ncall save.SaveLoad.SwapScenes Planet false\nrun 1\n" + scene);
             Assert.Equal(Color.white, GameObject.Find("lid").GetComponent<SpriteRenderer>().color);

@@ -9,21 +9,9 @@ namespace Game.Tests
     {
         // A morning (time 4.5 of a 20 long day, rising), a ripe wheat crop in "Buildings" 3 units from the hut,
         // FairyControl, the hut with its Fairy prefab and its menu: a wheat button, a none button and the close button.
-        const string Scene = @"
-seed 7
+        static readonly string Scene = "seed 7\n" + Play.Items("wheat") + Play.Mouse + @"
 new Camera
 add Camera Camera
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items[0].ItemName wheat
-set lib.ItemLibrary.Items[0].DisplayName wheat
-set lib.ItemLibrary.Items[0].InventoryImage &wheat
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
 new container
 new CodeSource
 add CodeSource CodeSource

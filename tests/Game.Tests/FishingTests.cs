@@ -9,58 +9,9 @@ namespace Game.Tests
     // activeBobbing, expandAndFade) from a robot beside a freshwater tile, the rod allowed, three apples as bait.
     public class FishingTests
     {
-        static string Slot(string path)
-        {
-            return $"add {path} ItemSlot\nnew img {path}\nadd {path}/img SpriteRenderer\nset {path}.ItemSlot.sprt @{path}/img\nnew c2 {path}\n"
-                + $"new num {path}\nadd {path}/num CustomText\nset {path}/num.CustomText.Text \" \"\nset {path}/num.CustomText.spritePrefab @glyph\n";
-        }
-
         static string Scene()
         {
-            var s = new StringBuilder(@"
-seed 3
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet" + string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i)) + @"
-new glyph
-add glyph SpriteRenderer
-prefab glyph
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items[0].ItemName apple
-set lib.ItemLibrary.Items[0].InventoryImage &apple
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
-new chest
-add chest HidePanel
-new sq
-" + Slot("sq") + @"prefab sq
-new mag
-add mag magneticItem
-add mag SpriteRenderer
-prefab mag
-new corner
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-set container.InventorySquares.MagneticItem @mag
-new msg
-add msg SpriteRenderer
-new OnlyText msg
-add msg/OnlyText CustomText
-set msg/OnlyText.CustomText.Text "" ""
-set msg/OnlyText.CustomText.spritePrefab @glyph
-prefab msg
-new note
-add note notifyMessage
-set note.notifyMessage.prefab @msg
-set note.notifyMessage.cmra ""@Main Camera""
+            var s = new StringBuilder("seed 3" + Play.Letters + Play.Items("apple") + Play.Inventory("-20,-20,0") + Play.Messages + @"
 new SoundFX
 add SoundFX AudioSource
 new Head
@@ -82,9 +33,9 @@ new tick equip/fishBox
 set equip/fishBox.CheckBox.CheckObj @equip/fishBox/tick
 set equip.equipInfo.fish @equip/fishBox
 new EquipWeapon
-" + Slot("EquipWeapon") + @"new poleUpgrade
+" + Play.Slot("EquipWeapon") + @"new poleUpgrade
 new bait poleUpgrade
-" + Slot("poleUpgrade/bait") + @"set poleUpgrade/bait.ItemSlot.Name apple
+" + Play.Slot("poleUpgrade/bait") + @"set poleUpgrade/bait.ItemSlot.Name apple
 set poleUpgrade/bait.ItemSlot.quantity 3
 new trout
 add trout fishInfo

@@ -10,68 +10,12 @@ namespace Game.Tests
     {
         // Text, the item library (stone, wood, apple), the inventory (24 squares from 100,-10; slots 0-3 named s0-s3 once
         // running), the pickup prefab, the robot's Body at 50,0 and its stats, and a bush at 40,0 that drops 2 stone and 3 wood.
-        const string Scene = @"
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ &g &@ &/ &, &' &q
-new glyph
-add glyph SpriteRenderer
-prefab glyph
+        static readonly string Scene = Play.Letters + Play.Info + Play.Items("stone", "wood", "apple") + Play.Inventory("100,-10,0") + @"
+set mouse.MouseItem.hold false
 new Camera
 add Camera Camera
 new SoundFX
 add SoundFX AudioSource
-new ifBackground
-add ifBackground SpriteRenderer
-new InfoText
-add InfoText CustomText
-set InfoText.CustomText.Text """"
-set InfoText.CustomText.spritePrefab @glyph
-add InfoText InfoText
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items[0].ItemName stone
-set lib.ItemLibrary.Items[0].DisplayName stone
-set lib.ItemLibrary.Items[0].InventoryImage &stone
-set lib.ItemLibrary.Items[1].ItemName wood
-set lib.ItemLibrary.Items[1].DisplayName wood
-set lib.ItemLibrary.Items[1].InventoryImage &wood
-set lib.ItemLibrary.Items[2].ItemName apple
-set lib.ItemLibrary.Items[2].DisplayName apple
-set lib.ItemLibrary.Items[2].InventoryImage &apple
-new chest
-add chest HidePanel
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
-set mouse.MouseItem.hold false
-new sq
-add sq ItemSlot
-add sq BoxCollider2D
-new img sq
-add sq/img SpriteRenderer
-set sq.ItemSlot.sprt @sq/img
-new c2 sq
-new num sq
-add sq/num CustomText
-set sq/num.CustomText.Text """"
-set sq/num.CustomText.spritePrefab @glyph
-prefab sq
-new pickup
-add pickup SpriteRenderer
-add pickup magneticItem
-prefab pickup
-new corner
-pos corner 100,-10,0
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-set container.InventorySquares.MagneticItem @pickup
 new Body
 new Wheel Body
 new Head Body
@@ -115,6 +59,13 @@ set ""container/sq(Clone).name"" s3
         static ItemSlot Slot(int i) { return GameObject.Find("s" + i).GetComponent<ItemSlot>(); }
         static magneticItem[] Pickups() { return Object.FindObjectsOfType<magneticItem>(); }
 
+        // A unit beside the Body dies and drops a pickup of one ITEM worth 30 xp.
+        static string Pickup(string item)
+        {
+            return "new unit\npos unit 49,0,0\nadd unit UnitHealth\nset unit.UnitHealth.DropItems[0].ItemName " + item
+                + "\nset unit.UnitHealth.DropItems[0].Experience 30\nrun 1\ncall unit.UnitHealth.DealDamage 100\n";
+        }
+
         [Fact]
         public void HarvestDropsPickupsThatFlyIntoTheInventoryOnceTheBodyIsNear()
         {
@@ -133,15 +84,11 @@ set ""container/sq(Clone).name"" s3
         [Fact]
         public void APickupGivesItsXpAndWaitsAtTheBodyWhileTheInventoryIsFull()
         {
-            Play.Run(Scene);
-            Object.Instantiate(Inventory().GetMagneticItem("stone", 1, 30), new Vector3(49, 0, 0), Quaternion.identity);
-            Play.Then("wait 1");
+            Play.Run(Scene + Pickup("stone") + "wait 1");
             Assert.Equal(1, Inventory().TotalCount("stone"));
             Assert.Equal(30, Object.FindObjectOfType<Consume>().xp);
 
-            for (int i = 0; i < 24; i++) Inventory().SetItem("wood", 1, i);
-            Object.Instantiate(Inventory().GetMagneticItem("apple", 1, 30), new Vector3(49, 0, 0), Quaternion.identity);
-            Play.Then("wait 1");
+            Play.Then(string.Concat(Enumerable.Range(0, 24).Select(i => $"call container.InventorySquares.SetItem wood 1 {i}\n")) + Pickup("apple") + "wait 1");
             Assert.Single(Pickups());
             Assert.Equal(30, Object.FindObjectOfType<Consume>().xp);
             Assert.Equal(0, Inventory().TotalCount("apple"));
@@ -182,8 +129,7 @@ add lvlHealth LvlButton
 set lvlHealth.LvlButton.LvlName health
 new lvl lvlHealth
 add lvlHealth/lvl CustomText
-set lvlHealth/lvl.CustomText.Text """"
-set lvlHealth/lvl.CustomText.spritePrefab @glyph
+set lvlHealth/lvl.CustomText.spritePrefab @Letter
 run 2
 click lvlHealth");
             Consume consume = Object.FindObjectOfType<Consume>();

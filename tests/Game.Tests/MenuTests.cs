@@ -9,13 +9,7 @@ namespace Game.Tests
     public class MenuTests
     {
         // Sprite text for the CustomTexts, and the "Camera" the menus look for.
-        const string Text = @"
-new Library
-add Library TextLibrary
-set Library.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9
-new Letter
-add Letter SpriteRenderer
-prefab Letter
+        const string Text = Play.Letters + @"
 new Camera
 add Camera Camera
 pos Camera 0,0,-10
@@ -201,8 +195,6 @@ run 2
 new FpsText
 add FpsText CustomText
 set FpsText.CustomText.spritePrefab @Letter
-set FpsText.CustomText.DrawSpeed 0
-set FpsText.CustomText.Text """"
 new Fps
 pos Fps -4,-3,-20
 add Fps BoxCollider2D
@@ -211,8 +203,6 @@ set Fps.FrameRate.ct @FpsText
 new SyncText
 add SyncText CustomText
 set SyncText.CustomText.spritePrefab @Letter
-set SyncText.CustomText.DrawSpeed 0
-set SyncText.CustomText.Text """"
 new Sync
 pos Sync 4,-3,-20
 add Sync BoxCollider2D
@@ -252,8 +242,6 @@ new HelpWindow
 new HelpText HelpWindow
 add HelpText CustomText
 set HelpText.CustomText.spritePrefab @Letter
-set HelpText.CustomText.DrawSpeed 0
-set HelpText.CustomText.Text """"
 new Picture HelpWindow
 add Picture SpriteRenderer
 new Page HelpWindow
@@ -286,26 +274,8 @@ click HelpWindow(Clone)/Page
         [Fact]
         public void NotifyMessageShowsABubbleAtTheMouseAndDisplayInfoShowsItsTextThatFades()
         {
-            Play.Run(Text + @"
-new Message
-add Message SpriteRenderer
-new OnlyText Message
-add OnlyText CustomText
-set OnlyText.CustomText.spritePrefab @Letter
-set OnlyText.CustomText.DrawSpeed 0
-set OnlyText.CustomText.Text """"
-prefab Message
-new Notify
-add Notify notifyMessage
-set Notify.notifyMessage.prefab @Message
-new ifBackground
-add ifBackground SpriteRenderer
-new InfoText
-add InfoText CustomText
-set InfoText.CustomText.spritePrefab @Letter
-set InfoText.CustomText.DrawSpeed 0
-set InfoText.CustomText.Text """"
-add InfoText InfoText
+            Play.Run(Text + Play.Messages + Play.Info + @"
+set note.notifyMessage.cmra null
 new Anvil
 pos Anvil 3,-2,-20
 add Anvil BoxCollider2D
@@ -313,12 +283,12 @@ add Anvil DisplayInfo
 set Anvil.DisplayInfo.text ""an anvil""
 run 1
 mouse 2,1
-call Notify.notifyMessage.CreateMessage ""no fuel""
+call note.notifyMessage.CreateMessage ""no fuel""
 mouse 3,-2
 run 1
 ");
-            Assert.Equal(new Vector3(2, 1, -30), Pos("Message(Clone)"));
-            Transform text = GameObject.Find("Message(Clone)").transform.Find("OnlyText");
+            Assert.Equal(new Vector3(2, 1, -30), Pos("msg(Clone)"));
+            Transform text = GameObject.Find("msg(Clone)").transform.Find("OnlyText");
             Assert.Equal("nofuel", string.Concat(text.GetComponentsInChildren<SpriteRenderer>().Select(r => r.sprite.name)));
             Assert.Equal("an anvil", GameObject.Find("InfoText").GetComponent<CustomText>().Text);
             Assert.Equal(7, GameObject.Find("InfoText").transform.childCount);

@@ -8,27 +8,11 @@ namespace Game.Tests
     // Job 13: research (researchStatus on "ScienceMenu", ScienceMenuResearch nodes, TechProgress fed through Research, SaveLoad's science file).
     public class ResearchTests
     {
-        // Text, messages, the inventory (24 squares, holding the mouse item), the robot's Consume, CodeSource and
+        // Text, messages, the inventory (24 squares, holding the mouse item), the robot's stats, CodeSource and
         // researchStatus with Fire done, Smelting and Rocketry not.
-        const string Scene = @"
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet &a &b &c &d &e &f &g &h &i &j &k &l &m &n &o &p &q &r &s &t &u &v &w &x &y &z &. &0 &1 &2 &3 &4 &5 &6 &7 &8 &9 &! &? &: &$ &g &@ &/ &, &' &q
-new glyph
-add glyph SpriteRenderer
-prefab glyph
+        static readonly string Scene = Play.Letters + Play.Items() + Play.Messages + Play.Inventory("100,-10,0") + Play.Stats + @"
 new Camera
 add Camera Camera
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items
-new msg
-add msg SpriteRenderer
-new OnlyText msg
-add msg/OnlyText CustomText
-set msg/OnlyText.CustomText.Text """"
-set msg/OnlyText.CustomText.spritePrefab @glyph
-prefab msg
 new bubble
 new Item bubble
 add bubble/Item SpriteRenderer
@@ -37,49 +21,8 @@ add bubble/circle SpriteRenderer
 add bubble/circle CircleProgress
 set bubble/circle.CircleProgress.Progress &p0 &p1 &p2 &p3
 prefab bubble
-new note
-add note notifyMessage
-set note.notifyMessage.prefab @msg
 set note.notifyMessage.bubble @bubble
-new chest
-add chest HidePanel
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
 set mouse.MouseItem.hold false
-new sq
-add sq ItemSlot
-new img sq
-add sq/img SpriteRenderer
-set sq.ItemSlot.sprt @sq/img
-new c2 sq
-new num sq
-add sq/num CustomText
-set sq/num.CustomText.Text """"
-set sq/num.CustomText.spritePrefab @glyph
-prefab sq
-new corner
-pos corner 100,-10,0
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-new robot
-add robot Consume
-new alc robot
-add robot/alc heartLevel
-new shot robot
-add robot/shot shotHit
-new heart robot/shot
-add robot/shot/heart heartLevel
-new energy robot
-add robot/energy energyLevel
-add robot/energy SpriteRenderer
-set robot.Consume.alc @robot/alc
 new Head
 new CodeSource
 add CodeSource CodeSource
@@ -109,7 +52,7 @@ set node.ScienceMenuResearch.Experience 10
 set node.ScienceMenuResearch.requiredTech Fire
 run 2
 set ""container/sq(Clone).ItemSlot.Name"" stone
-set robot.Consume.xp 50
+set Stats.Consume.xp 50
 ";
 
         static researchStatus Status() { return GameObject.Find("ScienceMenu").GetComponent<researchStatus>(); }
@@ -160,8 +103,7 @@ set tech.TechProgress.values 5
 set tech.TechProgress.requiredTech Fire
 new OnlyText tech
 add tech/OnlyText CustomText
-set tech/OnlyText.CustomText.Text """"
-set tech/OnlyText.CustomText.spritePrefab @glyph
+set tech/OnlyText.CustomText.spritePrefab @Letter
 new check tech
 new tick tech/check
 add tech/check CheckBox

@@ -32,7 +32,6 @@ add msg SpriteRenderer
 new OnlyText msg
 add OnlyText CustomText
 set OnlyText.CustomText.spritePrefab @Letter
-set OnlyText.CustomText.Text """"
 prefab msg
 new bubble
 prefab bubble
@@ -62,7 +61,6 @@ new container
 add container InventorySquares
 new robot
 add robot Consume
-set robot.Consume.Levels
 add robot shotHit
 add robot energyLevel
 new ScienceMenu

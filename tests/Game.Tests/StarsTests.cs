@@ -15,7 +15,6 @@ namespace Game.Tests
 new Info
 add Info CustomText
 set Info.CustomText.spritePrefab @Letter
-set Info.CustomText.Text """"
 new planet
 add planet PlanetSelect
 new Gen
@@ -56,7 +55,7 @@ run 2
             Assert.Equal(codes[System.Array.IndexOf(types, third.type)], ps.planetType);
 
             Play.Then("new SL\nadd SL SaveLoad\nrun 1\ncall SL.SaveLoad.UpdatePlayerLocation");
-            var stars = new SaveLoad().LoadStars();
+            var stars = GameObject.Find("SL").GetComponent<SaveLoad>().LoadStars();
             Assert.Equal(ps.stars.Select(s => s.starName + ":" + string.Join(",", s.planets.Select(p => p.name + "/" + p.type))),
                 stars.Select(s => s.starName + ":" + string.Join(",", s.planets.Select(p => p.name + "/" + p.type))));
             Assert.Equal(third.name, Ps().ChosenPlanet.name);
@@ -64,17 +63,7 @@ run 2
 
         const string Map = @"
 set Load.LoadSpecific.fuel 10
-new Bubble
-add Bubble SpriteRenderer
-new OnlyText Bubble
-add OnlyText CustomText
-set OnlyText.CustomText.spritePrefab @Letter
-set OnlyText.CustomText.Text """"
-prefab Bubble
-new Notify
-add Notify notifyMessage
-set Notify.notifyMessage.prefab @Bubble
-set Notify.notifyMessage.cmra ""@Main Camera""
+" + Play.Messages + @"
 new scrollmask
 add scrollmask SpriteMask
 new InfoMenu
@@ -125,7 +114,7 @@ click StarsButton
 
         static string[] Messages()
         {
-            return Object.FindObjectsOfType<CustomText>().Where(t => t.transform.parent != null && t.transform.parent.name == "Bubble(Clone)")
+            return Object.FindObjectsOfType<CustomText>().Where(t => t.transform.parent != null && t.transform.parent.name == "msg(Clone)")
                 .Select(t => t.Text).ToArray();
         }
 
@@ -158,13 +147,7 @@ click StarsButton
         [Fact]
         public void FuelDroppedOnTheTankAddsTenACan()
         {
-            string printed = Play.Run(@"
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
+            string printed = Play.Run(Play.Mouse + @"
 set mouse.MouseItem.hold false
 new Head
 new robot

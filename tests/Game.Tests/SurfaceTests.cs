@@ -7,25 +7,16 @@ namespace Game.Tests
     // Jobs 9, 10, 16, 17 and 24: moving and harvesting on the map, side view and rocket repair, crops, bees, day and night.
     public class SurfaceTests
     {
-        static readonly string Alphabet = string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i));
-
         // The planet surface's common objects: sprite text, item library, inventory, held item, messages, stats,
         // the robot (wheel, body, arms with their tools), the equipment boxes and the two weapon slots.
         static string Surface()
         {
-            string items = string.Concat(new[] { "wood", "stone", "berry", "sword", "bow", "iron", "coconut" }.Select((n, i) =>
-                $"set lib.ItemLibrary.Items[{i}].ItemName {n}\nset lib.ItemLibrary.Items[{i}].DisplayName {n}\nset lib.ItemLibrary.Items[{i}].InventoryImage &{n}\n"));
-            string s = $@"
-seed 3
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet{Alphabet}
-new glyph
-add glyph SpriteRenderer
-prefab glyph
-new lib
-add lib ItemLibrary
-{items}new SoundFX
+            string s = "seed 3" + Play.Letters + Play.Items("wood", "stone", "berry", "sword", "bow", "iron", "coconut")
+                + Play.Inventory("-20,-20,0") + Play.Messages + Play.Stats + @"
+set mouse.MouseItem.hold false
+pos Stats 0,65,0
+set energy.energyLevel.lossRate 0
+new SoundFX
 add SoundFX AudioSource
 new Camera
 add Camera Camera
@@ -33,68 +24,9 @@ pos Camera 0,60,-10
 new Buildings
 new Folliage
 new Misc
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
-set mouse.MouseItem.hold false
 new CodeSource
 add CodeSource CodeSource
-new chest
-add chest HidePanel
-new sq
-add sq ItemSlot
-add sq BoxCollider2D
-new img sq
-add sq/img SpriteRenderer
-set sq.ItemSlot.sprt @sq/img
-new c2 sq
-new num sq
-add sq/num CustomText
-set sq/num.CustomText.spritePrefab @glyph
-prefab sq
-new mag
-add mag magneticItem
-add mag SpriteRenderer
-prefab mag
-new corner
-pos corner -20,-20,0
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-set container.InventorySquares.MagneticItem @mag
-new msg
-add msg SpriteRenderer
-new OnlyText msg
-add msg/OnlyText CustomText
-set msg/OnlyText.CustomText.spritePrefab @glyph
-prefab msg
-new note
-add note notifyMessage
-set note.notifyMessage.prefab @msg
-new ifBackground
-add ifBackground SpriteRenderer
-new InfoText
-add InfoText CustomText
-set InfoText.CustomText.spritePrefab @glyph
-add InfoText InfoText
-new Stats
-pos Stats 0,65,0
-add Stats Consume
-new heart Stats
-add Stats/heart heartLevel
-new health Stats
-add Stats/health shotHit
-set Stats/health.shotHit.heart @Stats/heart
-new energy Stats
-add Stats/energy energyLevel
-add Stats/energy SpriteRenderer
-set Stats/energy.energyLevel.lossRate 0
-set Stats.Consume.alc @Stats/heart
+" + Play.Info + @"
 new Robot
 new Wheel Robot
 pos Wheel 0,-0.8,0
@@ -142,10 +74,7 @@ set roboProp.RotateAround.Fishing{(side == "R" ? "" : "2")} @{farm}/Fishing{(sid
             foreach (string box in new[] { "axeBox", "pickBox", "whCheck", "wpCheck" })
                 s += $"new {box}\nadd {box} CheckBox\nnew tick {box}\nset {box}.CheckBox.CheckObj @{box}/tick\n";
             s += "set equip.equipInfo.axe @axeBox\nset equip.equipInfo.pick @pickBox\n";
-            foreach (string slot in new[] { "EquipWeapon", "SecondWeapon" })
-                s += $"new {slot}\nadd {slot} ItemSlot\nnew img {slot}\nadd {slot}/img SpriteRenderer\nset {slot}.ItemSlot.sprt @{slot}/img\n"
-                    + $"new c2 {slot}\nnew num {slot}\nadd {slot}/num CustomText\nset {slot}/num.CustomText.spritePrefab @glyph\n";
-            return s;
+            return s + "new EquipWeapon\n" + Play.Slot("EquipWeapon") + "new SecondWeapon\n" + Play.Slot("SecondWeapon");
         }
 
         static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
@@ -451,21 +380,14 @@ wait 12
         [Fact]
         public void TimeOfDayRunsAtTheChosenPlanetsRateAndTheClockLightsShadowsAndGlowFollow()
         {
-            string printed = Play.Run($@"
-seed 7
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet{Alphabet}
-new glyph
-add glyph SpriteRenderer
-prefab glyph
+            string printed = Play.Run("seed 7" + Play.Letters + @"
 new files
 add files LoadSpecific
 new planet
 add planet PlanetSelect
 new info
 add info CustomText
-set info.CustomText.spritePrefab @glyph
+set info.CustomText.spritePrefab @Letter
 new gen
 add gen GenPlanet
 set gen.GenPlanet.ct @info
@@ -484,12 +406,7 @@ add goDown BoxCollider2D
 add goDown GeneratePlanet
 run 2
 click goDown
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet{Alphabet}
-new glyph
-add glyph SpriteRenderer
-prefab glyph
+" + Play.Letters + @"
 new Body
 new Sun
 add Sun Light
@@ -503,7 +420,7 @@ set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,0.9 1,0.7,0.5
 set TimeControl.timeOfDay.Time 2
 new clock
 add clock CustomText
-set clock.CustomText.spritePrefab @glyph
+set clock.CustomText.spritePrefab @Letter
 add clock timeClock
 new shadow
 pos shadow 2,0,0

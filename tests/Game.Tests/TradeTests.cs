@@ -11,64 +11,13 @@ namespace Game.Tests
         // The trade menu with its merchant (seeded), the inventory (24 squares), the tower and its package, the messages.
         static string Scene()
         {
-            StringBuilder s = new StringBuilder(@"
-seed 5
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet" + string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i)) + @"
-new glyph
-add glyph SpriteRenderer
-prefab glyph
-new lib
-add lib ItemLibrary
-new icon
-add icon SpriteRenderer
-set icon.SpriteRenderer.sprite &icon
+            // The seed makes a parts merchant: it lists fuel and the ship parts, which the library holds with the coins.
+            StringBuilder s = new StringBuilder("seed 5" + Play.Letters + Play.Items("fuel", "engine", "shipcockpit", "shipbody", "radio",
+                "computer", "glass", "copperwire", "steelplate", "goldcoin", "silvercoin", "coppercoin")
+                + Play.Inventory("-20,-20,0") + Play.Messages + @"
 new Body
 pos Body 100,100,0
 new Buildings
-new MouseHandle
-add MouseHandle SpriteRenderer
-new CursorMove
-add CursorMove SpriteRenderer
-new mouse
-add mouse MouseItem
-new chest
-add chest HidePanel
-new sq
-add sq ItemSlot
-new img sq
-add sq/img SpriteRenderer
-set sq.ItemSlot.sprt @sq/img
-new c2 sq
-new num sq
-add sq/num CustomText
-set sq/num.CustomText.Text "" ""
-set sq/num.CustomText.spritePrefab @glyph
-prefab sq
-new mag
-add mag magneticItem
-add mag SpriteRenderer
-prefab mag
-new corner
-pos corner -20,-20,0
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-set container.InventorySquares.MagneticItem @mag
-new msg
-add msg SpriteRenderer
-new OnlyText msg
-add msg/OnlyText CustomText
-set msg/OnlyText.CustomText.Text "" ""
-set msg/OnlyText.CustomText.spritePrefab @glyph
-prefab msg
-new note
-add note notifyMessage
-set note.notifyMessage.prefab @msg
-set note.notifyMessage.cmra ""@Main Camera""
 new dock
 add dock tradeShipDock
 new light
@@ -89,7 +38,7 @@ set trade.tradeMenu.package @package
                 string r = rows[i];
                 s.Append($"new {r} trade\nadd {r} SaleItem\nnew image {r}\nadd {r}/image SpriteRenderer\n");
                 foreach (string t in new[] { "gold", "silver", "copper", "qty" })
-                    s.Append($"new {t} {r}\nadd {r}/{t} CustomText\nset {r}/{t}.CustomText.Text \" \"\nset {r}/{t}.CustomText.spritePrefab @glyph\n");
+                    s.Append($"new {t} {r}\nadd {r}/{t} CustomText\nset {r}/{t}.CustomText.spritePrefab @Letter\n");
                 s.Append($"new button {r}\nnew sprite {r}/button\nadd {r}/button/sprite SpriteRenderer\nadd {r}/button/sprite BoxCollider2D\n"
                     + $"add {r}/button/sprite colorOnMouseOver\nset trade.tradeMenu.{r} @{r}\npos {r} {(i < 4 ? -4 : 4)},{4 - 2 * (i % 4)},0\n");
             }
@@ -100,20 +49,9 @@ pos trade/pages/nextSell 4,-5,0
 add trade/pages/nextSell BoxCollider2D
 add trade/pages/nextSell changeTradePage
 set trade/pages/nextSell.changeTradePage.buybutton false
+run 2
 ");
             return s.ToString();
-        }
-
-        // Plays the scene with every traded item and coin in the item library (the player cannot fill GameItem[]), then runs it.
-        static void Open()
-        {
-            Play.Run(Scene());
-            Sprite icon = GameObject.Find("icon").GetComponent<SpriteRenderer>().sprite;
-            ItemLibrary lib = Object.FindObjectOfType<ItemLibrary>();
-            lib.Items = Object.FindObjectOfType<tradeMenu>().listedDetails.Select(d => d.ItemName)
-                .Concat(new[] { "goldcoin", "silvercoin", "coppercoin" }).Distinct()
-                .Select(n => new GameItem { ItemName = n, DisplayName = n, InventoryImage = icon }).ToArray();
-            Play.Then("run 2");
         }
 
         static SaleItem Row(string name) { return GameObject.Find(name).GetComponent<SaleItem>(); }
@@ -129,7 +67,7 @@ set trade/pages/nextSell.changeTradePage.buybutton false
         [Fact]
         public void BuyingPaysAndDropsThePackageSellingTakesTheItemAndPaysCoinsPagingShowsTheNextRows()
         {
-            Open();
+            Play.Run(Scene());
             SaleItem b1 = Row("b1"), s1 = Row("s1");
             Assert.True(b1.buy);
             Assert.False(s1.buy);
@@ -161,7 +99,7 @@ set trade/pages/nextSell.changeTradePage.buybutton false
         [Fact]
         public void WithoutCoinsOrTheItemNothingChangesHandsAndTheCodesMessageShows()
         {
-            Open();
+            Play.Run(Scene());
             int stock = Row("b1").maxQ;
             Play.Then("click b1/button/sprite\nclick s1/button/sprite");
             Assert.Empty(GameObject.Find("Buildings").GetComponentsInChildren<clickHarvest>());

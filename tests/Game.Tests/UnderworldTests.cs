@@ -46,18 +46,7 @@ new container
 add container InventorySquares
 set container.InventorySquares.Square @Square
 set container.InventorySquares.Corner @Corner
-new Stats
-add Stats Consume
-new alc Stats
-add alc heartLevel
-set Stats.Consume.alc @alc
-new health Stats
-add health shotHit
-set health.shotHit.heart @alc
-new energy Stats
-add energy energyLevel
-add energy SpriteRenderer
-";
+" + Play.Stats;
 
         const string Surface = Common + "new Cave\nadd Cave BoxCollider\nadd Cave UnderworldMenu\npos Cave 0,-4,-1\nnew save\nadd save SaveLoad\n";
 

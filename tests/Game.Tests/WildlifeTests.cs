@@ -8,46 +8,9 @@ namespace Game.Tests
     // ground sit at z = 0.36385 y, the depth the movers (CpuMovement) give a step in y.
     public class WildlifeTests
     {
-        static readonly string Scene = @"
-seed 5
-new text
-add text TextLibrary
-set text.TextLibrary.Alphabet" + string.Concat(Enumerable.Range(0, 47).Select(i => " &g" + i)) + @"
-new glyph
-add glyph SpriteRenderer
-prefab glyph
-new lib
-add lib ItemLibrary
-set lib.ItemLibrary.Items[0].ItemName batwing
-set lib.ItemLibrary.Items[0].InventoryImage &batwing
-new mouse
-add mouse MouseItem
+        static readonly string Scene = "seed 5" + Play.Letters + Play.Items("batwing") + Play.Inventory("-20,-20,0") + @"
 new CodeSource
 add CodeSource CodeSource
-new chest
-add chest HidePanel
-new sq
-add sq ItemSlot
-new img sq
-add sq/img SpriteRenderer
-set sq.ItemSlot.sprt @sq/img
-new c2 sq
-new num sq
-add sq/num CustomText
-set sq/num.CustomText.Text "" ""
-set sq/num.CustomText.spritePrefab @glyph
-prefab sq
-new mag
-add mag magneticItem
-add mag SpriteRenderer
-prefab mag
-new corner
-new container
-add container InventorySquares
-add container AudioSource
-set container.InventorySquares.Square @sq
-set container.InventorySquares.Corner @corner
-set container.InventorySquares.MagneticItem @mag
 new SoundFX
 add SoundFX AudioSource
 new Head

@@ -37,7 +37,6 @@ new container
 add container InventorySquares
 new robot
 add robot Consume
-set robot.Consume.Levels
 add robot shotHit
 add robot energyLevel
 new ScienceMenu
