@@ -127,7 +127,7 @@ namespace UnityEngine
                 Engine.Bounds(c, out min, out max);
                 min.z = -1; max.z = 1;
                 float t;
-                if (Engine.RayBox(new Vector3(origin.x, origin.y, 0), new Vector3(d.x, d.y, 0), min, max, out t) && t <= distance && t < bestT)
+                if (Engine.RayBox(new Vector3(origin.x, origin.y, 0), new Vector3(d.x, d.y, 0), min, max, out t, true) && t <= distance && t < bestT)
                 {
                     best = c;
                     bestT = t;
