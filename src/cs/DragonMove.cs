@@ -48,7 +48,7 @@ public class DragonMove : MonoBehaviour {
     {
         if(status == "Move")
         {
-            transform.position -= (md.moveVector) * (Speed * md.moveFactor) * Time.deltaTime;
+            transform.position += (md.moveVector) * (Speed * md.moveFactor) * Time.deltaTime;
         }
         else if(status == "Spawn")
         {

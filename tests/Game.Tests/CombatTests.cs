@@ -259,6 +259,8 @@ run 8");
             Assert.True(Hp() < 1000); // fireballs hit the robot
             output += Play.Then("wait 8");
             Assert.NotEqual(new Vector3(0, 4, 0), dragon.Target); // a new wander target every 4 s
+            output += Play.Then("pos Dragon(Clone) 0,24,0\nwait 12");
+            Assert.True(dragon.transform.position.y < 23.5f); // past 16 from its leash it flies back
             Assert.DoesNotContain("Exception", output);
         }
 
@@ -437,6 +439,8 @@ run 5");
             output += Play.Then("set TinGuard.MoveTinGuard.Fuel 0\nwait 6");
             Assert.Equal("NoFuel", guard.status);
             Assert.Equal(0, GameObject.Find("TinGuard/Flame").transform.localPosition.y, 3);
+            output += Play.Then("pos TinGuard 2,21,0\nset TinGuard.MoveTinGuard.Fuel 10\nset TinGuard.MoveTinGuard.status Move\nwait 12");
+            Assert.True(guard.transform.position.y < 20.5f); // past its leash it walks back to its patrol point
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -41,6 +41,11 @@ add Arrow Animator
 add Arrow BoxCollider2D
 add Arrow forward
 pos Arrow 3,3,0
+new Wave
+prefab Wave
+new Shore
+add Shore waveScript
+set Shore.waveScript.wave @Wave
 run 2");
             Assert.InRange(Object.FindObjectsOfType<Smoke>().Length, 4, 7);
             Assert.Equal(2, Object.FindObjectsOfType<DestructionPop>().Length);
@@ -55,6 +60,8 @@ run 2");
             Assert.Empty(Object.FindObjectsOfType<DestructionPop>());
             float y = GameObject.Find("Leaf").transform.position.y;
             Assert.InRange(y, -2.5f, -1.5f); // it stops on the floor's top (-2.5), less 0.55 and its random offset
+            output += Play.Then("wait 1");
+            Assert.NotNull(GameObject.Find("Wave(Clone)")); // a wave every 2.1 s from the start
             Assert.DoesNotContain("Exception", output);
         }
     }

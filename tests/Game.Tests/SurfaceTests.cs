@@ -183,7 +183,7 @@ click tree
 new junk
 add junk JunkyardDefault
 set junk.JunkyardDefault.items iron wood
-set junk.JunkyardDefault.amount 2 1
+set junk.JunkyardDefault.amount 2 2
 new mover
 add mover Move2D
 set mover.Move2D.Robo @Robot
@@ -231,6 +231,7 @@ run 30
             Assert.Equal(0, Held("iron"));
             printed += Play.Then("mouse -17.9,-20\ndown 0\nmouse 11,0\nup 0\nwait 1");
             Assert.True(rocket.metReq);
+            Assert.Equal(1, Held("wood")); // only what was still needed is taken
             Assert.Equal(11f, At("Robot").x, 3); // driven into the rocket
             Assert.DoesNotContain("[scene]", printed);
             printed += Play.Then("wait 3");
@@ -367,12 +368,12 @@ wait 12
             printed += Play.Then("set hive.beeHive.honey 150\nclick hive\nrun 30");
             Assert.Equal(50f, hive.honey);
             Assert.Equal(1, Count("jar(Clone)"));
-            BeeMove guard = Object.FindObjectsOfType<BeeMove>().Single();
-            Assert.True(guard.AttackMode);
+            Assert.Equal(0, hive.Population); // the whole hive comes out
+            Assert.All(Object.FindObjectsOfType<BeeMove>(), guard => Assert.True(guard.AttackMode));
             Assert.NotNull(GameObject.Find("arrow(Clone)")); // its bow shoots at the robot
             printed += Play.Then("wait 2\nset Stats.Consume.Smoke 5\nset hive.beeHive.honey 150\nclick hive\nrun 3");
             Assert.Equal(2, Count("jar(Clone)"));
-            Assert.Single(Object.FindObjectsOfType<BeeMove>());
+            Assert.Equal(2, Object.FindObjectsOfType<BeeMove>().Length);
             Assert.DoesNotContain("Exception", printed);
         }
         // Job 24: the planet chosen on the select screen sets how fast the day goes; the hour, the sun and the robot's light,

@@ -149,14 +149,14 @@ run 2
         public void AnimalsLiveByDayBiteShootAndDropAndTheDayOnesLeaveAtNight()
         {
             string output = Play.Run(Scene);
-            Vector3 gull = At("gull"), butterfly = At("butterfly");
+            Vector3 gull = At("gull");
             output += Play.Then("wait 6");
             Assert.Equal(0, Count("shark")); // it bit the Body, swam off the sea and died
             Assert.True(GameObject.Find("Body").GetComponent<shotHit>().hp < 170);
             Assert.True(Count("fireball(Clone)") > 0);
             Assert.NotEqual(gull.x, At("gull").x);
             Assert.Equal(gull.y, At("gull").y);
-            Assert.NotEqual(butterfly, At("butterfly"));
+            Assert.True(Vector3.Distance(At("butterfly"), At("bush")) < 2); // it flies to the flower
             Assert.Equal(new Vector3(10, 5 - Vector3.Distance(new Vector3(11, 3, 0), new Vector3(10, 5, 0)), 0), At("lantern"), new Near());
 
             output += Play.Then("call bat.UnitHealth.DealDamage 200\nwait 3");
@@ -170,7 +170,7 @@ run 2
             Assert.True(Count("sapling(Clone)") > 0); // a finch ate the ripe berry bush and spread it
             Assert.True(GameObject.Find("bush").GetComponent<CropGrow>().crnt < 10);
 
-            output += Play.Then("set TimeControl.timeOfDay.Time 2\nwait 120");
+            output += Play.Then("set TimeControl.timeOfDay.Time 2\npos Body 0,60,0\nwait 120"); // they go once 20 from the robot
             Assert.Equal(0, Count("squirrel(Clone)") + Count("finch(Clone)") + Count("butterfly"));
             Assert.DoesNotContain("Exception", output);
         }

@@ -157,7 +157,7 @@ public class beeHive : MonoBehaviour
             else
             {
                 // just scatter them all.
-                for (int i = 0; i < Population; i++)
+                while (Population > 0)
                 {
                     float a = Random.Range(-0.3f, 0.5f);
                     float b = Random.Range(-0.3f, 0.5f);

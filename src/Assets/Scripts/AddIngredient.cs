@@ -111,8 +111,8 @@ public class AddIngredient : MonoBehaviour
                             quantitys[i] = 0;
                             mouseI.quantity -= curQ;
                         }else{
+                            mouseI.quantity -= quantitys[i];
                             quantitys[i] = 0;
-                            mouseI.quantity -= curQ;
                         }
                     }
                 }

@@ -160,7 +160,7 @@ public class MoveTinGuard : MonoBehaviour
         {
             if (status == "Move")
             {
-                transform.position -= md.moveVector * (Speed * md.moveFactor * Time.deltaTime);
+                transform.position += md.moveVector * (Speed * md.moveFactor * Time.deltaTime);
             }
             else if (status == "Attack")
             {

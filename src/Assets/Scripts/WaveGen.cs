@@ -10,7 +10,7 @@ public class waveScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        begin(transform.position, transform.position);
     }
 
     public void begin(Vector3 s, Vector3 e)

@@ -38,7 +38,7 @@ public class ButterflyMove : MonoBehaviour
     void Update() {
         if (status == "Move" || status == "Die")
         {
-            this.transform.position -= md.moveVector * (Speed * md.moveFactor * Time.deltaTime);
+            this.transform.position += md.moveVector * (Speed * md.moveFactor * Time.deltaTime);
         }
         if (tmk.CheckStatus()) {
             if (tmd.Time < 4f) { status = "Die"; }
