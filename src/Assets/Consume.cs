@@ -135,6 +135,7 @@ public class Consume : MonoBehaviour {
             if (eL != null)
             {
                 eyeL = eL.GetComponent<SpriteRenderer>();
+                orgnSpr = eyeL.sprite;
             }
             if (eR != null)
             {
@@ -181,6 +182,7 @@ public class Consume : MonoBehaviour {
             if (eL != null)
             {
                 eyeL = eL.GetComponent<SpriteRenderer>();
+                orgnSpr = eyeL.sprite;
             }
             if (eR != null)
             {
@@ -371,7 +373,7 @@ public class Consume : MonoBehaviour {
             b = true;
         }
 
-        if (mi.ItemName == "mushroomdeathcap")
+        if (mi.ItemName == "mushroomdeathcap" && el.MaxEnergy > el.currentE)
         {
             if(UnityEngine.Random.Range(0, 100) % 11 == 0)
                 sh.DealDamage(250f, true);
@@ -393,7 +395,7 @@ public class Consume : MonoBehaviour {
             {
                 if (mi.ItemName == (edibleList[i].Name))
                 {
-                    if (edibleList[i].Alcohol > 0f)
+                    if (edibleList[i].Alcohol > 0f && (sh.maxhp > (sh.hp + 2f) || el.MaxEnergy > (el.currentE + 2f)))
                     {
                         var r = UnityEngine.Random.Range(0, 100);
 

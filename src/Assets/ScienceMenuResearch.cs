@@ -161,7 +161,7 @@ public class ScienceMenuResearch : MonoBehaviour
 
                 if(inventory.HasItem(ResourceItem,Quantity)) {
 
-                    if(consume.xp>Experience) {
+                    if(consume.xp>=Experience) {
                         if(inventory.RemoveItem(ResourceItem,Quantity)) {
 
                             consume.xp-= Experience;
@@ -188,7 +188,7 @@ public class ScienceMenuResearch : MonoBehaviour
 
             }
             else {
-                if( consume.xp>Experience) {
+                if( consume.xp>=Experience) {
 
                     consume.xp-=Experience;
                     status.SetResearch(ResearchName);

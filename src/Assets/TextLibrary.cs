@@ -6,7 +6,7 @@ public class TextLibrary : MonoBehaviour
 
 
     private void Start() {
-        if (FindObjectsOfType<TextLibrary>().Length < 1) {
+        if (FindObjectsOfType<TextLibrary>().Length <= 1) {
 
             DontDestroyOnLoad(gameObject);
         }

@@ -186,6 +186,7 @@ public void MakeWorldItem(GameObject g,GameObject gext, float z,bool rows, strin
 Debug.Log("make");
 GameObject mc = GameObject.Find("Main Camera");
 Ray ph;
+bool detect=false;
 RaycastHit[] hits;
 Vector2 v = Input.mousePosition;
 ph=mc.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
@@ -193,9 +194,10 @@ hits = Physics.RaycastAll( ph, 60 ); // All 3D colliders a distance of 60 in fro
 if ( hits.Length != 0 )
 {
 	for(int i=0;i<hits.Length;i++){
-if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;break;}
+if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
 
 	}
+	if(detect){
 GameObject gb;
 gb = Instantiate(g,vnarrrow,g.transform.rotation) as GameObject;
 	
@@ -204,7 +206,7 @@ gb = Instantiate(g,vnarrrow,g.transform.rotation) as GameObject;
 	Obj2=gext;
 	next=rows;
 	PlaySound();
-	
+	}
 	
 }
 if(hold==false){Reset();}

@@ -43,7 +43,7 @@ public class notifyMessage : MonoBehaviour
 
         g.GetComponent<SpriteRenderer>().size = g.GetComponent<SpriteRenderer>().size + new Vector2(text.Length / 4.75f, 0);
 
-        g.transform.Find("OnlyText").localPosition = g.transform.Find("OnlyText").localPosition - new Vector3(text.Length / 9, 0, 0);
+        g.transform.Find("OnlyText").localPosition = g.transform.Find("OnlyText").localPosition - new Vector3(text.Length / 9f, 0, 0);
 
         ctp.Text = text;
 
@@ -86,10 +86,10 @@ public class notifyMessage : MonoBehaviour
 
                     GameItem GI = library.GetItemByName(text[i]);
 
-                    Sprite s = GI.InventoryImage;
+                    Sprite s = GI != null ? GI.InventoryImage : null;
 
                     Color c = new Color(1,1,1,1);
-                    if (GI.ColorOver){
+                    if (GI != null && GI.ColorOver){
                         c = GI.Color;
                     }
 

@@ -195,6 +195,9 @@ add Light Light
             Assert.Equal("lit", temple.GetComponent<SpriteRenderer>().sprite.name);
             Assert.Equal(30, Get<Consume>("robot").Order);
             Assert.Equal(0, Get<MouseItem>("mouse").quantity);
+
+            Play.Then("mouse 3,3\nrun 1\nclick temple\nrun 1"); // nothing held: a bubble for each offering, though the library lacks them
+            Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "bubble(Clone)"));
         }
     }
 }

@@ -95,7 +95,7 @@ add roboProp/rod SpriteRenderer
         [Fact]
         public void ACastBitesAReelInUsesABaitAndTheFishKeptOnTheHookIsCaught()
         {
-            string output = Play.Run(Scene());
+            string output = Play.Run(Scene() + "set shark.fishInfo.freshwater true\nset shark.fishInfo.planet ww\n"); // no PlanetSelect: the shark, kept to water worlds, is left out
             string cast = Play.Then("click lake\nwait 1");
             Assert.Contains("go fish", cast);
             Assert.Equal("fish4", Robot().action);

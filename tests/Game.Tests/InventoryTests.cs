@@ -8,9 +8,9 @@ namespace Game.Tests
     // levels (LvlButton), energy and the heart bar (energyLevel, shotHit, heartLevel).
     public class InventoryTests
     {
-        // Text, the item library (stone, wood, apple), the inventory (24 squares from 100,-10; slots 0-3 named s0-s3 once
-        // running), the pickup prefab, the robot's Body at 50,0 and its stats, and a bush at 40,0 that drops 2 stone and 3 wood.
-        static readonly string Scene = Play.Letters + Play.Info + Play.Items("stone", "wood", "apple") + Play.Inventory("100,-10,0") + @"
+        // Text, the item library (stone, wood, apple, gin, death cap), the inventory (24 squares from 100,-10; slots 0-3 named
+        // s0-s3 once running), the pickup prefab, the robot's Body at 50,0 and its stats, and a bush at 40,0 that drops 2 stone and 3 wood.
+        static readonly string Scene = Play.Letters + Play.Info + Play.Items("stone", "wood", "apple", "gin", "mushroomdeathcap") + Play.Inventory("100,-10,0") + @"
 set mouse.MouseItem.hold false
 new Camera
 add Camera Camera
@@ -142,6 +142,46 @@ click lvlHealth");
             Assert.Equal(90f, shot.hp);
             Assert.Equal(-0.4f - 2.1f + 2.1f * 90f / 187.2f, GameObject.Find("heart").transform.localPosition.y, 3);
             Assert.DoesNotContain("Exception", printed);
+        }
+
+        // Held ITEM (QT of it) let go over the robot.
+        static string Eat(string item, int qt)
+        {
+            return $"mouse 30,30\nrun 2\nset mouse.MouseItem.ItemName {item}\nset mouse.MouseItem.quantity {qt}\nmouse 10,0\nrun 2\nup 0\nrun 1\n";
+        }
+
+        // With health and energy full (no drain) a held drink or death cap is not taken and does nothing; eyes found by their
+        // names open on a hit and close again.
+        [Fact]
+        public void AtFullHealthAndEnergyDrinkAndADeathCapStayInTheInventoryAndEyesFoundByNameBlinkBack()
+        {
+            string printed = Play.Run(Scene + @"
+new robo_eye_BackL
+add robo_eye_BackL SpriteRenderer
+set robo_eye_BackL.SpriteRenderer.sprite &eye
+new robo_eye_Back
+add robo_eye_Back SpriteRenderer
+set robot.Consume.open &open
+set robot/energy.energyLevel.lossRate 0
+set robot/shot.shotHit.hp 180
+" + Eat("gin", 3) + Eat("mushroomdeathcap", 2));
+            Assert.Equal(0f, Object.FindObjectOfType<Consume>().alcLevel);
+            Assert.Equal(180f, Object.FindObjectOfType<shotHit>().hp);
+            Assert.Equal((3, 2), (Inventory().TotalCount("gin"), Inventory().TotalCount("mushroomdeathcap")));
+
+            printed += Play.Then("call robot/shot.shotHit.DealDamage 40 false\nwait 1");
+            Assert.Equal("eye", GameObject.Find("robo_eye_BackL").GetComponent<SpriteRenderer>().sprite.name);
+            Assert.DoesNotContain("Exception", printed);
+        }
+
+        // The held item starts a row of fence where the mouse is, on the floor at 0,0 but not on the rock at 6,0.
+        [Fact]
+        public void ARowStartsOnlyWhereTheMouseIsOverTheFloor()
+        {
+            const string start = "call mouse.MouseItem.MakeWorldItem @fence @fence 0 true floor\n";
+            Play.Run(Scene + "new floor\nset floor.tag floor\nadd floor BoxCollider\nnew rock\npos rock 6,0,0\nadd rock BoxCollider\nnew fence\nprefab fence\n"
+                + "mouse 0,0\nrun 1\n" + start + "mouse 6,0\nrun 1\n" + start);
+            Assert.Equal(new[] { 0f }, Object.FindObjectsOfType<Transform>().Where(t => t.name == "fence(Clone)").Select(t => t.position.x));
         }
     }
 }

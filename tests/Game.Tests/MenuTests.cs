@@ -295,5 +295,19 @@ run 1
             Play.Then("wait 3");
             Assert.Equal("", GameObject.Find("InfoText").GetComponent<CustomText>().Text);
         }
+
+        // CursorBlink on the child of "cur", in scenes with no object named "Camera": it follows the mouse by the camera there is.
+        [Fact]
+        public void TheCursorFollowsTheMouseWithNoCameraNamedCamera()
+        {
+            Play.Run("new cur\nnew blink cur\nadd cur/blink SpriteRenderer\nadd cur/blink CursorBlink\nset cur/blink.CursorBlink.cursors &c1\n"
+                + "new go\nadd go BoxCollider2D\nadd go toscene\npos go 4,-3\nmouse 2,1\nrun 2");
+            Assert.Equal(new Vector3(2, 1, -9.69f), Pos("cur"));
+
+            Play.Then("click go\nnew cam\nset cam.tag MainCamera\nadd cam Camera\npos cam 10,0,-10\nmouse 12,1\nrun 2"); // the next scene
+            Assert.Equal(new Vector3(12, 1, -9.69f), Pos("cur"));
+            Play.Then("new cur2\nnew blink cur2\nadd cur2/blink CursorBlink\nrun 2"); // one cursor is enough
+            Assert.Single(Object.FindObjectsOfType<CursorBlink>());
+        }
     }
 }

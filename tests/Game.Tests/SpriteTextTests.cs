@@ -6,12 +6,13 @@ namespace Game.Tests
 {
     public class SpriteTextTests
     {
-        const string Scene = Play.Letters + @"
+        const string Text = @"
 new Text
 add Text CustomText
 set Text.CustomText.spritePrefab @Letter
 set Text.CustomText.Text hi|you
 ";
+        const string Scene = Play.Letters + Text;
 
         static string[] Letters()
         {
@@ -36,6 +37,13 @@ set Text.CustomText.Text hi|you
             Assert.Equal(new[] { "h" }, Letters());
             Play.Then("wait 0.3");
             Assert.Equal(new[] { "h", "i", "y" }, Letters()); // the line break takes its own tick
+        }
+
+        [Fact]
+        public void TheLibraryIsKeptForTheNextScenesText()
+        {
+            Play.Run(Play.Letters + "new go\nadd go BoxCollider2D\nadd go toscene\nrun 1\nclick go\n" + Text + "set Text.CustomText.DrawSpeed 0\nrun 2");
+            Assert.Equal(new[] { "h", "i", "y", "o", "u" }, Letters());
         }
     }
 }

@@ -47,6 +47,7 @@ run 2
             string[] written = file.Where(l => l.StartsWith("!") || l.StartsWith("*")).Select(l => l.Substring(1)).ToArray();
             Assert.Equal(ps.stars.Select(s => s.starName), written);
             Assert.Equal(4, written.Distinct().Count());
+            Assert.All(ps.stars.SelectMany(s => s.planets), p => Assert.StartsWith("||Mineral|Metals", p.resources));
 
             GenPlanet.planet third = ps.ChosenStar.planets[2];
             Assert.Same(third, ps.ChosenPlanet);

@@ -299,10 +299,7 @@ wait 2
         }
         // Job 17: by day the hive sends out its bees, they pollinate a flowering crop and bring honey home; at night they
         // stay in; taking honey (over 100) from the hive gives a honey jar and sends the bees to attack, unless smoked.
-        [Fact]
-        public void BeesPollinateAndBringHoneyAndDefendTheHiveUnlessSmoked()
-        {
-            string printed = Play.Run(Surface() + @"
+        const string Bees = @"
 new Sun
 add Sun Light
 new TimeControl
@@ -354,7 +351,12 @@ set flower.CropGrow.sprites &f0 &f1 &f2
 set flower.CropGrow.CropName berry
 set flower.CropGrow.max 1000
 wait 12
-");
+";
+
+        [Fact]
+        public void BeesPollinateAndBringHoneyAndDefendTheHiveUnlessSmoked()
+        {
+            string printed = Play.Run(Surface() + Bees);
             beeHive hive = Get<beeHive>("hive");
             Assert.Equal(0, hive.Population);
             Assert.Equal(2, GameObject.Find("Folliage").GetComponentsInChildren<BeeMove>().Length);
@@ -374,6 +376,15 @@ wait 12
             printed += Play.Then("wait 2\nset Stats.Consume.Smoke 5\nset hive.beeHive.honey 150\nclick hive\nrun 3");
             Assert.Equal(2, Count("jar(Clone)"));
             Assert.Equal(2, Object.FindObjectsOfType<BeeMove>().Length);
+            Assert.DoesNotContain("Exception", printed);
+        }
+        [Fact]
+        public void BeesHandedToTheHiveWhileItsOwnAreOutFillItAndNoMore()
+        {
+            string printed = Play.Run(Surface() + Bees + "set TimeControl.timeOfDay.Time 0.5\nset mouse.MouseItem.ItemName bee\n"
+                + "set mouse.MouseItem.quantity 9\nmouse 2,0.5\nrun 2\nup 0\nwait 25");
+            Assert.Empty(Object.FindObjectsOfType<BeeMove>()); // the two out came home
+            Assert.Equal(9, Get<beeHive>("hive").Population);
             Assert.DoesNotContain("Exception", printed);
         }
         // Job 24: the planet chosen on the select screen sets how fast the day goes; the hour, the sun and the robot's light,

@@ -175,6 +175,56 @@ run 2
             Assert.DoesNotContain("Exception", output);
         }
 
+        // A slow finch by day with one plant, a berry bush, in reach, and a bat far off the play area's centre (30,30).
+        [Fact]
+        public void AFinchSettlesOnThePlantItPickedAndAFarBatTurnsBack()
+        {
+            string output = Play.Run(@"seed 3
+new Body
+new CodeSource
+add CodeSource CodeSource
+new mouse
+add mouse MouseItem
+new sun
+add sun Light
+new TimeControl
+add TimeControl timeOfDay
+set TimeControl.timeOfDay.Directional @sun
+set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,1 1,0.6,0.4
+set TimeControl.timeOfDay.incr 0
+set TimeControl.timeOfDay.Time 8
+new bush
+pos bush 3,1,0
+add bush SpriteRenderer
+add bush CropGrow
+set bush.CropGrow.sprites &seed &sprout &ripe
+new finch
+add finch SpriteRenderer
+add finch AudioSource
+add finch FinchMove
+set finch.FinchMove.sprites &fly1 &fly2
+set finch.FinchMove.idle &perch
+set finch.FinchMove.Speed 0.3
+new fireball
+prefab fireball
+new bat
+pos bat 110,110,0
+add bat SpriteRenderer
+add bat AudioSource
+add bat BatMove
+set bat.BatMove.Speed 1
+set bat.BatMove.fireBall @fireball
+");
+            FinchMove finch = Object.FindObjectOfType<FinchMove>();
+            for (int i = 0; i < 60 && finch.status != "Plant"; i++)
+                output += Play.Then("wait 1");
+            Assert.Equal("Plant", finch.status);
+            Assert.True(Vector2.Distance(At("finch"), At("bush")) < 0.1f);
+            output += Play.Then("wait 30");
+            Assert.True(Vector2.Distance(At("bat"), new Vector2(30, 30)) < 100); // it set off 113 away
+            Assert.DoesNotContain("Exception", output);
+        }
+
         class Near : System.Collections.Generic.IEqualityComparer<Vector3>
         {
             public bool Equals(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.05f; }

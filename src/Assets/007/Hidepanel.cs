@@ -49,7 +49,7 @@ public class HidePanel : MonoBehaviour
             Hide();
 
             if(inventoryTR != null) {
-                if(!(gameObject.GetComponent<ShowPanel>().disable) && gameObject.tag == "Panel") {
+                if(gameObject.GetComponent<ShowPanel>() != null && !(gameObject.GetComponent<ShowPanel>().disable) && gameObject.tag == "Panel") {
                     inventoryTR.localPosition = new Vector3(6.5f,0,-1);
                 }
 

@@ -55,7 +55,7 @@ public class BatMove : MonoBehaviour
         if (tmk2.CheckStatus())
         {
             md = movement.MouseAngle(transform.position + new Vector3(Random.Range(-5.0f, 5.0f), Random.Range(-5.0f, 5.0f), 0), transform.position);
-            if (Vector2.Distance(new Vector2(md.moveVector.x, md.moveVector.y), new Vector2(30,30)) > 45)
+            if (Vector2.Distance(new Vector2(transform.position.x, transform.position.y), new Vector2(30,30)) > 45)
             {
                 md = movement.MouseAngle(new Vector3(30, 30, 0) + new Vector3(Random.Range(-5.0f, 5.0f), Random.Range(-5.0f, 5.0f), 0), transform.position);
             }

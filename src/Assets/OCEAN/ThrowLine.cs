@@ -113,7 +113,7 @@ public class ThrowLine : MonoBehaviour
                 {
                     if (deep == Fish[i].GetComponent<fishInfo>().underworld)
                     {
-                        if (Fish[i].GetComponent<fishInfo>().planet == "" || Fish[i].GetComponent<fishInfo>().planet.Contains(planet.planetType))
+                        if (Fish[i].GetComponent<fishInfo>().planet == "" || (planet != null && Fish[i].GetComponent<fishInfo>().planet.Contains(planet.planetType)))
                         {
                             if (Fish[i].GetComponent<fishInfo>().requirment != "alcohol")
                             {

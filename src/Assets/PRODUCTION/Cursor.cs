@@ -17,14 +17,15 @@ public class CursorBlink : MonoBehaviour
     {
         Cursor.visible = false;
         spr = gameObject.GetComponent<SpriteRenderer>();
-        cra = GameObject.Find("Camera").GetComponent<Camera>();
+        GameObject go = GameObject.Find("Camera");
+        if (go != null) cra = go.GetComponent<Camera>();
         if (cra == null)
         {
-            FindObjectOfType<Camera>();
+            cra = FindObjectOfType<Camera>();
         }
         if (FindObjectsOfType<CursorBlink>().Length > 1)
         {
-            Destroy(gameObject);
+            Destroy(gameObject.transform.parent.gameObject);
         }
     }
 
@@ -37,7 +38,8 @@ public class CursorBlink : MonoBehaviour
     {
         if (cra == null)
         {
-            cra = GameObject.Find("Camera").GetComponent<Camera>();
+            GameObject go = GameObject.Find("Camera");
+            cra = go != null ? go.GetComponent<Camera>() : FindObjectOfType<Camera>();
         }
        Vector2 p = Input.mousePosition;
         var a = cra.ScreenToWorldPoint(new Vector3(p.x, p.y, 0));

@@ -177,7 +177,8 @@ public class beeHive : MonoBehaviour
         {
             potentialCrop.Add(potential);
         }
-        Population += 1;
+        if (Population < 9)
+            Population += 1;
         honey += h;
         UpdateImage();
     }

@@ -49,7 +49,7 @@ public class GoToSurface : MonoBehaviour
 		if (!clicked) {
 			clicked = true;
 			PlanetSelect ps = FindObjectOfType<PlanetSelect> ();
-			ps.overrideUnderworld = false;
+			if (ps) ps.overrideUnderworld = false;
 			shotHit springHit = FindObjectOfType<shotHit> ();
 
 			int sss = -1;

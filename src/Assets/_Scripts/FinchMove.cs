@@ -142,10 +142,10 @@ public class FinchMove : MonoBehaviour
                 status = "Die";
             }
 
-            if(status != "Land")
+            if(status != "Land" && status != "OnPlant")
             {
                 target = transform.position + new Vector3(UnityEngine.Random.Range(-10f, 10f), UnityEngine.Random.Range(-3f, 3f), 0);
-                if (UnityEngine.Random.Range(1, 1000) > 890 && plants != null)
+                if (UnityEngine.Random.Range(1, 1000) > 890 && plants != null && status != "Die")
                 {
                     int j = UnityEngine.Random.Range(0, plants.Count);
                     if (j < plants.Count && plants[j] != null)

@@ -58,6 +58,7 @@ public class GenPlanet : MonoBehaviour
         t += "||Day Length: ";
         GenDay();
         t = t + "||" +day+ " Seconds";
+        GenRes();
 
         planet plnt = new planet {name = nm, all = t, type = tp, mass = mass,
             atmosphere = atmosphere, day = day, resources = resources,temple=0};
@@ -139,7 +140,7 @@ public class GenPlanet : MonoBehaviour
 
     public void GenRes()
     {
-        if(atmosphere == "|None")
+        if(atmosphere.StartsWith("|None"))
         {
             resources = "||Mineral|Metals";
             return;
