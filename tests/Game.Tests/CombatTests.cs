@@ -119,6 +119,12 @@ wait 1");
             Assert.Equal(new Vector3(3, 3, 0), GameObject.Find("Orc").transform.position); // held by the chain
             Assert.Equal(70, Hp());
 
+            // a sword turned to face back (y 180) strikes a troll that steps in front of it a frame later
+            output += Play.Then("new Sword\nnew tip Sword\nnew mid Sword\nnew hilt Sword\npos Sword 10,10,0\nset Sword.Transform.eulerAngles 0,180,0\n"
+                + "add Sword SwingSword\nset Sword.SwingSword.hitsTag enemy\nset Sword.SwingSword.Damage 20\nrun 1\n"
+                + "new Troll\nset Troll.tag enemy\nadd Troll BoxCollider\nadd Troll UnitHealth\nset Troll.UnitHealth.cHealth 60\npos Troll 10,10,0\nrun 1");
+            Assert.Equal(40, GameObject.Find("Troll").GetComponent<UnitHealth>().cHealth);
+
             output += Play.Then("call Body.shotHit.Heal 200\nrun 1");
             Assert.Equal(180, Hp());
             output += Play.Then("call Body.shotHit.DealDamage 180\nrun 1\nscene");
@@ -264,9 +270,8 @@ run 8");
             Assert.DoesNotContain("Exception", output);
         }
 
-        // Job 22: the dragon scene starts 5.2 s after both clocks have struck 0 and swung on (the trigger's timer
-        // restarts while both read 0); the health bar follows the dragon's UnitHealth and, once it is dead, takes
-        // the ring spawner away with it.
+        // Job 22: the dragon scene starts 5.2 s after both clocks have struck 0, while both still read 0; the health
+        // bar follows the dragon's UnitHealth and, once it is dead, takes the ring spawner away with it.
         [Fact]
         public void DragonSceneStartsAfterBothClocksStrikeZero()
         {
@@ -347,7 +352,10 @@ wait 5");
             Assert.Equal(0, GameObject.Find("Clock1").GetComponent<swinggClock>().i);
             Assert.Equal(0, GameObject.Find("Clock2").GetComponent<swinggClock>().i);
             Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Sword1").transform.eulerAngles);
-            Assert.Null(GameObject.Find("Dragon(Clone)")); // still both at 0
+            Assert.Null(GameObject.Find("Dragon(Clone)"));
+            output += Play.Then("wait 0.5");
+            Assert.Equal(0, GameObject.Find("Clock1").GetComponent<swinggClock>().i);
+            Assert.NotNull(GameObject.Find("Dragon(Clone)"));
 
             output += Play.Then("wait 18");
             Assert.Equal(1, GameObject.Find("Clock1").GetComponent<swinggClock>().i);
@@ -367,8 +375,8 @@ wait 5");
         }
 
         // Job 23: out of fuel the tin guard sleeps; coal given with the mouse fuels it and it patrols; held dyes
-        // colour its parts one by one, and its save line keeps them; it draws its pistol and shoots an enemy near it;
-        // its fuel runs out and it sleeps again.
+        // colour its parts one by one, seven to a round, and its save line keeps them (decimal points in any locale);
+        // it draws its pistol and shoots an enemy near it; its fuel runs out and it sleeps again.
         [Fact]
         public void TinGuardTakesFuelAndDyesPatrolsAndShootsEnemies()
         {
@@ -430,6 +438,16 @@ run 5");
             Assert.Equal(Color.white, GameObject.Find("Hat").GetComponent<SpriteRenderer>().color);
             Assert.NotEqual(new Vector3(2, 0, 0), guard.transform.position); // it patrols
             Assert.EndsWith("dyeblue:h,dyeblue:v,\r\n", guard.GetSave());
+            output += Play.Then("set mouse.MouseItem.ItemName dyered\nset mouse.MouseItem.quantity 6\n" + string.Concat(Enumerable.Repeat("click TinGuard\n", 6)));
+            Assert.Equal(new Color(1, 0, 0), GameObject.Find("EyeClosed").GetComponent<SpriteRenderer>().color);
+            Assert.Equal(new Color(1, 0, 0), GameObject.Find("TinGuard/Head").GetComponent<SpriteRenderer>().color); // the eighth dye starts again at the head
+            output += Play.Then("set TinGuard.MoveTinGuard.Patrol 1.5,2.25,0");
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            string save;
+            try { save = guard.GetSave(); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Contains("\r\n1.5,2.25,0\r\n", save);
 
             output += Play.Then("new Goblin\nset Goblin.tag enemy\nadd Goblin BoxCollider\nset Goblin.layer 9\nadd Goblin UnitHealth\npos Goblin " +
                 (guard.transform.position.x + 4).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0,0\nwait 14");

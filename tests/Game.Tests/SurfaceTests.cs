@@ -374,6 +374,26 @@ wait 12
             printed += Play.Then("wait 2\nset Stats.Consume.Smoke 5\nset hive.beeHive.honey 150\nclick hive\nrun 3");
             Assert.Equal(2, Count("jar(Clone)"));
             Assert.Equal(2, Object.FindObjectsOfType<BeeMove>().Length);
+            // a bow whose arrow comes within 0.1 of its pull point in one step (a short draw, a slow frame) still shoots
+            printed += Play.Then(@"
+new archer
+add archer AudioSource
+add archer BowFire
+new shaft archer
+add archer/shaft SpriteRenderer
+add archer/shaft shotArrow
+new limb archer
+add archer/limb SpriteRenderer
+new drawn archer
+pos archer/drawn -0.1,0,0
+set archer.BowFire.arrow @archer/shaft
+set archer.BowFire.bow @archer/limb
+set archer.BowFire.orgn @archer/limb
+set archer.BowFire.pulledBack @archer/drawn
+set archer.BowFire.bowSprites &bow0 &bow1 &bow2 &bow3
+set archer.BowFire.action load
+run 3");
+            Assert.Equal("fire", Get<BowFire>("archer").action);
             Assert.DoesNotContain("Exception", printed);
         }
         // Job 24: the planet chosen on the select screen sets how fast the day goes; the hour, the sun and the robot's light,
@@ -454,6 +474,10 @@ run 10
             Assert.Equal(0.8f, Get<SpriteRenderer>("shadow").color.a, 3);
             Assert.True(Get<SpriteRenderer>("glow").color.a < 0.5f);
             Assert.True(Get<Light>("Sun").color.r > 0.1f); // turning to the day colour
+
+            printed += Play.Then("new Imp\nprefab Imp\nnew Folliage\nset shadow.ShadowStrength.ChaosCreature @Imp\nset shadow.ShadowStrength.rand 0\n"
+                + "set TimeControl.timeOfDay.Time 2.5\nwait 12");
+            Assert.NotNull(GameObject.Find("Folliage/Imp(Clone)")); // at dusk a shadow by the robot brings a chaos creature
             Assert.DoesNotContain("Exception", printed);
         }
     }

@@ -172,6 +172,12 @@ run 2
 
             output += Play.Then("set TimeControl.timeOfDay.Time 2\npos Body 0,60,0\nwait 120"); // they go once 20 from the robot
             Assert.Equal(0, Count("squirrel(Clone)") + Count("finch(Clone)") + Count("butterfly"));
+
+            // a shark over land dies: it turns over once, and back over the sea by the hurt robot it stays dead and sinks
+            output += Play.Then("new dead\npos dead 3,60,0\nadd dead SharkMovement\nnew fin dead\nadd dead/fin SpriteRenderer\nrun 2");
+            Assert.True(GameObject.Find("dead/fin").GetComponent<SpriteRenderer>().flipX);
+            output += Play.Then("pos dead -4,63,0\nwait 3");
+            Assert.Equal(0, Count("dead"));
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -87,7 +87,7 @@ public class BowFire : MonoBehaviour
             {
                 bow.GetComponent<SpriteRenderer>().sprite = bowSprites[2];
             }
-            else if (diss > 0.1f)
+            else
             {
                 bow.GetComponent<SpriteRenderer>().sprite = bowSprites[3];
                 action = "loaded";

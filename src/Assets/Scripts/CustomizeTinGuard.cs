@@ -127,7 +127,7 @@ public class CustomizeTinGuard : MonoBehaviour
         {
             EyeClosed.GetComponent<SpriteRenderer>().color = c;
         }
-        if (selection++ > 6)
+        if (++selection > 6)
         {
             selection = 0;
         }

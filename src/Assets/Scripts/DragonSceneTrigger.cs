@@ -21,7 +21,7 @@ public class DragonSceneTrigger : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (clock1.i == 0 && clock2.i == 0 && !started)
+        if (clock1.i == 0 && clock2.i == 0 && !started && tmk.TimePassed() < 0)
         {
             tmk.Start(5.2f);
         }

@@ -7,6 +7,7 @@ public class FrameRate : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Application.targetFrameRate = frame;
         ct.Text = frame.ToString();
         ct.Reset();
     }

@@ -15,7 +15,7 @@ public class GoDeeper : MonoBehaviour
         {
 
             PlanetSelect ps = FindObjectOfType<PlanetSelect>();
-            ps.overrideUnderworld = false;
+            if (ps != null) { ps.overrideUnderworld = false; }
             SaveLoad sl = FindObjectOfType<SaveLoad>();
             int go = -1; 
 

@@ -25,9 +25,9 @@ public class MoveTinGuard : MonoBehaviour
 
     public string ConvertV3(Vector3 v)
     {
-        return "" + v.x.ToString("r") + ","
-                  + v.y.ToString("r") + ","
-                  + v.z.ToString("r") + "";
+        return "" + v.x.ToString("r", System.Globalization.CultureInfo.InvariantCulture) + ","
+                  + v.y.ToString("r", System.Globalization.CultureInfo.InvariantCulture) + ","
+                  + v.z.ToString("r", System.Globalization.CultureInfo.InvariantCulture) + "";
     }
 
     public string GetSave()

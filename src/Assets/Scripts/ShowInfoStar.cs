@@ -30,7 +30,7 @@ public class ShowInfoStar : MonoBehaviour
 
 
         // check for fuel
-        if (specif.fuel > fuelCost){
+        if (specif.fuel >= fuelCost){
 
             // find star w/ name
             for (int i = 0; i < planetChanger.stars.Count; i++){

@@ -29,11 +29,13 @@ public class StarMapGen : MonoBehaviour
                         {
                             temp = Instantiate(starCH, Vector3.zero, starCH.transform.rotation);
                             specialStar = true;
+                            break;
                         }
                         else if (p.temple == 3)
                         {
                             temp = Instantiate(starOR, Vector3.zero, starOR.transform.rotation);
                             specialStar = true;
+                            break;
                         }
                     }
                 }

@@ -18,11 +18,11 @@ public class shotForward : MonoBehaviour
         shoth = FindObjectOfType<shotHit>();
         if (rdm)
         {
-            rt = new Vector3(0, 0, Random.Range(-1, 1));
+            rt = new Vector3(0, 0, Random.Range(-1, 2));
             float x1 = Random.Range(-1f, 1f);
             float y1 = Random.Range(-1f, 1f);
             direct = new Vector3(x1, y1, 0);
-            direct = direct.normalized * speed;
+            direct = direct.normalized;
         }
     }
 

@@ -28,6 +28,7 @@ public class SharkMovement : MonoBehaviour {
     }
 
     public void Die() {
+        if (action == "die") { return; }
         action = "die";
         dying = true;
     }
@@ -78,7 +79,7 @@ public class SharkMovement : MonoBehaviour {
         }
 
         if (tmk.CheckStatus()) {
-            if (Vector3.Distance(bdy.position, this.transform.position) < 7.5f && !dying) {
+            if (Vector3.Distance(bdy.position, this.transform.position) < 7.5f && action != "die") {
                 if (charhp.hp < charhp.maxhp) { action = "attack"; }
                 else if (Random.Range(0, 100) % 12 == 0) { action = "attack"; }
             }

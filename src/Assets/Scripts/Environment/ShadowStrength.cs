@@ -62,7 +62,7 @@ public class ShadowStrength : MonoBehaviour
                 if (Vector3.Distance(bdy.position, this.transform.position) < 30) {
 
                     var TimeD = tmd.Time;
-                    if (tmd.incr < 0 && TimeD < 3f && ChaosCreature != null) {
+                    if (tmd.incr < 0 && TimeD < 3f && ChaosCreature != null && tmk.TimePassed() < 0) {
                         tmk.Start(10);
                     }
                     TimeD = TimeD / div;

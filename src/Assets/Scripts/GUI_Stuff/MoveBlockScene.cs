@@ -524,7 +524,7 @@ public class MoveBlockScene : MonoBehaviour
     public void Stop()
     {
 
-        stopMove = !stopMove;
+        stopMove = true;
         direct = -1;
     }
 
@@ -736,7 +736,10 @@ public class MoveBlockScene : MonoBehaviour
                                         }
                                         if (pos.x > (Screen.width / 2f))
                                         {
-                                            Robo.SetStaff(weapon.Name, true, pos3);
+                                            if (Robo.action == "waiting")
+                                            {
+                                                Robo.SetStaff(weapon.Name, true, pos3);
+                                            }
                                         }
                                         else
                                         {

@@ -27,7 +27,7 @@ public class SwingSword : MonoBehaviour {
 			Vector3 modify = new Vector3 (0, 0, -4);
 
 			if (transform.eulerAngles.y == 180) {
-				vt = -vt;
+				vt = -transform.forward;
 			}
 
 
