@@ -157,7 +157,7 @@ public class RotateAround : MonoBehaviour {
         if (hodl != null) {
             flay = hodl.GetComponent<FireFlintLock>();
         }
-        if (hodl == null || pistDir != dir) {
+        if (hodl == null || pistDir != dir || flay == null) {
             pistDir = dir;
             if (hodl != null) {
                 Destroy(hodl);

@@ -245,12 +245,12 @@ public class FairyMove : MonoBehaviour {
 		}
 
 		if(tmk.CheckStatus()) {
-			if(tmd.Time < 4f) {
+			if((tmd.Time < 4f) && (home != null)) {
 				status = "Die";
 				target = home.gameObject.transform.position;
 			}
 			if(status == "Move") {
-				if(Vector3.Distance(home.transform.position,transform.position) > 30f) {
+				if((home != null) && (Vector3.Distance(home.transform.position,transform.position) > 30f)) {
 					target = home.transform.position;
 				} else {
 					target = transform.position + new Vector3(UnityEngine.Random.Range(-10f, 10f), UnityEngine.Random.Range(-5f, 5f), 0f);

@@ -115,7 +115,7 @@ public class OrderCreature : MonoBehaviour {
 				status = "move";
 			}
 			if(Random.Range(0,100) > 60) {
-				if(status != "spin") {
+				if((status != "spin") && (status != "leave")) {
 					status = "spin";
 					spinL = HandROrg + new Vector3(0f,0f,0.2f);
 					spinR = HandLOrg - new Vector3(0f,0f,0.2f);

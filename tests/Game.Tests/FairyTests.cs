@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -104,6 +105,34 @@ click hut
             Assert.NotEmpty(Fairies());
             Assert.All(Fairies(), f => Assert.Equal("Move", f.status));
             Assert.NotNull(GameObject.Find("crop"));
+        }
+
+        // A fairy whose hut is gone wanders by day and by night.
+        [Fact]
+        public void AFairyWithoutItsHutWanders()
+        {
+            string printed = Play.Run(Scene + "click menu(Clone)/none\nnew stray\nadd stray FairyMove\nwait 40");
+            Assert.Equal("Move", GameObject.Find("stray").GetComponent<FairyMove>().status);
+            Assert.DoesNotContain("Exception", printed);
+        }
+
+        // Under a culture that writes 2,5 for 2.5, the fairy's save line keeps its seven fields (its hut's id the second)
+        // and a task's line its ten, as their loads split them at commas.
+        [Fact]
+        public void UnderACommaCultureFairyAndTaskSaveLinesKeepTheirFields()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Play.Run(Scene + "click menu(Clone)/wheat\nwait 12\nset control.FairyControl.tasks[0].AssignedFairyID f1\n"
+                    + "set control.FairyControl.tasks[0].TaskLocation 2.5,-3.25,0");
+                string[] fairy = Play.Then("call fairy(Clone).FairyMove.CreateSave").Split('\n')[0].Split(',');
+                Assert.Equal(7, fairy.Length);
+                Assert.Equal(GameObject.Find("hut").GetComponent<FairyHut>().HutID, fairy[1]);
+                Assert.Equal(10, Play.Then("call control.FairyControl.CreateSave").Split('\n')[1].Split(',').Length);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -107,6 +108,11 @@ set map.MapTile.rotate @rotate";
             Play.Then(Scene(Surface));
         }
 
+        static string[] Plants()
+        {
+            return GameObject.Find("Folliage").GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name + t.position).OrderBy(p => p).ToArray();
+        }
+
         static string[] Messages()
         {
             return Object.FindObjectsOfType<CustomText>().Where(t => t.name == "OnlyText").Select(t => t.Text).ToArray();
@@ -137,6 +143,24 @@ set map.MapTile.rotate @rotate";
             Assert.Contains("[scene] died", printed);
             Assert.EndsWith("[scene] intro" + System.Environment.NewLine, printed);
             Assert.Empty(Directory.GetFiles(Folder));
+        }
+
+        // Under a culture that writes 2,5 for 2.5, the saved surface loads back with its plants where they were.
+        [Fact]
+        public void UnderACommaCultureTheSavedSurfaceLoadsBackInPlace()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                OnSurface();
+                string[] plants = Plants();
+                Assert.NotEmpty(plants);
+                Play.Then("click saveButton\nclick loadButton\nrun 1\n" + NewCamera
+                    + "new blockCamera\nadd blockCamera dontDestroyLoad\nset blockCamera.name Camera\n" + Scene(Surface));
+                Assert.Equal(plants, Plants());
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         // The castle portal saves and takes the robot to underworld level 20, where the buttons save and load nothing;

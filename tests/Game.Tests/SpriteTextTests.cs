@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,6 +38,26 @@ set Text.CustomText.Text hi|you
             Assert.Equal(new[] { "h" }, Letters());
             Play.Then("wait 0.3");
             Assert.Equal(new[] { "h", "i", "y" }, Letters()); // the line break takes its own tick
+        }
+
+        // An empty text that replays draws nothing until it is given one. Run in a player process of its own: were it
+        // to redraw itself without end, the stack would overflow and end the process, which no test could catch.
+        [Fact]
+        public void EmptyReplayingTextWaitsForItsText()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, Scene.Replace("hi|you", "\"\"") + "set Text.CustomText.DrawSpeed 0.1\nset Text.CustomText.replay true\n"
+                + "wait 0.3\nset Text.CustomText.Text hi\nwait 0.3\nshow");
+            var start = new ProcessStartInfo("dotnet", new[] { typeof(Player.Runner).Assembly.Location, file })
+                { RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process player = Process.Start(start))
+            {
+                player.StandardError.ReadToEndAsync();
+                string printed = player.StandardOutput.ReadToEnd();
+                player.WaitForExit();
+                Assert.Equal(0, player.ExitCode);
+                Assert.Contains("[SpriteRenderer:h]", printed);
+            }
         }
     }
 }

@@ -136,6 +136,7 @@ run 2
                 "Now might be the|time to make a|break for it!",
                 "You are floating in|saltwater... this is|not good for a robot!",
                 "You are on a pirate |ship. You role play |as a pirate..." }, seen);
+            Assert.Equal(9f, GameObject.Find("Border2").transform.position.z); // the closed factory stays closed
             Assert.Equal("Run For It!", Text("Story"));
             Assert.Contains("[scene] ship", Play.Then("click Story\nwait 3"));
         }

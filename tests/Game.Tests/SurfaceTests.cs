@@ -77,6 +77,16 @@ set roboProp.RotateAround.Fishing{(side == "R" ? "" : "2")} @{farm}/Fishing{(sid
             return s + "new EquipWeapon\n" + Play.Slot("EquipWeapon") + "new SecondWeapon\n" + Play.Slot("SecondWeapon");
         }
 
+        // The map's mover on the Main Camera, driving the robot and its arms.
+        const string MoveBlock = @"
+add ""Main Camera"" MoveBlockScene
+set ""Main Camera.MoveBlockScene.SceneCont"" @Robot
+set ""Main Camera.MoveBlockScene.Wheel"" @Wheel
+set ""Main Camera.MoveBlockScene.Robo"" @roboProp
+set ""Main Camera.MoveBlockScene.EyeL"" @EyeL
+set ""Main Camera.MoveBlockScene.EyeR"" @EyeR
+";
+
         static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
         static int Held(string item) { return Object.FindObjectOfType<InventorySquares>().TotalCount(item); }
         static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
@@ -87,13 +97,7 @@ set roboProp.RotateAround.Fishing{(side == "R" ? "" : "2")} @{farm}/Fishing{(sid
         [Fact]
         public void OnTheMapTheRobotMovesHarvestsTreesAndRocksKnocksDownPlantsAndSwapsWeapons()
         {
-            string printed = Play.Run(Surface() + @"
-add ""Main Camera"" MoveBlockScene
-set ""Main Camera.MoveBlockScene.SceneCont"" @Robot
-set ""Main Camera.MoveBlockScene.Wheel"" @Wheel
-set ""Main Camera.MoveBlockScene.Robo"" @roboProp
-set ""Main Camera.MoveBlockScene.EyeL"" @EyeL
-set ""Main Camera.MoveBlockScene.EyeR"" @EyeR
+            string printed = Play.Run(Surface() + MoveBlock + @"
 new nut
 add nut SpriteRenderer
 prefab nut
@@ -173,6 +177,43 @@ click tree
             Assert.DoesNotContain("Exception", printed);
             Assert.Equal(("bow", 5), (Get<ItemSlot>("EquipWeapon").Name, Get<ItemSlot>("EquipWeapon").quantity));
             Assert.Equal(("sword", 1), (Get<ItemSlot>("SecondWeapon").Name, Get<ItemSlot>("SecondWeapon").quantity));
+        }
+        // Job 9: a pistol swapped in while the staff is still in the left hand takes its place and fires at once.
+        [Fact]
+        public void APistolSwappedInForTheStaffFiresAtOnce()
+        {
+            string printed = Play.Run(Surface() + MoveBlock + @"
+new staff
+prefab staff
+new Flash
+prefab Flash
+new Ball
+add Ball shotArrow
+prefab Ball
+new Pistol
+new barrel Pistol
+add Pistol AudioSource
+add Pistol FireFlintLock
+set Pistol.FireFlintLock.Flash @Flash
+set Pistol.FireFlintLock.Ball @Ball
+prefab Pistol
+set roboProp.RotateAround.pistol @Pistol
+set roboProp.RotateAround.StaffCollection[0].staffName orderstaff
+set roboProp.RotateAround.StaffCollection[0].objStaff @staff
+set lib.ItemLibrary.Items[7].ItemName orderstaff
+set lib.ItemLibrary.Items[7].InventoryImage &orderstaff
+set lib.ItemLibrary.Items[8].ItemName pistol
+set lib.ItemLibrary.Items[8].InventoryImage &pistol
+call EquipWeapon.ItemSlot.SetItemInfo orderstaff 1
+call SecondWeapon.ItemSlot.SetItemInfo pistol 1
+mouse -3,0
+wait 0.2
+press FireLaser");
+            Assert.NotNull(GameObject.Find("staff(Clone)"));
+            printed += Play.Then("press SwapWeapon\nwait 1\npress FireLaser");
+            Assert.NotNull(GameObject.Find("Pistol(Clone)"));
+            Assert.NotNull(GameObject.Find("Ball(Clone)"));
+            Assert.DoesNotContain("Exception", printed);
         }
         // Job 10: a right click drives the robot to that x, the camera follows within its bounds; the iron and the wood
         // dragged from the inventory onto the rocket complete it, the robot drives in and the rocket flies to "spacePirates".
@@ -295,6 +336,30 @@ wait 2
             Assert.Null(look.sprite);
             printed += Play.Then("wait 40");
             Assert.Equal("sprout", look.sprite.name); // growing again
+
+            // a spot that places a seedling for a wood: with none held it shows what it needs and stays
+            printed += Play.Then(@"
+new bubble
+new Item bubble
+add bubble/Item SpriteRenderer
+prefab bubble
+set note.notifyMessage.bubble @bubble
+new seedling
+prefab seedling
+new spot Folliage
+pos spot -2,-0.5,0
+add spot BoxCollider2D
+add spot harvestOnClick
+set spot.harvestOnClick.objName wood
+set spot.harvestOnClick.quantity -1
+set spot.harvestOnClick.Dist -1
+set spot.harvestOnClick.item @seedling
+set spot.harvestOnClick.Replace @seedling
+run 2
+click spot
+wait 1");
+            Assert.NotNull(GameObject.Find("spot"));
+            Assert.Null(GameObject.Find("seedling(Clone)"));
             Assert.DoesNotContain("Exception", printed);
         }
         // Job 17: by day the hive sends out its bees, they pollinate a flowering crop and bring honey home; at night they

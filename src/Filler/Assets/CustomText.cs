@@ -233,8 +233,12 @@ public class CustomText : MonoBehaviour
                     d.GetComponent<SpriteRenderer>().color = textc;
                     d.GetComponent<SpriteRenderer>().sortingOrder = vl;
                     d.GetComponent<SpriteRenderer>().sortingLayerName = layer;
+                    if(SpriteMask)
+                    {
+                        d.GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
+                    }
                     d.transform.parent = gameObject.transform;
-                    d.transform.localScale = scale;
+                    d.transform.localScale = Text[ind] == '$' ? scale*.12f : scale;
                     if (Sound && Text[ind] != ' '  &&ind%2 ==0)
                     {
                         
@@ -278,7 +282,7 @@ public class CustomText : MonoBehaviour
             }
             else
             {
-                if (replay)
+                if (replay && Text.Length > 0)
                 {
 
                     foreach (Transform child in this.gameObject.transform)

@@ -131,6 +131,7 @@ public class factoryStart : MonoBehaviour
 
     public void CloseScene()
     {
+        start = false;
         sm.sprite = sprites[0];
         GameObject d = GameObject.Find("Zap");
         d.transform.position = new Vector3(d.transform.position.x, d.transform.position.y, 6);

@@ -64,6 +64,7 @@ public class harvestOnClick : MonoBehaviour {
                             }
                             else {
                                 showNotify(true);
+                                return;
                             }
                         }
                     }
