@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class FairyControl : MonoBehaviour {
@@ -39,15 +40,15 @@ public class FairyControl : MonoBehaviour {
         float px = 0; float py = 0; float pz = 0;
         if (parts.Length == 3)
         {
-            px = (float)Convert.ToDouble(parts[0]);
-            py = (float)Convert.ToDouble(parts[1]);
-            pz = (float)Convert.ToDouble(parts[2]);
+            px = (float)Convert.ToDouble(parts[0], CultureInfo.InvariantCulture);
+            py = (float)Convert.ToDouble(parts[1], CultureInfo.InvariantCulture);
+            pz = (float)Convert.ToDouble(parts[2], CultureInfo.InvariantCulture);
         }
         return new Vector3(px, py, pz);
     }
     public string ConvertV3(Vector3 v)
     {
-        return v.x.ToString("r") + "," + v.y.ToString("r") + "," + v.z.ToString("r");
+        return v.x.ToString("r", CultureInfo.InvariantCulture) + "," + v.y.ToString("r", CultureInfo.InvariantCulture) + "," + v.z.ToString("r", CultureInfo.InvariantCulture);
     }
     public void Load(string[] data, int pos)
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ public class FairyHut:MonoBehaviour
     {
         if(HutID=="")
         {
-            HutID = "Hut_" + Time.fixedTime.ToString() + UnityEngine.Random.Range(0.1f, 1f).ToString();
+            HutID = "Hut_" + Time.fixedTime.ToString(CultureInfo.InvariantCulture) + UnityEngine.Random.Range(0.1f, 1f).ToString(CultureInfo.InvariantCulture);
         }
 
         tmd = FindObjectOfType<timeOfDay>();
@@ -68,7 +69,7 @@ public class FairyHut:MonoBehaviour
                         skls = new List<FairySkill>();
                         
                     }
-                    Fairies.Add(new FairyUnit() { Status = "Move", ShowName = "noname", InHut = true, id = Time.fixedTime.ToString() + UnityEngine.Random.Range(0.1f, 1f).ToString(), Skills = skls });
+                    Fairies.Add(new FairyUnit() { Status = "Move", ShowName = "noname", InHut = true, id = Time.fixedTime.ToString(CultureInfo.InvariantCulture) + UnityEngine.Random.Range(0.1f, 1f).ToString(CultureInfo.InvariantCulture), Skills = skls });
                 }
             }
             else

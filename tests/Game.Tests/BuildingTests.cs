@@ -73,6 +73,12 @@ run 2
             MouseItem mi = Get<MouseItem>("mouse");
             Assert.Equal("sand", mi.ItemName);
             Assert.Equal(2, mi.quantity);
+
+            // a display given an item it has no entry for hands it back
+            string printed = Play.Then("new display\npos display 6,0,0\nadd display BoxCollider\nadd display UsableItem\nset display.UsableItem.objName display\nrun 1\nclick display");
+            Assert.Equal("none", Get<UsableItem>("display").mode);
+            Assert.Equal(0, mi.quantity);
+            Assert.DoesNotContain("Exception", printed);
         }
 
         [Fact]
@@ -143,11 +149,21 @@ new Folliage
 new Buildings
 new map
 add map MapTile
-set map.MapTile.MapObjs @ChestBox
+new Refinery
+add Refinery BoxCollider
+add Refinery UsableItem
+set Refinery.UsableItem.objName refinery
+prefab Refinery
+set map.MapTile.MapObjs @ChestBox @Refinery
 new saver
 add saver SaveLoad
 new ChestBox1 Buildings
 pos ChestBox1 20,20,0
+new Refinery1 Buildings
+pos Refinery1 -20,20,0
+add Refinery1 BoxCollider
+add Refinery1 UsableItem
+set Refinery1.UsableItem.objName refinery
 " + chest.Replace("NAME", "ChestBox1"));
             // a world saved before: SaveLoad loads it instead of making a new surface
             Directory.CreateDirectory("SavedGames/tempSave");
@@ -159,7 +175,7 @@ pos ChestBox1 20,20,0
             Assert.Equal(4, store.qty[0]);
             Assert.Equal(0, Get<MouseItem>("mouse").quantity);
 
-            Play.Then("click \"chestMenu(Clone)/x\"\nrun 1\ncall saver.SaveLoad.SwapPrep\nset ChestBox1.active false");
+            Play.Then("click \"chestMenu(Clone)/x\"\nrun 1\n" + Hold("fuelcan", 2) + "click Refinery1\ncall saver.SaveLoad.SwapPrep\nset ChestBox1.active false\nset Refinery1.active false");
             Assert.Null(store.chest);
             Play.Then("call saver.SaveLoad.LoadFromFile SavedGames/tempSave/testSave.falData\nrun 1\n" + Hold("empty", 0) + "click \"ChestBox(Clone)\"\nrun 1");
             chestStore loaded = Get<chestStore>("ChestBox(Clone)");
@@ -169,6 +185,12 @@ pos ChestBox1 20,20,0
             ItemSlot slot = GameObject.Find("chestMenu(Clone)").transform.Find("s0").GetComponent<ItemSlot>();
             Assert.Equal("apple", slot.Name);
             Assert.Equal(4, slot.quantity);
+
+            // the loaded refinery still has its fuel and takes corn
+            Play.Then("click \"chestMenu(Clone)/x\"\nrun 1\n" + Hold("corn", 3) + "click \"Refinery(Clone)\"");
+            Assert.Equal(2, Get<UsableItem>("Refinery(Clone)").fuel);
+            Assert.Equal(0, Get<MouseItem>("mouse").quantity);
+            Assert.Equal(3, Get<UsableItem>("Refinery(Clone)").q_name.Single().qt);
         }
 
         [Fact]

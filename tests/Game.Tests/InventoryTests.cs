@@ -92,6 +92,10 @@ set ""container/sq(Clone).name"" s3
             Assert.Single(Pickups());
             Assert.Equal(30, Object.FindObjectOfType<Consume>().xp);
             Assert.Equal(0, Inventory().TotalCount("apple"));
+
+            // a pickup of wood and apple: the wood goes in once, the apple waits
+            Play.Then("new pick\npos pick 50,0,0\nadd pick magneticItem\nset pick.magneticItem.ItemName wood apple\nset pick.magneticItem.quantity 1 1\nwait 1");
+            Assert.Equal(25, Inventory().TotalCount("wood"));
         }
 
         [Fact]
@@ -106,6 +110,12 @@ set ""container/sq(Clone).name"" s3
             Assert.Equal(("wood", 1), (Slot(0).Name, Slot(0).quantity));
             Assert.Equal(("wood", 2), (Slot(1).Name, Slot(1).quantity));
             Assert.Equal("empty", Object.FindObjectOfType<MouseItem>().ItemName);
+
+            // a held item the library does not know, let go on the wood, stays with the robot; a slot set to its own item takes the new count
+            string printed = Play.Then("set mouse.MouseItem.ItemName gem\nset mouse.MouseItem.quantity 3\nrun 2\nup 0\nrun 1\ncall s0.ItemSlot.SetItemSlot wood 4");
+            Assert.Equal(3, Pickups().Where(p => p.ItemName[0] == "gem").Sum(p => p.quantity[0]));
+            Assert.Equal(("wood", 4), (Slot(0).Name, Slot(0).quantity));
+            Assert.DoesNotContain("Exception", printed);
         }
 
         [Fact]

@@ -119,7 +119,14 @@ add tech/background SpriteRenderer
             foreach (string b in new[] { "Left", "Right", "Top", "Bottom" })
                 tech += $"new {b} tech\nadd tech/{b} SpriteRenderer\nadd tech/{b} BranchTransition\nset tech/{b}.BranchTransition.sprites"
                     + string.Concat(Enumerable.Range(0, 16).Select(i => " &b" + i)) + "\n";
-            string printed = Play.Run(Scene + tech + "run 2\nset mouse.MouseItem.ItemName stone\nset mouse.MouseItem.quantity 5\nmouse 0,0\nrun 2\nup 0\nrun 2");
+            // the mouse passes over the research slot and is let go elsewhere: the stack goes back to the inventory
+            const string held = "set mouse.MouseItem.ItemName stone\nset mouse.MouseItem.quantity 5\nmouse 0,0\nrun 2\n";
+            string printed = Play.Run(Scene + tech + "set lib.ItemLibrary.Items[0].ItemName stone\nset lib.ItemLibrary.Items[0].InventoryImage &stone\nrun 2\n"
+                + held + "mouse 30,30\nrun 2\nup 0\nrun 2");
+            Assert.Equal(0f, GameObject.Find("tech").GetComponent<TechProgress>().totalProg);
+            Assert.Equal(5, Stone());
+
+            printed += Play.Then(held + "up 0\nrun 2");
 
             Assert.Equal(25f, GameObject.Find("tech").GetComponent<TechProgress>().totalProg);
             Assert.True(Status().CheckResearch("Rocketry"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -137,6 +138,25 @@ set map.MapTile.rotate @rotate";
             Assert.Contains("[scene] died", printed);
             Assert.EndsWith("[scene] intro" + System.Environment.NewLine, printed);
             Assert.Empty(Directory.GetFiles(Folder));
+        }
+
+        // Where a comma is the decimal mark the saved place of the scene loads back as it was.
+        [Fact]
+        public void TheScenesPlaceLoadsBackUnderACommaLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                OnSurface();
+                Play.Then("pos SceneContainer 1.5,-2.25,0\nclick saveButton\nclick loadButton\nrun 1\n" + NewCamera
+                    + "new blockCamera\nadd blockCamera dontDestroyLoad\nset blockCamera.name Camera\n" + Scene(Surface));
+                Assert.Equal(new Vector3(1.5f, -2.25f, 0), GameObject.Find("SceneContainer").transform.position);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         // The castle portal saves and takes the robot to underworld level 20, where the buttons save and load nothing;

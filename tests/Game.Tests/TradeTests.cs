@@ -107,5 +107,39 @@ run 2
             Assert.Empty(Object.FindObjectsOfType<magneticItem>());
             Assert.Equal(new[] { "Not Enough Funds!  ", "Not Enough Item in inventory! " }, Messages().OrderBy(m => m));
         }
+
+        static string Clicks(string row) { return string.Concat(Enumerable.Repeat($"click {row}/button/sprite\n", Row(row).maxQ)); }
+
+        // A row bought or sold out leaves the lists shorter than the page; selling all the inventory sells no more than wanted.
+        [Fact]
+        public void SoldOutRowsLeaveTheLastPageAndTheMerchantTakesNoMoreThanItWants()
+        {
+            string printed = Play.Run(Scene() + "call container.InventorySquares.SetItem goldcoin 20 0\ncall trade.tradeMenu.SetPage true true\n");
+            Assert.Equal("computer", Row("b1").item);
+            printed += Play.Then(Clicks("b1") + "click trade/pages/nextSell\nclick trade/pages/nextSell\ncall container.InventorySquares.SetItem computer 5 3");
+            Assert.Equal("computer", Row("s1").item);
+            printed += Play.Then(Clicks("s1"));
+            Assert.DoesNotContain("computer", new[] { "b1", "b2", "b3", "b4" }.Select(r => Row(r).item).Concat(Sells()));
+            Assert.DoesNotContain("Exception", printed);
+
+            int wanted = Row("s2").maxQ;
+            Assert.Equal("glass", Row("s2").item);
+            Play.Then("call container.InventorySquares.SetItem glass 60 4\ncall trade.tradeMenu.SellInventory\ncall trade.tradeMenu.SellInventory");
+            Assert.Equal(60 - wanted, Inventory().TotalCount("glass"));
+        }
+
+        // Change is broken from gold when the rest is under 10; a charge that fails gives back what it took.
+        [Fact]
+        public void GoldIsBrokenForSmallChangeAndAFailedChargeKeepsTheCoins()
+        {
+            Play.Run(Scene() + Play.Stats + "call trade.tradeMenu.SetPage true true\ncall container.InventorySquares.SetItem goldcoin 1 0\ncall container.InventorySquares.SetItem silvercoin 1 1\nclick b2/button/sprite");
+            Assert.Equal(110 - Price(Row("b2")), Money());
+
+            // a full inventory has no room for some of the change, which waits as pickups at the robot
+            Play.Then("call container.InventorySquares.SetItem goldcoin 2 0\n" + string.Concat(Enumerable.Range(1, 23).Select(i => $"call container.InventorySquares.SetItem radio 1 {i}\n"))
+                + "click b2/button/sprite");
+            Assert.Single(GameObject.Find("Buildings").GetComponentsInChildren<clickHarvest>());
+            Assert.Equal(200, Money() + Object.FindObjectsOfType<magneticItem>().Sum(c => c.quantity[0] * (c.ItemName[0] == "silvercoin" ? 10 : 1)));
+        }
     }
 }

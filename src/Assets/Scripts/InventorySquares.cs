@@ -117,6 +117,18 @@ public class InventorySquares : MonoBehaviour
                     }
                 }
             }
+            if(!s){ // give back what the passes took
+                int paid = amtC - an;
+                if(paid >= 100){
+                    AddItem("goldcoin",paid/100,false,true);
+                }
+                if(paid%100 >= 10){
+                    AddItem("silvercoin",paid%100/10,false,true);
+                }
+                if(paid%10 > 0){
+                    AddItem("coppercoin",paid%10,false,true);
+                }
+            }
         }else{
              notifyMessage notify = GameObject.FindObjectOfType<notifyMessage>();
              notify.CreateMessage("Not Enough Funds!  ",0);
@@ -144,7 +156,7 @@ public class InventorySquares : MonoBehaviour
                 amtC = 0;
                 break;
             }
-            if(amt >= 10 && amt < 100 && "goldcoin" == slots[i].GetComponent<ItemSlot>().Name){
+            if((amt >= 10 || TotalCount("silvercoin") == 0) && amt < 100 && "goldcoin" == slots[i].GetComponent<ItemSlot>().Name){
                 if(brk){
                     slots[i].GetComponent<ItemSlot>().RemoveQuantity(1);
                     AddItem("silvercoin",10,false,true);
@@ -259,6 +271,8 @@ public class InventorySquares : MonoBehaviour
                 if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                 }
+             }else{
+                e = -1;
              }
          }
          if(e == -1 && !s){
@@ -286,9 +300,8 @@ public class InventorySquares : MonoBehaviour
                     this.gameObject.GetComponent<AudioSource>().Play();
                  }
                  break;
-             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty"){
+             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty" && e < 0){
                  e = i;
-                 break;
              }
          }
          if(!s){
@@ -305,6 +318,8 @@ public class InventorySquares : MonoBehaviour
                 if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                 }
+             }else{
+                e = -1;
              }
          }
          if(e == -1 && !s){

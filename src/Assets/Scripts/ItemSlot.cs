@@ -215,7 +215,7 @@ public class ItemSlot : MonoBehaviour
                             }
                            
                         }
-                        else if (mouseI.ItemName != "empty") // wrong type, swap with mouse!
+                        else if (library.GetItemByName(mouseI.ItemName) != null && library.GetItemByName(mouseI.ItemName).InventoryImage != null) // wrong type, swap with mouse!
                         {
                             string tempName = mouseI.ItemName;
                             int tempQuant = mouseI.quantity;
@@ -269,6 +269,9 @@ public class ItemSlot : MonoBehaviour
         }else {
             xx -= quantity;
             quantity = 0;
+            Name = "empty";
+            used = false;
+            sprt.GetComponent<SpriteRenderer>().sprite = null;
             gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
             gameObject.GetComponentInChildren<CustomText>().Reset();
         }
@@ -314,6 +317,10 @@ public class ItemSlot : MonoBehaviour
                 sp   = item.InventoryImage;
             }
             AddItem(n, qt, sp);
+        }
+        else
+        {
+            SetItemInfo(n, qt);
         }
 
         

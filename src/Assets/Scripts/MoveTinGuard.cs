@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 public class MoveTinGuard : MonoBehaviour
 {
     Animator am;
@@ -25,9 +26,9 @@ public class MoveTinGuard : MonoBehaviour
 
     public string ConvertV3(Vector3 v)
     {
-        return "" + v.x.ToString("r") + ","
-                  + v.y.ToString("r") + ","
-                  + v.z.ToString("r") + "";
+        return "" + v.x.ToString("r", CultureInfo.InvariantCulture) + ","
+                  + v.y.ToString("r", CultureInfo.InvariantCulture) + ","
+                  + v.z.ToString("r", CultureInfo.InvariantCulture) + "";
     }
 
     public string GetSave()

@@ -90,7 +90,7 @@ public class Research : MonoBehaviour
 
     private void OnMouseExit()
     {
-        if (!mi.capture)
+        if (local)
         {
             local = false;
             mi.capture = false;

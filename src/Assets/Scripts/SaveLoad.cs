@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SaveLoad : MonoBehaviour
 {
@@ -226,7 +227,7 @@ public class SaveLoad : MonoBehaviour
 
 	public string ConvertV3(Vector3 v)
 	{
-		return v.x.ToString("r") + "," + v.y.ToString("r") + "," + v.z.ToString("r");
+		return v.x.ToString("r", CultureInfo.InvariantCulture) + "," + v.y.ToString("r", CultureInfo.InvariantCulture) + "," + v.z.ToString("r", CultureInfo.InvariantCulture);
 	}
 
 	public Vector3 FromStringV3(string v)
@@ -237,9 +238,9 @@ public class SaveLoad : MonoBehaviour
 		float z = 0;
 		if (s.Length == 3)
 		{
-			x = (float)Convert.ToDouble(s[0]);
-			y = (float)Convert.ToDouble(s[1]);
-			z = (float)Convert.ToDouble(s[2]);
+			x = (float)Convert.ToDouble(s[0], CultureInfo.InvariantCulture);
+			y = (float)Convert.ToDouble(s[1], CultureInfo.InvariantCulture);
+			z = (float)Convert.ToDouble(s[2], CultureInfo.InvariantCulture);
 		}
 
 		return new Vector3 (x, y, z);

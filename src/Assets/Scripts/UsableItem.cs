@@ -306,7 +306,7 @@ public class UsableItem : MonoBehaviour
         // special case - smoking ...
         if (objName == "seedpackager" || objName == "refinery"){
             if (fuel > 0){
-                mode = "fueled";
+                mode = objName == "refinery" ? "supplied" : "fueled";
             }
         }
 
@@ -632,7 +632,7 @@ public class UsableItem : MonoBehaviour
             // display not up
             if(mi.ItemName != "empty"){
                 // qt > 0
-                if (mi.quantity > 0) {
+                if (mi.quantity > 0 && library.GetDisplayByName(mi.ItemName) != null) {
 
                     // get data using library
                     DisplayItem found = library.GetDisplayByName(mi.ItemName);
@@ -646,7 +646,7 @@ public class UsableItem : MonoBehaviour
                     }
 
                     // change the mode
-                    mode = mi.ItemName + "," + Math.Round(rez, 2).ToString();
+                    mode = mi.ItemName + "," + Math.Round(rez, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                     // update display
                     if (DisplayUpdate()){
@@ -734,7 +734,7 @@ public class UsableItem : MonoBehaviour
             result = Receive("fuelcan", -2);
             if (result > 0)
             {
-                fuel = result;
+                fuel += result;
                 mode = "supplied"; 
             }
 

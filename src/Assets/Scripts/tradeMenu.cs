@@ -254,6 +254,7 @@ public class tradeMenu : MonoBehaviour {
                     DropItem(ItemName,qty);
                     if (id.Qty == 0) {
                         merchant.BuyList.Remove(id);
+                        if (begin > merchant.BuyList.Count - 4) begin = merchant.BuyList.Count - 4;
                     }
                     SetMenu(begin, true);
                     
@@ -270,9 +271,11 @@ public class tradeMenu : MonoBehaviour {
                 Debug.Log(id.ItemName);
                 if (id.ItemName == ItemName) {
                     Debug.Log(id.Qty);
+                    if (qty > id.Qty) qty = id.Qty;
                     id.Qty = id.Qty - qty;
                     if (id.Qty == 0) {
                         merchant.SellList.Remove(id);
+                        if (beginSell > merchant.SellList.Count - 4) beginSell = merchant.SellList.Count - 4;
                     }
                     inventory.RemoveItem(ItemName, qty);
                     int temp = id.Cost * qty;
