@@ -108,11 +108,6 @@ set map.MapTile.rotate @rotate";
             Play.Then(Scene(Surface));
         }
 
-        static string[] Plants()
-        {
-            return GameObject.Find("Folliage").GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name + t.position).OrderBy(p => p).ToArray();
-        }
-
         static string[] Messages()
         {
             return Object.FindObjectsOfType<CustomText>().Where(t => t.name == "OnlyText").Select(t => t.Text).ToArray();
@@ -145,22 +140,23 @@ set map.MapTile.rotate @rotate";
             Assert.Empty(Directory.GetFiles(Folder));
         }
 
-        // Under a culture that writes 2,5 for 2.5, the saved surface loads back with its plants where they were.
+        // Where a comma is the decimal mark the saved place of the scene loads back as it was.
         [Fact]
-        public void UnderACommaCultureTheSavedSurfaceLoadsBackInPlace()
+        public void TheScenesPlaceLoadsBackUnderACommaLocale()
         {
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 OnSurface();
-                string[] plants = Plants();
-                Assert.NotEmpty(plants);
-                Play.Then("click saveButton\nclick loadButton\nrun 1\n" + NewCamera
+                Play.Then("pos SceneContainer 1.5,-2.25,0\nclick saveButton\nclick loadButton\nrun 1\n" + NewCamera
                     + "new blockCamera\nadd blockCamera dontDestroyLoad\nset blockCamera.name Camera\n" + Scene(Surface));
-                Assert.Equal(plants, Plants());
+                Assert.Equal(new Vector3(1.5f, -2.25f, 0), GameObject.Find("SceneContainer").transform.position);
             }
-            finally { CultureInfo.CurrentCulture = culture; }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         // The castle portal saves and takes the robot to underworld level 20, where the buttons save and load nothing;
