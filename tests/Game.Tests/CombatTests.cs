@@ -25,28 +25,6 @@ new heart Body
 add heart heartLevel
 ";
 
-        // A flintlock (FireFlintLock) whose ball (shotArrow) flies at its target and hits what HITS tags.
-        static string Pistol(string hits)
-        {
-            return @"
-new Flash
-prefab Flash
-new Ball
-add Ball shotArrow
-set Ball.shotArrow.aim true
-set Ball.shotArrow.shot true
-set Ball.shotArrow.hitsTag " + hits + @"
-set Ball.shotArrow.Damage 30
-prefab Ball
-new Pistol
-new barrel Pistol
-add Pistol AudioSource
-add Pistol FireFlintLock
-set Pistol.FireFlintLock.Flash @Flash
-set Pistol.FireFlintLock.Ball @Ball
-";
-        }
-
         static float Hp() { return Object.FindObjectOfType<shotHit>().hp; }
 
         // Job 21: arrows kill a goblin through UnitHealth (damage numbers, item drops); a spinning shot chains another
@@ -54,7 +32,7 @@ set Pistol.FireFlintLock.Ball @Ball
         [Fact]
         public void ShotsDamageUnitsAndTheRobotUntilItDies()
         {
-            string output = Play.Run(Letters + Robot + Pistol("Player") + @"
+            string output = Play.Run(Letters + Robot + Play.Pistol("Player") + @"
 pos Body -20,0,0
 new DamageNum
 add DamageNum CustomText
@@ -380,7 +358,7 @@ wait 5");
         [Fact]
         public void TinGuardTakesFuelAndDyesPatrolsAndShootsEnemies()
         {
-            string output = Play.Run("seed 9" + Letters + Pistol("enemy") + Play.Messages + Play.Items() + Play.Mouse + @"
+            string output = Play.Run("seed 9" + Letters + Play.Pistol("enemy") + Play.Messages + Play.Items() + Play.Mouse + @"
 set mouse.MouseItem.ItemName coal
 set mouse.MouseItem.quantity 4
 new Body

@@ -108,6 +108,28 @@ add energy energyLevel
 add energy SpriteRenderer
 ";
 
+        // A flintlock (FireFlintLock) whose ball (shotArrow) flies at its target and hits what HITS tags.
+        public static string Pistol(string hits)
+        {
+            return @"
+new Flash
+prefab Flash
+new Ball
+add Ball shotArrow
+set Ball.shotArrow.aim true
+set Ball.shotArrow.shot true
+set Ball.shotArrow.hitsTag " + hits + @"
+set Ball.shotArrow.Damage 30
+prefab Ball
+new Pistol
+new barrel Pistol
+add Pistol AudioSource
+add Pistol FireFlintLock
+set Pistol.FireFlintLock.Flash @Flash
+set Pistol.FireFlintLock.Ball @Ball
+";
+        }
+
         static Player.Runner runner;
         static StringWriter output;
 

@@ -182,20 +182,9 @@ click tree
         [Fact]
         public void APistolSwappedInForTheStaffFiresAtOnce()
         {
-            string printed = Play.Run(Surface() + MoveBlock + @"
+            string printed = Play.Run(Surface() + MoveBlock + Play.Pistol("enemy") + @"
 new staff
 prefab staff
-new Flash
-prefab Flash
-new Ball
-add Ball shotArrow
-prefab Ball
-new Pistol
-new barrel Pistol
-add Pistol AudioSource
-add Pistol FireFlintLock
-set Pistol.FireFlintLock.Flash @Flash
-set Pistol.FireFlintLock.Ball @Ball
 prefab Pistol
 set roboProp.RotateAround.pistol @Pistol
 set roboProp.RotateAround.StaffCollection[0].staffName orderstaff

@@ -8,6 +8,18 @@ namespace Game.Tests
     // ground sit at z = 0.36385 y, the depth the movers (CpuMovement) give a step in y.
     public class WildlifeTests
     {
+        // The sun and the clock, held at 8 in the morning.
+        const string Day = @"
+new sun
+add sun Light
+new TimeControl
+add TimeControl timeOfDay
+set TimeControl.timeOfDay.Directional @sun
+set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,1 1,0.6,0.4
+set TimeControl.timeOfDay.incr 0
+set TimeControl.timeOfDay.Time 8
+";
+
         static readonly string Scene = "seed 5" + Play.Letters + Play.Items("batwing") + Play.Inventory("-20,-20,0") + @"
 new CodeSource
 add CodeSource CodeSource
@@ -23,14 +35,7 @@ new alcohol Body
 add Body/alcohol heartLevel
 add Body Consume
 set Body.Consume.alc @Body/alcohol
-new sun
-add sun Light
-new TimeControl
-add TimeControl timeOfDay
-set TimeControl.timeOfDay.Directional @sun
-set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,1 1,0.6,0.4
-set TimeControl.timeOfDay.incr 0
-set TimeControl.timeOfDay.Time 8
+" + Day + @"
 new Folliage
 new ground
 pos ground 50.5,0,1
@@ -191,14 +196,7 @@ new CodeSource
 add CodeSource CodeSource
 new mouse
 add mouse MouseItem
-new sun
-add sun Light
-new TimeControl
-add TimeControl timeOfDay
-set TimeControl.timeOfDay.Directional @sun
-set TimeControl.timeOfDay.dayColors 0.1,0.1,0.3 1,1,1 1,0.6,0.4
-set TimeControl.timeOfDay.incr 0
-set TimeControl.timeOfDay.Time 8
+" + Day + @"
 new bush
 pos bush 3,1,0
 add bush SpriteRenderer
