@@ -45,7 +45,7 @@ public class RotateAround : MonoBehaviour {
     public Vector2[] LeftArmLoc; // The left arms desired rotation value.
     public string action = "waiting"; // This keeps track of the action of the right arm and farm.
     public string action2 = "waiting"; // This keeps track of the action of the left arm and farm.
-    private string itms = ""; // We record the item in use in this value
+    private string toolInUse = ""; // We record the item in use in this value
     private Vector3 axis;
     private Vector3 orgl_bob;
     private Vector3 orgl_act;
@@ -65,7 +65,7 @@ public class RotateAround : MonoBehaviour {
     private AudioSource asc; //This is the audio set to a gameobject to help play audio.
     private float count;
     private int index;
-    private int acount;
+    private int strikeCount;
     private bool movable;
     private bool movable2;
     private Consume csm;
@@ -141,9 +141,9 @@ public class RotateAround : MonoBehaviour {
         OrgAl = axeL.transform.localPosition;
         OrgPr = Pick.transform.localPosition;
         OrgPl = PickL.transform.localPosition;
-        GameObject mskuad = GameObject.Find("Main Camera");
-        if (mskuad != null) {
-            moveBlock = mskuad.GetComponent<MoveBlockScene>();
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        if (mainCamera != null) {
+            moveBlock = mainCamera.GetComponent<MoveBlockScene>();
         }
         boost = FindObjectOfType<Consume>().GetLevel("movement") / 20f;
     }
@@ -363,7 +363,7 @@ public class RotateAround : MonoBehaviour {
             }
             Pick.transform.localPosition = OrgPr;
             axe.transform.localPosition = OrgAr;
-            if (itms == "fs") { //if our item in use is the fishing pole
+            if (toolInUse == "fs") { //if our item in use is the fishing pole
                 b1.transform.localPosition = orgr_act + new Vector3(100f, 0f, 20f);
                 f1.transform.localPosition = orgr_bob;
             }
@@ -374,7 +374,7 @@ public class RotateAround : MonoBehaviour {
             }
             action = "waiting";
             mi.harvesting = false;
-            acount = 0;
+            strikeCount = 0;
         }
         if (action2 == "empty") {
             //if the action is empty then get ready to give them the waiting action
@@ -385,7 +385,7 @@ public class RotateAround : MonoBehaviour {
             }
             PickL.transform.localPosition = OrgPl;
             axeL.transform.localPosition = OrgAl;
-            if (itms == "fs") {
+            if (toolInUse == "fs") {
                 b2.transform.localPosition = orgl_act + new Vector3(100f, 0f, 20f);
                 f2.transform.localPosition = orgl_bob;
             }
@@ -396,7 +396,7 @@ public class RotateAround : MonoBehaviour {
             }
             action2 = "waiting";
             mi.harvesting = false;
-            acount = 0;
+            strikeCount = 0;
         }
 
         //This is where we give both arms their idle actions
@@ -422,7 +422,7 @@ public class RotateAround : MonoBehaviour {
             }
             Pick.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action = "pick1";
-            itms = "pk";
+            toolInUse = "pk";
         }
         //This if statement is where the axe is grabbed and the animation for pick begins
         if (action == "axe0") {
@@ -431,7 +431,7 @@ public class RotateAround : MonoBehaviour {
             }
             axe.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action = "pick1";
-            itms = "ax";
+            toolInUse = "ax";
         }
 
         if (action == "pick1") {
@@ -448,22 +448,22 @@ public class RotateAround : MonoBehaviour {
             if (RotateToPosition(320, 10, Rfarm, PointRight, -speed * 10)) {
                 action = "pick2";
                 if (moveBlock != null) {
-                    if (acount != 0) {
+                    if (strikeCount != 0) {
                         moveBlock.harvestable(false);
                     }
                 }
-                acount++;
+                strikeCount++;
                 int rn;
                 if (axAud != null) {
                     rn = UnityEngine.Random.Range(0, 400);
-                    if (itms == "ax") {
+                    if (toolInUse == "ax") {
                         asc.clip = axAud[rn % axAud.Length];
-                    } else if (itms == "pk") {
+                    } else if (toolInUse == "pk") {
                         asc.clip = pkAud[rn % pkAud.Length];
                     }
                     asc.Play();
                 }
-                if (acount > 3) {
+                if (strikeCount > 3) {
                     action = "empty";
                     if (moveBlock != null) {
                         moveBlock.harvestable(true);
@@ -479,7 +479,7 @@ public class RotateAround : MonoBehaviour {
             }
             PickL.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action2 = "pick1";
-            itms = "pk";
+            toolInUse = "pk";
         }
         //This if statement is where the axe is grabbed
         if (action2 == "axe0") {
@@ -488,7 +488,7 @@ public class RotateAround : MonoBehaviour {
             }
             axeL.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action2 = "pick1";
-            itms = "ax";
+            toolInUse = "ax";
         }
 
         if (action2 == "pick1") {
@@ -505,23 +505,23 @@ public class RotateAround : MonoBehaviour {
             if (RotateToPosition(40, 10, Lfarm, PointLeft, speed * 10)) {
                 action2 = "pick2";
                 if (moveBlock != null) {
-                    if (acount != 0) {
+                    if (strikeCount != 0) {
                         moveBlock.harvestable(false);
                     }
                 }
-                acount++;
+                strikeCount++;
                 int rn;
                 if (axAud != null) {
                     rn = UnityEngine.Random.Range(0, 400);
 
-                    if (itms == "ax") {
+                    if (toolInUse == "ax") {
                         asc.clip = axAud[rn % axAud.Length];
-                    } else if (itms == "pk") {
+                    } else if (toolInUse == "pk") {
                         asc.clip = pkAud[rn % pkAud.Length];
                     }
                     asc.Play();
                 }
-                if (acount > 3) {
+                if (strikeCount > 3) {
                     if (moveBlock != null) {
                         moveBlock.harvestable(true);
                     }
@@ -543,7 +543,7 @@ public class RotateAround : MonoBehaviour {
             if (hodl != null) {
                 Destroy(hodl);
             }
-            itms = "fs";
+            toolInUse = "fs";
             Fishing.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action = "fish1";
         }
@@ -613,7 +613,7 @@ public class RotateAround : MonoBehaviour {
             if (hodl != null) {
                 Destroy(hodl);
             }
-            itms = "fs";
+            toolInUse = "fs";
             Fishing2.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action2 = "fish1";
         }
@@ -789,23 +789,23 @@ public class RotateAround : MonoBehaviour {
             }
         }
     }
-    private bool RotateToPosition(float arm, float diff, GameObject indexArm, Transform t, float spd) {
-        bool val = false;
-        if (spd > 0) {
-            spd = spd + boost;
+    private bool RotateToPosition(float angle, float tolerance, GameObject limb, Transform pivot, float rate) {
+        bool reached = false;
+        if (rate > 0) {
+            rate = rate + boost;
         } else {
-            spd = spd - boost;
+            rate = rate - boost;
         }
-        float degree = indexArm.transform.rotation.eulerAngles.z - arm;
+        float degree = limb.transform.rotation.eulerAngles.z - angle;
         if (degree < 0) {
             degree = degree * -1;
         }
-        if (degree <= diff) {
-            val = true;
+        if (degree <= tolerance) {
+            reached = true;
         } else {
-            indexArm.transform.RotateAround(t.position, axis, spd * Time.deltaTime * arbitSpd);
+            limb.transform.RotateAround(pivot.position, axis, rate * Time.deltaTime * arbitSpd);
         }
-        return val;
+        return reached;
     }
 
     public class ToolUse {
