@@ -10,11 +10,11 @@ public class timeOfDay : MonoBehaviour
         {
             spawn = false;
         }
-        PlanetSelect plant = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
+        PlanetSelect planetSelect = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 
-        if (plant != null)
+        if (planetSelect != null)
         {
-            GenPlanet.planet planet = plant.ChosenPlanet;
+            GenPlanet.planet planet = planetSelect.ChosenPlanet;
             if (incr == -1f)
             {
                 incr = 20f / System.Convert.ToInt32(planet.day);
@@ -38,11 +38,11 @@ public class timeOfDay : MonoBehaviour
 
     public void SetToPlanet()
     {
-        PlanetSelect plant = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
+        PlanetSelect planetSelect = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 
-        if (plant != null)
+        if (planetSelect != null)
         {
-            GenPlanet.planet planet = plant.ChosenPlanet;
+            GenPlanet.planet planet = planetSelect.ChosenPlanet;
             incr = 20f / System.Convert.ToInt32(planet.day);
             Time = 2.99f;
         }
@@ -127,12 +127,12 @@ public class timeOfDay : MonoBehaviour
 
         if (Player != null)
         {
-            float RGB = Directional.color.r + 0.1f;
-            if (RGB > 1f)
+            float brightness = Directional.color.r + 0.1f;
+            if (brightness > 1f)
             {
-                RGB = 1f;
+                brightness = 1f;
             }
-            Player.color = new Color(RGB, RGB, RGB);
+            Player.color = new Color(brightness, brightness, brightness);
         }
     }
     public Light Directional;
