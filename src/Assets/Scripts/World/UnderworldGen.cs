@@ -24,13 +24,13 @@ public class UnderworldGen : MonoBehaviour
         Build = GameObject.Find("Buildings").transform;
         timeOfDay tod = FindObjectOfType(typeof(timeOfDay)) as timeOfDay;
 
-        PlanetSelect plant = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
-        if (plant != null)
+        PlanetSelect planetSelect = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
+        if (planetSelect != null)
         {
-            CurrentLvl = plant.underworld;
+            CurrentLvl = planetSelect.underworld;
         }
 
-        CustomText st = GameObject.Find("strongerText").GetComponent<CustomText>();
+        CustomText strongerText = GameObject.Find("strongerText").GetComponent<CustomText>();
         float r = tod.dayColors[0].r - (0.05f * CurrentLvl);
         float g = tod.dayColors[0].g - (0.05f * CurrentLvl);
         float b = tod.dayColors[0].b - (0.05f * CurrentLvl);
@@ -67,7 +67,7 @@ public class UnderworldGen : MonoBehaviour
         {
             if(CurrentLvl != 20)
             {
-                st.Text = "Perhaps you're looking in the wrong place?";
+                strongerText.Text = "Perhaps you're looking in the wrong place?";
                 GameObject music = GameObject.Find("Music");
                 if (music != null)
                 {
@@ -81,8 +81,7 @@ public class UnderworldGen : MonoBehaviour
 
         if(CurrentLvl == 20)
         {
-            Vector3 ntPosition = new Vector3(-6, 3, 25.6f);
-            GameObject.Instantiate(DragonLevel, ntPosition, DragonLevel.transform.rotation);
+            GameObject.Instantiate(DragonLevel, new Vector3(-6, 3, 25.6f), DragonLevel.transform.rotation);
             GameObject.Find("nextUp").SetActive(false);
             GameObject.Find("nextDown").SetActive(false);
             GameObject.Find("navText").SetActive(false);
@@ -90,7 +89,7 @@ public class UnderworldGen : MonoBehaviour
         }
 
 
-        st.Reset();
+        strongerText.Reset();
 
 
         MapTile.CirclePoint[] circlePoints = new MapTile.CirclePoint[] {
@@ -105,12 +104,12 @@ public class UnderworldGen : MonoBehaviour
 
         
 
-        int adv_disr = -1;
+        int rockKind = -1;
         if (CurrentLvl < 20)
         {
 
-            GameObject po = GameObject.Instantiate(MapObjs[11], cornerUp + new Vector3(nx, ny, 1.5f) , MapObjs[11].transform.rotation);
-            po.transform.parent = folliage;
+            GameObject portal = GameObject.Instantiate(MapObjs[11], cornerUp + new Vector3(nx, ny, 1.5f) , MapObjs[11].transform.rotation);
+            portal.transform.parent = folliage;
         }
         for (int i = 0; i < 1200; i++)
         {
@@ -118,11 +117,11 @@ public class UnderworldGen : MonoBehaviour
             ny = UnityEngine.Random.Range(-10, ((float)(width) * 4f));
             if (Vector2.Distance(new Vector2(16, 16), new Vector2(nx, ny)) < circlePoints[0].Distance - 8 )
             {
-                adv_disr++;
-                GenRocks(adv_disr, width, nx, ny);
-                if (adv_disr == 12)
+                rockKind++;
+                GenRocks(rockKind, width, nx, ny);
+                if (rockKind == 12)
                 {
-                    adv_disr = -1;
+                    rockKind = -1;
                 }
             }
         }
@@ -422,22 +421,22 @@ public class UnderworldGen : MonoBehaviour
         return mList;
     }
 
-    public void Border(MapTile.Square sq, List<MapTile.Square> sqList, int v, int sizeValue)
+    public void Border(MapTile.Square sq, List<MapTile.Square> sqList, int index, int sizeValue)
     {
         Debug.Log(sqList.Count);
-        int tM = v - (sizeValue);
-        int bM = v + sizeValue;
+        int topIndex = index - (sizeValue);
+        int bottomIndex = index + sizeValue;
 
-        int lM = v + 1;
-        int rM = v - 1;
+        int rightIndex = index + 1;
+        int leftIndex = index - 1;
 
-        if (tM > 0 && tM < sqList.Count && bM > 0 && bM < sqList.Count && lM > 0 && lM < sqList.Count && rM > 0 && rM < sqList.Count)
+        if (topIndex > 0 && topIndex < sqList.Count && bottomIndex > 0 && bottomIndex < sqList.Count && rightIndex > 0 && rightIndex < sqList.Count && leftIndex > 0 && leftIndex < sqList.Count)
             {
-            MapTile.Square topMost = sqList[tM];
-            MapTile.Square bottomMost = sqList[bM];
+            MapTile.Square topMost = sqList[topIndex];
+            MapTile.Square bottomMost = sqList[bottomIndex];
 
-            MapTile.Square rightMost = sqList[lM];
-            MapTile.Square leftMost = sqList[rM];
+            MapTile.Square rightMost = sqList[rightIndex];
+            MapTile.Square leftMost = sqList[leftIndex];
 
 
             List<string> OccupationList = new string[] { "Lava" }.ToList();
