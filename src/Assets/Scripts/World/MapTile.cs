@@ -49,11 +49,11 @@ public class MapTile : MonoBehaviour
         folliage = GameObject.Find("Folliage").transform;
         mTiles = GameObject.Find("MTiles").transform;
 
-        PlanetSelect plant = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
+        PlanetSelect planetSelect = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
         string type = "grass";
-        if (plant != null)
+        if (planetSelect != null)
         {
-            type = plant.planetType;
+            type = planetSelect.planetType;
         }
 
         string floor = "Grass";
@@ -96,9 +96,9 @@ public class MapTile : MonoBehaviour
         {
             if (sq.TileName == "Mesh" && sq.TileType == "" && !sq.Edge && Random.Range(0, 8) == 0)
             {
-                GameObject ob = Obj(objs[Random.Range(0, objs.Length)]);
+                GameObject prefab = Obj(objs[Random.Range(0, objs.Length)]);
                 Vector3 at = sq.LocationPoint + new Vector3(Random.Range(-1.5f, 1.5f), Random.Range(-1.5f, 1.5f), -0.5f);
-                Instantiate(ob, at, ob.transform.rotation).transform.parent = folliage;
+                Instantiate(prefab, at, prefab.transform.rotation).transform.parent = folliage;
             }
         }
 
@@ -116,10 +116,10 @@ public class MapTile : MonoBehaviour
 
     public void AddRocket()
     {
-        GameObject rk = Obj("Rocket");
-        Vector3 mt = GameObject.Find("MTiles").transform.position;
-        Vector3 at = new Vector3(mt.x + 24, mt.y + 16, Altitude - 0.5f);
-        Instantiate(rk, at, rk.transform.rotation).transform.parent = GameObject.Find("Buildings").transform;
+        GameObject rocket = Obj("Rocket");
+        Vector3 tiles = GameObject.Find("MTiles").transform.position;
+        Vector3 at = new Vector3(tiles.x + 24, tiles.y + 16, Altitude - 0.5f);
+        Instantiate(rocket, at, rocket.transform.rotation).transform.parent = GameObject.Find("Buildings").transform;
     }
 
     GameObject Obj(string name)
@@ -129,10 +129,10 @@ public class MapTile : MonoBehaviour
 
     private void FinishObjects(List<Square> sqList, int sizeValue)
     {
-        int v = 0;
+        int index = 0;
         foreach (Square sq in sqList)
         {
-            Border(sq, sqList, v++, sizeValue);
+            Border(sq, sqList, index++, sizeValue);
             AddTile(sq);
         }
 
@@ -144,54 +144,54 @@ public class MapTile : MonoBehaviour
 
     private void AddTile(Square sq)
     {
-        GameObject So = new GameObject();
+        GameObject tile = new GameObject();
 
-        So.transform.parent = mTiles;
+        tile.transform.parent = mTiles;
 
-        So.AddComponent<MeshRenderer>();
-        MeshRenderer msh = So.GetComponent<MeshRenderer>();
+        tile.AddComponent<MeshRenderer>();
+        MeshRenderer meshRenderer = tile.GetComponent<MeshRenderer>();
 
-        So.AddComponent<MeshFilter>();
+        tile.AddComponent<MeshFilter>();
 
         if (sq.Edge)
         {
-            So.AddComponent<BoxCollider>();
+            tile.AddComponent<BoxCollider>();
 
-            BoxCollider box = So.GetComponent<BoxCollider>();
+            BoxCollider box = tile.GetComponent<BoxCollider>();
             box.size = new Vector3(4, 4, 4);
             box.center = sq.LocationPoint;
         }
         else
         {
-            So.AddComponent<MeshCollider>();
+            tile.AddComponent<MeshCollider>();
         }
-        So.tag = "floor";
-        So.name = sq.TileName;
-        msh.material = sq.Shade;
+        tile.tag = "floor";
+        tile.name = sq.TileName;
+        meshRenderer.material = sq.Shade;
         if (sq.MergeSlope.x > 0 || sq.MergeSlope.y > 0)
         {
-            msh.material.SetFloat("_SlopeX", sq.MergeSlope.x);
-            msh.material.SetFloat("_SlopeY", sq.MergeSlope.y);
+            meshRenderer.material.SetFloat("_SlopeX", sq.MergeSlope.x);
+            meshRenderer.material.SetFloat("_SlopeY", sq.MergeSlope.y);
         }
-        msh.material.SetFloat("_Merge", sq.Merge);
-        msh.material.SetFloat("_MergeGreen", sq.GMerge);
-        MeshFilter mf = So.GetComponent<MeshFilter>();
-        MeshCollider mc = So.GetComponent<MeshCollider>();
+        meshRenderer.material.SetFloat("_Merge", sq.Merge);
+        meshRenderer.material.SetFloat("_MergeGreen", sq.GMerge);
+        MeshFilter meshFilter = tile.GetComponent<MeshFilter>();
+        MeshCollider meshCollider = tile.GetComponent<MeshCollider>();
 
         if (sq.TileName == "Sea")
         {
-            So.tag = "ocean";
-            So.AddComponent<ShowHook>();
+            tile.tag = "ocean";
+            tile.AddComponent<ShowHook>();
         }
         if (sq.TileName == "SvaWater")
         {
-            So.tag = "water";
-            So.AddComponent<ShowHook>();
+            tile.tag = "water";
+            tile.AddComponent<ShowHook>();
         }
 
         if (sq.TileType != "")
         {
-            Square fliper = new Square
+            Square flipSide = new Square
             {
                 Uvs = sq.Uvs,
                 Shade = MapMaterials[0],
@@ -203,24 +203,24 @@ public class MapTile : MonoBehaviour
 
             if (sq.TileType.Contains("DownRight"))
             {
-                fliper.Triangles = Triangles(0, Orientation.DownRight);
+                flipSide.Triangles = Triangles(0, Orientation.DownRight);
             }
             else if (sq.TileType.Contains("DownLeft"))
             {
-                fliper.Triangles = Triangles(0, Orientation.DownLeft);
+                flipSide.Triangles = Triangles(0, Orientation.DownLeft);
             }
             else if (sq.TileType.Contains("UpRight"))
             {
-                fliper.Triangles = Triangles(0, Orientation.UpRight);
+                flipSide.Triangles = Triangles(0, Orientation.UpRight);
             }
             else if (sq.TileType.Contains("UpLeft"))
             {
-                fliper.Triangles = Triangles(0, Orientation.UpLeft);
+                flipSide.Triangles = Triangles(0, Orientation.UpLeft);
             }
-            SecondSquares.Add(fliper);
+            SecondSquares.Add(flipSide);
         }
 
-        Mesh mesh = mf.mesh;
+        Mesh mesh = meshFilter.mesh;
 
         mesh.Clear();
         mesh.vertices = sq.CornerPoints;
@@ -228,9 +228,9 @@ public class MapTile : MonoBehaviour
         mesh.uv = sq.Uvs;
         mesh.RecalculateBounds();
         mesh.RecalculateNormals();
-        if (mc != null)
+        if (meshCollider != null)
         {
-            mc.sharedMesh = mesh;
+            meshCollider.sharedMesh = mesh;
         }
     }
 
@@ -248,29 +248,29 @@ public class MapTile : MonoBehaviour
                 float merge_x = 0f;
                 float merge_y = 0f;
                 Material shade = MapMaterials[0];
-                Vector2 cmp = new Vector2((x * space) + (space / 2), (y * space) + (space / 2));
+                Vector2 center = new Vector2((x * space) + (space / 2), (y * space) + (space / 2));
 
-                foreach (CirclePoint cp in circleList)
+                foreach (CirclePoint circle in circleList)
                 {
-                    float d = Vector2.Distance(cp.Center, cmp);
-                    if (cp.FullCircle && d < cp.Distance)
+                    float distance = Vector2.Distance(circle.Center, center);
+                    if (circle.FullCircle && distance < circle.Distance)
                     {
                         TileName = "SvaWater";
                         shade = MapMaterials[9];
                         Merge = 0f;
                         merge_x = 0f;
                         merge_y = 0f;
-                        if (cp.Shade != "SvaWater")
+                        if (circle.Shade != "SvaWater")
                         {
                             TileName = "Mesh";
-                            shade = MapMaterials.First(m => m.name.Contains(cp.Shade));
+                            shade = MapMaterials.First(m => m.name.Contains(circle.Shade));
                         }
-                        if (cp.Shade != "SvaWater" && cp.Distance - d < space * 2)
+                        if (circle.Shade != "SvaWater" && circle.Distance - distance < space * 2)
                         {
                             // floor turns to sand toward the shore, sloping away from the land's center
-                            Merge = 1f - (cp.Distance - d) / (space * 2);
-                            merge_x = (cmp.x - cp.Center.x) / d * Merge;
-                            merge_y = (cmp.y - cp.Center.y) / d * Merge;
+                            Merge = 1f - (circle.Distance - distance) / (space * 2);
+                            merge_x = (center.x - circle.Center.x) / distance * Merge;
+                            merge_y = (center.y - circle.Center.y) / distance * Merge;
                         }
                     }
                 }
@@ -281,7 +281,7 @@ public class MapTile : MonoBehaviour
                         TileName = TileName,
                         Shade = shade,
                         Merge = Merge,
-                        Edge = Vector2.Distance(new Vector2(16, 16), cmp) > 80f,
+                        Edge = Vector2.Distance(new Vector2(16, 16), center) > 80f,
                         GMerge = 0f,
                         MergeSlope = new Vector2(merge_x, merge_y),
                         LocationPoint = new Vector3((x * space) + mTiles.position.x + (space / 2), (y * space) + mTiles.position.y + (space / 2), Altitude),
@@ -306,22 +306,22 @@ public class MapTile : MonoBehaviour
         return mList;
     }
 
-    private void Border(Square sq, List<Square> sqList, int v, int sizeValue)
+    private void Border(Square sq, List<Square> sqList, int index, int sizeValue)
     {
-        // the square below (tM), above (bM), right (lM) and left (rM) of this one
-        int tM = v - (sizeValue);
-        int bM = v + sizeValue;
+        // the square below (topIndex), above (bottomIndex), right (rightIndex) and left (leftIndex) of this one
+        int topIndex = index - (sizeValue);
+        int bottomIndex = index + sizeValue;
 
-        int lM = v + 1;
-        int rM = v - 1;
+        int rightIndex = index + 1;
+        int leftIndex = index - 1;
 
-        if (tM > 0 && tM < sqList.Count && bM > 0 && bM < sqList.Count && lM > 0 && lM < sqList.Count && rM > 0 && rM < sqList.Count)
+        if (topIndex > 0 && topIndex < sqList.Count && bottomIndex > 0 && bottomIndex < sqList.Count && rightIndex > 0 && rightIndex < sqList.Count && leftIndex > 0 && leftIndex < sqList.Count)
         {
-            Square topMost = sqList[tM];
-            Square bottomMost = sqList[bM];
+            Square topMost = sqList[topIndex];
+            Square bottomMost = sqList[bottomIndex];
 
-            Square rightMost = sqList[lM];
-            Square leftMost = sqList[rM];
+            Square rightMost = sqList[rightIndex];
+            Square leftMost = sqList[leftIndex];
 
             List<string> OccupationList = new string[] { "Sea" }.ToList();
             if (!OccupationList.Contains(sq.TileName))
@@ -357,45 +357,45 @@ public class MapTile : MonoBehaviour
         }
     }
 
-    int[] Triangles(int inx, Orientation Orient)
+    int[] Triangles(int first, Orientation orientation)
     {
-        List<int> qList = new List<int>();
-        if (Orient == Orientation.Full)
+        List<int> indices = new List<int>();
+        if (orientation == Orientation.Full)
         {
-            qList.Add(inx);
-            qList.Add(inx + 1);
-            qList.Add(inx + 2);
+            indices.Add(first);
+            indices.Add(first + 1);
+            indices.Add(first + 2);
 
-            qList.Add(inx + 3);
-            qList.Add(inx + 2);
-            qList.Add(inx + 1);
+            indices.Add(first + 3);
+            indices.Add(first + 2);
+            indices.Add(first + 1);
         }
-        else if (Orient == Orientation.UpLeft)
+        else if (orientation == Orientation.UpLeft)
         {
-            qList.Add(inx);
-            qList.Add(inx + 1);
-            qList.Add(inx + 2);
+            indices.Add(first);
+            indices.Add(first + 1);
+            indices.Add(first + 2);
         }
-        else if (Orient == Orientation.UpRight)
+        else if (orientation == Orientation.UpRight)
         {
-            qList.Add(inx);
-            qList.Add(inx + 1);
-            qList.Add(inx + 3);
+            indices.Add(first);
+            indices.Add(first + 1);
+            indices.Add(first + 3);
         }
-        else if (Orient == Orientation.DownLeft)
+        else if (orientation == Orientation.DownLeft)
         {
-            qList.Add(inx);
-            qList.Add(inx + 3);
-            qList.Add(inx + 2);
+            indices.Add(first);
+            indices.Add(first + 3);
+            indices.Add(first + 2);
         }
-        else if (Orient == Orientation.DownRight)
+        else if (orientation == Orientation.DownRight)
         {
-            qList.Add(inx + 3);
-            qList.Add(inx + 2);
-            qList.Add(inx + 1);
+            indices.Add(first + 3);
+            indices.Add(first + 2);
+            indices.Add(first + 1);
         }
 
-        qList.Reverse();
-        return qList.ToArray();
+        indices.Reverse();
+        return indices.ToArray();
     }
 }
