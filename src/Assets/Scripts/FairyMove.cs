@@ -122,14 +122,14 @@ public class FairyMove : MonoBehaviour {
 
 	public void LoadIdentity(string[] data, int pos) {
 		FairyIdentity = new FairyUnit();
-		string[] pp1 = data[pos].Split(',');
-		FairyIdentity.id = pp1[0];
-		FairyIdentity.hutId = pp1[1];
-		FairyIdentity.ShowName = pp1[2];
-		FairyIdentity.Status = pp1[3];
-		FairyIdentity.Experience = System.Convert.ToInt32(pp1[4]);
-		FairyIdentity.InHut = System.Convert.ToBoolean(pp1[5]);
-		FairyIdentity.Friend = System.Convert.ToBoolean(pp1[6]);
+		string[] fields = data[pos].Split(',');
+		FairyIdentity.id = fields[0];
+		FairyIdentity.hutId = fields[1];
+		FairyIdentity.ShowName = fields[2];
+		FairyIdentity.Status = fields[3];
+		FairyIdentity.Experience = System.Convert.ToInt32(fields[4]);
+		FairyIdentity.InHut = System.Convert.ToBoolean(fields[5]);
+		FairyIdentity.Friend = System.Convert.ToBoolean(fields[6]);
 
 		string skills = data[pos + 1];
 		string statuses = data[pos + 2];
@@ -314,12 +314,12 @@ public class FairyMove : MonoBehaviour {
 	}
 
 	public void HarvestCrop() {
-		harvestOnClick cloneMe = cgTarget.gameObject.GetComponent<harvestOnClick>();
-		if(cloneMe != null) {
+		harvestOnClick harvest = cgTarget.gameObject.GetComponent<harvestOnClick>();
+		if(harvest != null) {
 			if(MagnetItem != null) {
 				GameObject Magic = MagnetItem;
 				Magic.GetComponent<MagneticItemNature>().Target = this.gameObject;
-				Magic.GetComponent<MagneticItemNature>().ItemName = cloneMe.objName.ToLower();
+				Magic.GetComponent<MagneticItemNature>().ItemName = harvest.objName.ToLower();
 				GameObject.Instantiate(Magic,
 							 cgTarget.transform.position + new Vector3(0f, 0f, -0.001f), Magic.transform.rotation);
 				GameObject.Instantiate(Magic,
@@ -327,26 +327,26 @@ public class FairyMove : MonoBehaviour {
 			}
 
 			FairyItem fi = new FairyItem();
-			fi.ItemName = cloneMe.objName.ToLower();
+			fi.ItemName = harvest.objName.ToLower();
 			fi.Quantity = 1;
 			AddItem(fi);
 			if(UnityEngine.Random.Range(0,100) > 40) {
 				fi = new FairyItem();
-				fi.ItemName = cloneMe.objName.ToLower();
+				fi.ItemName = harvest.objName.ToLower();
 				fi.Quantity = 1;
 				AddItem(fi);
 			}
-			cloneMe.harvestPlant();
+			harvest.harvestPlant();
 		}
 	}
 
 	public void PlantCrop(FairyTask Task) {
 		if(Task.TaskPosition < 64) {
-			Vector3 gptmove = new Vector3(-1.5f, -1.5f,0f);
+			Vector3 gridOffset = new Vector3(-1.5f, -1.5f,0f);
 			int x = Task.TaskPosition % 8;
 			int y = Task.TaskPosition / 8;
 
-			Vector3 loc = Task.TaskLocation + new Vector3(gptmove.x + (y * 0.5f), gptmove.y + (x * 0.5f), gptmove.z - 10f);
+			Vector3 loc = Task.TaskLocation + new Vector3(gridOffset.x + (y * 0.5f), gridOffset.y + (x * 0.5f), gridOffset.z - 10f);
 			int plantType = 0;
 
 			if(Task.TaskName.Replace("package", "") == "wheat") {
@@ -364,12 +364,12 @@ public class FairyMove : MonoBehaviour {
 			if(Task.TaskName.Replace("package", "") == "tobacco") {
 				plantType = 4;
 			}
-			RaycastHit[] rchs = Physics.RaycastAll(loc, Vector3.forward,100f);
-			foreach (RaycastHit rch in rchs) {
-				if(rch.transform.tag == "floor") {
+			RaycastHit[] hits = Physics.RaycastAll(loc, Vector3.forward,100f);
+			foreach (RaycastHit hit in hits) {
+				if(hit.transform.tag == "floor") {
 					GameObject ground = Plants[plantType];
 					GameObject cloneMe = GameObject.Instantiate(ground,
-							rch.point - new Vector3(0f, 0f, zMove[plantType]), ground.transform.rotation);
+							hit.point - new Vector3(0f, 0f, zMove[plantType]), ground.transform.rotation);
 					cloneMe.transform.parent = GameObject.Find("Buildings").transform;
 				}
 			}
