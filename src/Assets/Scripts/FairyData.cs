@@ -29,10 +29,10 @@ public class FairyHut:MonoBehaviour
     void OnMouseDown()
     {
         new XObject().CloseXobj();
-        GameObject xob = (GameObject)Instantiate(menu, GameObject.Find("Camera").transform.position + new Vector3(0,0,2.33f), menu.transform.rotation);
-        foreach (SetFairyTask scr in xob.GetComponentsInChildren<SetFairyTask>())
+        GameObject taskMenu = Instantiate(menu, GameObject.Find("Camera").transform.position + new Vector3(0,0,2.33f), menu.transform.rotation);
+        foreach (SetFairyTask button in taskMenu.GetComponentsInChildren<SetFairyTask>())
         {
-            scr.hut = this;
+            button.hut = this;
         }
         
     }
@@ -48,28 +48,28 @@ public class FairyHut:MonoBehaviour
                     {
                         if (Fairies[i].InHut)
                         {
-                            GameObject go = (GameObject)Instantiate(Fairy, transform.position + new Vector3(0, -1, -0.1f), Fairy.transform.rotation);
+                            GameObject fairy = Instantiate(Fairy, transform.position + new Vector3(0, -1, -0.1f), Fairy.transform.rotation);
                             Fairies[i].InHut = false;
                             Fairies[i].hutId = HutID;
                             if(Fairies[i].HasSkill(TaskAssignment)<0 && TaskAssignment!="none")
                             {
                                 Fairies[i].Skills.Add(new FairySkill() { SkillName = TaskAssignment, SkillLevel = 1 });
                             }
-                            go.transform.parent = GameObject.Find("Buildings").transform;
-                            go.GetComponent<FairyMove>().FairyIdentity = Fairies[i];
+                            fairy.transform.parent = GameObject.Find("Buildings").transform;
+                            fairy.GetComponent<FairyMove>().FairyIdentity = Fairies[i];
                             break;
                         }
                     }
                 }
                 if (Fairies.Count < 3)
                 {
-                    List <FairySkill> skls=new List<FairySkill>() { new FairySkill() { SkillName = TaskAssignment, SkillLevel = 1 } }.ToList();
+                    List <FairySkill> skills=new List<FairySkill>() { new FairySkill() { SkillName = TaskAssignment, SkillLevel = 1 } };
                     if (TaskAssignment == "none")
                     {
-                        skls = new List<FairySkill>();
+                        skills = new List<FairySkill>();
                         
                     }
-                    Fairies.Add(new FairyUnit() { Status = "Move", ShowName = "noname", InHut = true, id = Time.fixedTime.ToString(CultureInfo.InvariantCulture) + UnityEngine.Random.Range(0.1f, 1f).ToString(CultureInfo.InvariantCulture), Skills = skls });
+                    Fairies.Add(new FairyUnit() { Status = "Move", ShowName = "noname", InHut = true, id = Time.fixedTime.ToString(CultureInfo.InvariantCulture) + UnityEngine.Random.Range(0.1f, 1f).ToString(CultureInfo.InvariantCulture), Skills = skills });
                 }
             }
             else
@@ -99,11 +99,11 @@ public class FairyUnit
     {
         if(Skills != null)
         {
-            foreach (FairySkill skla in Skills)
+            foreach (FairySkill known in Skills)
             {
-                if (skla.SkillName == skill)
+                if (known.SkillName == skill)
                 {
-                    return skla.SkillLevel;
+                    return known.SkillLevel;
                 }
             }
         }
