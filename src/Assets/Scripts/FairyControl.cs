@@ -54,13 +54,13 @@ public class FairyControl : MonoBehaviour {
     {
         tasks = new List<FairyTask>();
         Destroy(GameObject.Find("FairyControl"));
-        int jTotal = Convert.ToInt32(data[pos]);
-        for (int j = 0; j < jTotal; j++)
+        int taskCount = Convert.ToInt32(data[pos]);
+        for (int j = 0; j < taskCount; j++)
         {
             if (data[pos + 1 + j].Length > 0)
             {
-                string[] model = data[pos + 1 + j].Split(',');
-                tasks.Add(new FairyTask() { TaskID = model[0], TaskName = model[1], TaskType = model[2], AssignedFairyID = model[3], TaskReference = Convert.ToInt32(model[4]), TaskPosition = Convert.ToInt32(model[5]), Complete = Convert.ToBoolean(model[6]), TaskLocation = FromStringV3(model[7] + "," + model[8] + "," + model[9]) });
+                string[] fields = data[pos + 1 + j].Split(',');
+                tasks.Add(new FairyTask() { TaskID = fields[0], TaskName = fields[1], TaskType = fields[2], AssignedFairyID = fields[3], TaskReference = Convert.ToInt32(fields[4]), TaskPosition = Convert.ToInt32(fields[5]), Complete = Convert.ToBoolean(fields[6]), TaskLocation = FromStringV3(fields[7] + "," + fields[8] + "," + fields[9]) });
             }
         }
     }
@@ -91,38 +91,38 @@ public class FairyControl : MonoBehaviour {
     }
     public void UpdateCrops(bool clear = false)
     {
-        int incr = 0;
-        CropGrow[] crp = FindObjectsOfType<CropGrow>();
-        Crops = new CropGrow[crp.Length];
+        int cropIndex = 0;
+        CropGrow[] allCrops = FindObjectsOfType<CropGrow>();
+        Crops = new CropGrow[allCrops.Length];
         Signs = new List<UsableItem>();
         if (tasks == null || clear)
         {
             tasks = new List<FairyTask>();
         }
-        for (int i = 0; i < crp.Length; i++)
+        for (int i = 0; i < allCrops.Length; i++)
         {
-            if (crp[i].crnt >= crp[i].max)
+            if (allCrops[i].crnt >= allCrops[i].max)
             {
-                if (crp[i].transform.parent.gameObject.name == "Buildings" || crp[i].transform.parent.parent.gameObject.name == "Buildings")
+                if (allCrops[i].transform.parent.gameObject.name == "Buildings" || allCrops[i].transform.parent.parent.gameObject.name == "Buildings")
                 {
-                    if (HarvestableCrops.Contains(crp[i].CropName))
+                    if (HarvestableCrops.Contains(allCrops[i].CropName))
                     {
-                        Crops[incr] = crp[i];
-                        tasks.Add(new FairyTask() { TaskID = "", TaskName = crp[i].CropName.Replace("package", ""), TaskType = "Harvest", TaskLocation = crp[i].transform.position, TaskReference = incr });
-                        incr++;
+                        Crops[cropIndex] = allCrops[i];
+                        tasks.Add(new FairyTask() { TaskID = "", TaskName = allCrops[i].CropName.Replace("package", ""), TaskType = "Harvest", TaskLocation = allCrops[i].transform.position, TaskReference = cropIndex });
+                        cropIndex++;
                     }
                 }
             }
         }
-        UsableItem[] us = FindObjectsOfType<UsableItem>();
-        for (int i = 0; i < us.Length; i++)
+        UsableItem[] usables = FindObjectsOfType<UsableItem>();
+        for (int i = 0; i < usables.Length; i++)
         {
-            if (us[i].objName == "sign")
+            if (usables[i].objName == "sign")
             {
                 bool add = true;
-                foreach (CropGrow crop in crp)
+                foreach (CropGrow crop in allCrops)
                 {
-                    if (Vector3.Distance(us[i].transform.position, crop.transform.position) < 3)
+                    if (Vector3.Distance(usables[i].transform.position, crop.transform.position) < 3)
                     {
                         add = false;
                         break;
@@ -130,8 +130,8 @@ public class FairyControl : MonoBehaviour {
                 }
                 if (add)
                 {
-                    Signs.Add(us[i]);
-                    tasks.Add(new FairyTask() { TaskID = "", TaskName = us[i].mode, TaskType = "Plant", TaskLocation = us[i].transform.position, TaskReference = i });
+                    Signs.Add(usables[i]);
+                    tasks.Add(new FairyTask() { TaskID = "", TaskName = usables[i].mode, TaskType = "Plant", TaskLocation = usables[i].transform.position, TaskReference = i });
                 }
             }
         }
