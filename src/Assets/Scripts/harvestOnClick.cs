@@ -10,8 +10,8 @@ public class harvestOnClick : MonoBehaviour {
     public string[] ingredList;
     public int[] qtyList;
     public string[] requiredTech;
-    bool begining;
-    RotateAround ra;
+    bool started;
+    RotateAround arms;
     CodeSource cs;
     public string ItemName = "";
     public string objName = "Berry";
@@ -23,9 +23,9 @@ public class harvestOnClick : MonoBehaviour {
     }
     void OnMouseDown() {
         if (cs.GetMi().ItemName == "empty") {
-            CropGrow cg = gameObject.GetComponent<CropGrow>();
-            if (cg != null) {
-                if (cg.crnt < cg.max) {
+            CropGrow crop = gameObject.GetComponent<CropGrow>();
+            if (crop != null) {
+                if (crop.crnt < crop.max) {
                     Debug.Log("cg.crnt");
                     return;
                 }
@@ -37,7 +37,7 @@ public class harvestOnClick : MonoBehaviour {
                 item = GameObject.Find(ItemName);
             }
             Vector3 dropLoc = new Vector3(0, 0, 0);
-            ra = GameObject.Find("roboProp").GetComponent<RotateAround>();
+            arms = GameObject.Find("roboProp").GetComponent<RotateAround>();
             if (qtyList.Length + ingredList.Length > 0) {
                 if (meetsReq(true)) {
                     chargeCost();
@@ -52,7 +52,7 @@ public class harvestOnClick : MonoBehaviour {
                     showNotify();
                 }
             }
-            else if (quantity != 0 && quantity != -100 && ra.action == "waiting" && ra.action2 == "waiting") {
+            else if (quantity != 0 && quantity != -100 && arms.action == "waiting" && arms.action2 == "waiting") {
                 if (Vector3.Distance(transform.position, wheel.transform.position) < Dist || Dist == -1) {
                     if (quantity == -1) {
                         dropLoc = new Vector3(1, 1, -1);
@@ -111,10 +111,10 @@ public class harvestOnClick : MonoBehaviour {
             Destroy(gameObject);
         }
         if (objName == "RedCap") {
-            GameObject go = cs.GetInv().GetMagneticItem("fairydust", 1);
+            GameObject dust = cs.GetInv().GetMagneticItem("fairydust", 1);
             for (int i = 0; i < 5; i++) {
                 if (Random.Range(0, 1000) > 850) {
-                    Instantiate(go, transform.position + new Vector3(0, .05f, 0), go.transform.rotation);
+                    Instantiate(dust, transform.position + new Vector3(0, .05f, 0), dust.transform.rotation);
                 }
             }
             Destroy(gameObject);
@@ -147,19 +147,19 @@ public class harvestOnClick : MonoBehaviour {
     }
     public void ani() {
         if (wheel.transform.position.x > transform.position.x) {
-            ra.action2 = "harvest";
+            arms.action2 = "harvest";
         }
         else {
-            ra.action = "harvest";
+            arms.action = "harvest";
         }
     }
     void Update() {
-        if (!begining) {
+        if (!started) {
             if (wheel == null) {
                 wheel = GameObject.Find("Wheel");
             }
             tmk.Stop();
-            begining=true;         
+            started=true;         
         }
         //grow.
         if (quantity == 0) {
@@ -192,17 +192,17 @@ public class harvestOnClick : MonoBehaviour {
 	}
 	public bool meetsReq(bool notify=false){
 		bool ret = true;
-		bool noReq = true;
+		bool hasIngredients = true;
 		for(int i=0;i<ingredList.Length;i++){
 			ret = cs.GetInv().HasItem (ingredList[i], qtyList[i]); 
 			if (!ret) {
 				break;
 			}
 		}
-		noReq = ret;
-        researchStatus rs = GameObject.Find("ScienceMenu").GetComponent<researchStatus>();
+		hasIngredients = ret;
+        researchStatus research = GameObject.Find("ScienceMenu").GetComponent<researchStatus>();
         for (int i =0; i< requiredTech.Length;i++){
-            ret = rs.CheckResearch(requiredTech[i]);
+            ret = research.CheckResearch(requiredTech[i]);
             if (!ret) {
                 if (notify) {
                     FindObjectOfType<notifyMessage>().CreateMessage ("missing Research! ");
@@ -211,7 +211,7 @@ public class harvestOnClick : MonoBehaviour {
                 return false;
             }
         }
-		return noReq;
+		return hasIngredients;
 	}
 	public void chargeCost(){
 		for(int i=0;i<ingredList.Length;i++){
@@ -219,9 +219,9 @@ public class harvestOnClick : MonoBehaviour {
 		}
 	}
     public void OnMouseOver() {
-        CropGrow cg = gameObject.GetComponent<CropGrow>();
-        if (cg != null) {
-            if (cg.crnt < cg.max) {
+        CropGrow crop = gameObject.GetComponent<CropGrow>();
+        if (crop != null) {
+            if (crop.crnt < crop.max) {
                 return;
             }
         }
@@ -231,8 +231,7 @@ public class harvestOnClick : MonoBehaviour {
     }
     public void OnMouseEnter() {
         if (qtyList.Length + ingredList.Length > 0) {
-            string tx = cs.GetItems().GetItemByName(ItemName).DisplayName;
-            GameObject.Find("InfoText").GetComponent<InfoText>().SetText(tx);
+            GameObject.Find("InfoText").GetComponent<InfoText>().SetText(cs.GetItems().GetItemByName(ItemName).DisplayName);
         }
     }
     public void OnMouseExit() {
