@@ -70,10 +70,10 @@ public class DragonMove : MonoBehaviour {
             if (AttackObj!=null&&AttackObj.Length>0)
             {
                 int rnd = Random.Range(0, AttackObj.Length);
-                GameObject use = AttackObj[rnd];
+                GameObject attack = AttackObj[rnd];
                 if(shots>0)
                 {
-                    ShootFireBall(use);
+                    ShootFireBall(attack);
                     shots--;
                 }
             }
@@ -105,19 +105,19 @@ public class DragonMove : MonoBehaviour {
         }
     }
 
-    public void ShootFireBall(GameObject atk)
+    public void ShootFireBall(GameObject fireBall)
     {
         if (spr.flipX)
         {
             face2.gameObject.GetComponent<AudioSource>().Play();
-            GameObject go = (GameObject)Instantiate(atk, face2.position + new Vector3(0, 0, -0.001f), atk.transform.rotation);
-            go.GetComponent<shotArrow>().trg = cmove.MouseAngle(player.position, face2.position).moveVector;
+            GameObject shot = Instantiate(fireBall, face2.position + new Vector3(0, 0, -0.001f), fireBall.transform.rotation);
+            shot.GetComponent<shotArrow>().trg = cmove.MouseAngle(player.position, face2.position).moveVector;
         }
         else
         {
             face.gameObject.GetComponent<AudioSource>().Play();
-            GameObject go = (GameObject)Instantiate(atk, face.position + new Vector3(0, 0, -0.001f), atk.transform.rotation);
-            go.GetComponent<shotArrow>().trg = cmove.MouseAngle(player.position, face.position).moveVector;
+            GameObject shot = Instantiate(fireBall, face.position + new Vector3(0, 0, -0.001f), fireBall.transform.rotation);
+            shot.GetComponent<shotArrow>().trg = cmove.MouseAngle(player.position, face.position).moveVector;
         }
     }    
 
