@@ -25,7 +25,7 @@ public class OrderCreature : MonoBehaviour {
 
 	InventorySquares inv;
 	MouseItem mi;
-	bool local;
+	bool mouseOver;
 	float follow;
 	string status;
 
@@ -44,13 +44,13 @@ public class OrderCreature : MonoBehaviour {
 		Instantiate(Lightning, this.transform.position + new Vector3(0f, 1.8f, 0.1f), Lightning.transform.rotation);
 	}
 	public void CorrectPosition() {
-		float xTrack = transform.position.x - target.x;
-		float xPos = xTrack;
-		if(xPos < 0) {
-			xPos *= -1f;
+		float xOffset = transform.position.x - target.x;
+		float xDistance = xOffset;
+		if(xDistance < 0) {
+			xDistance *= -1f;
 		}
-		if(xPos > 3.5f) {
-			if(xTrack > 0f) {
+		if(xDistance > 3.5f) {
+			if(xOffset > 0f) {
 				eye.transform.localPosition = EyeOrg + new Vector3(-0.2f, 0f, 0f);
 			} else {
 				eye.transform.localPosition = EyeOrg + new Vector3(0.2f, 0f, 0f);
@@ -61,25 +61,25 @@ public class OrderCreature : MonoBehaviour {
 	}
 
 	private void OnMouseOver() {
-		local = true;
+		mouseOver = true;
 		mi.capture = true;
 	}
 	private void OnMouseExit() {
-		local = false;
+		mouseOver = false;
 		mi.capture = false;
 	}
 
 	private void Update() {
-		if(Input.GetMouseButtonUp(0) && local) {
+		if(Input.GetMouseButtonUp(0) && mouseOver) {
 			if(mi.ItemName == "apple") {
 				follow = mi.quantity * 3f;
 				mi.quantity = 0;
 				FindObjectOfType<notifyMessage>().CreateMessage("Gift Accepted! ", 0f);
 			} else if(mi.ItemName == "chaosvase") {
-				int iMulti = mi.quantity;
+				int count = mi.quantity;
 				mi.quantity = 0;
 				FindObjectOfType<notifyMessage>().CreateMessage("Trade Accepted! ", 0f);
-				for(int t = 0; t < iMulti; t++) {
+				for(int t = 0; t < count; t++) {
 					Instantiate(inv.GetMagneticItem("ordervase",1),
 							this.transform.position, this.transform.rotation);
 				}
@@ -130,11 +130,11 @@ public class OrderCreature : MonoBehaviour {
 			handR.transform.localPosition = Vector3.Lerp(handR.transform.localPosition,spinR,speed * Time.deltaTime*3f);
 		}
 
-		float xPost = handL.transform.localPosition.x - HandROrg.x;
-		if(xPost < 0f) {
-			xPost *= -1f;
+		float handGap = handL.transform.localPosition.x - HandROrg.x;
+		if(handGap < 0f) {
+			handGap *= -1f;
 		}
-		if((xPost < 0.1f) && (status == "spin")) {
+		if((handGap < 0.1f) && (status == "spin")) {
 			spinL = HandLOrg - new Vector3(0f,0f,0.2f);
 			spinR = HandROrg + new Vector3(0f,0f,0.2f);
 			handL.transform.localPosition -= new Vector3(0f,0f,0.2f);
