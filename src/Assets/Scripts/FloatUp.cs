@@ -22,20 +22,19 @@ public class FloatUp : MonoBehaviour
         transparent += Fade * 60 * Time.deltaTime;
         if (Fade != 0)
         {
-            SpriteRenderer[] rend = gameObject.GetComponentsInChildren<SpriteRenderer>();
-            foreach (SpriteRenderer r in rend)
+            SpriteRenderer[] renderers = gameObject.GetComponentsInChildren<SpriteRenderer>();
+            foreach (SpriteRenderer r in renderers)
             {
-               float z = r.color.a - transparent;
+               float alpha = r.color.a - transparent;
                 if (r.color.a > 1)
                 {
-                    z = r.color.a - transparent*255;
+                    alpha = r.color.a - transparent*255;
                 }
-                if(z <0 )
+                if(alpha <0 )
                 {
-                    z = 0;
+                    alpha = 0;
                 }
-                Color newC = new Color(r.color.r, r.color.g, r.color.b, z);
-                r.color = newC;                
+                r.color = new Color(r.color.r, r.color.g, r.color.b, alpha);
             }
         }
         if (tmk.CheckStatus())
