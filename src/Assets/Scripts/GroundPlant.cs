@@ -25,18 +25,18 @@ public class GroundPlant : MonoBehaviour {
 		if(tmk.CheckStatus()) {
 			if(!finished) {
 				current += increment;
-				int com = (int)((current/max) * sprites.Length);
-				if(com > sprites.Length-1) {
-					com = sprites.Length - 1;
+				int stage = (int)((current/max) * sprites.Length);
+				if(stage > sprites.Length-1) {
+					stage = sprites.Length - 1;
 				}
-				if(com < 0) {
-					com = 0;
+				if(stage < 0) {
+					stage = 0;
 				}
 				if(current >= max) {
 					this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[sprites.Length-1];
 					Spread ();					
 				} else {
-					this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[com];		
+					this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[stage];		
 				}
 				tmk.Start(20f + Random.Range(0.1f, 0.5f));
 			} else {
@@ -48,12 +48,12 @@ public class GroundPlant : MonoBehaviour {
 	public void Spread () {
 		float x = Random.Range(-5f, 5f);
 		float y = Random.Range(-5f, 5f);
-		RaycastHit rch;
+		RaycastHit hit;
 		if(Physics.Raycast(this.transform.position + new Vector3(x,y,-4f),Vector3.forward, 
-								out rch, 10f)) {
-			if(rch.transform.tag == "floor") {
+								out hit, 10f)) {
+			if(hit.transform.tag == "floor") {
 					GameObject cloneMe = GameObject.Instantiate(this.gameObject,
-					rch.point + add, this.transform.rotation);
+					hit.point + add, this.transform.rotation);
 					cloneMe.transform.parent = GameObject.Find("Folliage").transform;
 					cloneMe.GetComponent<GroundPlant>().current = 0f;
 					finished = true;
@@ -67,10 +67,10 @@ public class GroundPlant : MonoBehaviour {
 		if(Drop != "") {
 			if(finished) {
 				for(int i = 0; i < quantity; i++) {
-					GameObject obj = FindObjectOfType<InventorySquares>().GetMagneticItem(Drop,1);
-					if(obj != null) {
-						Instantiate(obj, this.transform.position + preAdd + new Vector3(Random.Range(0.1f,0.2f), Random.Range(0.1f,0.2f),0f),
-							obj.transform.rotation);
+					GameObject drop = FindObjectOfType<InventorySquares>().GetMagneticItem(Drop,1);
+					if(drop != null) {
+						Instantiate(drop, this.transform.position + preAdd + new Vector3(Random.Range(0.1f,0.2f), Random.Range(0.1f,0.2f),0f),
+							drop.transform.rotation);
 					}
 				}
 			}
