@@ -19,14 +19,14 @@ public class GrowHut : MonoBehaviour {
 	void Update () {
 		if(tmk.CheckStatus()) {
 			current += increment;
-			int com = (int)((current/max) * sprites.Length);
-			if(com > sprites.Length-1) {
-				com = sprites.Length - 1;
+			int stage = (int)((current/max) * sprites.Length);
+			if(stage > sprites.Length-1) {
+				stage = sprites.Length - 1;
 			}
-			if(com < 0) {
-				com = 0;
+			if(stage < 0) {
+				stage = 0;
 			}
-			this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[com];
+			this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[stage];
 			if(current >= max) {
 				Finish();
 			}
