@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class CheckBox : MonoBehaviour
 {
-    private Vector3 orgn;
+    private Vector3 origin;
     public GameObject CheckObj;
     public bool changeable;
     public bool Checked = true;
     // Start is called before the first frame update
     void Start()
     {
-        orgn = CheckObj.transform.localPosition;
+        origin = CheckObj.transform.localPosition;
         CheckSet(Checked);
     }
 
@@ -27,7 +27,7 @@ public class CheckBox : MonoBehaviour
     {
         if (Checked)
         {
-            CheckObj.transform.localPosition = orgn;
+            CheckObj.transform.localPosition = origin;
         }
         else
         {
