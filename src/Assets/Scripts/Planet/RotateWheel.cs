@@ -7,12 +7,12 @@ public class RotateWheel : MonoBehaviour {
     public bool direction;
     public GameObject waterRing;
     public GameObject fire;
-    private shotHit cm;
+    private shotHit playerHit;
 
     // Start is called before the first frame update
     void Start() {
         if (fire != null) {
-            cm = FindObjectOfType<shotHit>();
+            playerHit = FindObjectOfType<shotHit>();
         }
         tmk.Start(1f);
     }
@@ -29,7 +29,7 @@ public class RotateWheel : MonoBehaviour {
                         } else if (hit.transform.tag == "lava" && fire != null) {
                             tmk.Start(0.3f);
                             Instantiate(fire, hit.point + new Vector3(0, 0.5f, 0.1f), fire.transform.rotation);
-                            cm.DealDamage(5, true);
+                            playerHit.DealDamage(5, true);
                         }
                     }
                 }
