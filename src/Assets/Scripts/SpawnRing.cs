@@ -7,7 +7,7 @@ public class SpawnRing : MonoBehaviour {
     public GameObject Creature;
 	public SpriteRenderer sprite;
 	public Color Clr;
-	private float z;
+	private float ticks;
 	CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
 
 	void Start () {
@@ -18,9 +18,9 @@ public class SpawnRing : MonoBehaviour {
 
 	void Update () {
 		if(tmk.CheckStatus()) {
-			z++;
-			progress.Setup(z, 12f);
-			if(z > 12f) {
+			ticks++;
+			progress.Setup(ticks, 12f);
+			if(ticks > 12f) {
 				if(Creature != null) {
 					GameObject.Instantiate(Creature, this.transform.position, Creature.transform.rotation);
 					Destroy(this.gameObject);
