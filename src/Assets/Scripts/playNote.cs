@@ -21,6 +21,6 @@ public class playNote : MonoBehaviour
     {
         this.transform.parent.gameObject.GetComponent<AudioSource>().clip = audioClip;
         this.transform.parent.gameObject.GetComponent<AudioSource>().Play();
-        GameObject note = Instantiate(Note, transform.parent.position + new Vector3(0, .7f, 0), Note.transform.rotation);
+        Instantiate(Note, transform.parent.position + new Vector3(0, .7f, 0), Note.transform.rotation);
     }
 }
