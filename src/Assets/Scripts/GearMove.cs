@@ -69,19 +69,19 @@ public class GearMove : MonoBehaviour
             {
                 v = GameObject.Find("Camera").GetComponent<Camera>().ScreenToWorldPoint(new Vector3(x, y, 10));
             }
-            float z = v.y - originPos.position.y;
-            float zz = v.y - (originPos.position.y - flex);
-            float m = z;
-            if (z < 0)
+            float distance = v.y - originPos.position.y;
+            float fromStart = v.y - (originPos.position.y - flex);
+            float offset = distance;
+            if (distance < 0)
             {
-                z *= -1;
+                distance *= -1;
             }
-            if (z < flex)
+            if (distance < flex)
             {
                 transform.position = new Vector3(transform.position.x, v.y, originPos.position.z);
             }
 
-            else if (m < 0)
+            else if (offset < 0)
             {
                 transform.position = new Vector3(transform.position.x, originPos.position.y - flex, originPos.position.z);
             }
@@ -91,27 +91,27 @@ public class GearMove : MonoBehaviour
             }
 
 
-            float a = zz / (flex * 2);
+            float percent = fromStart / (flex * 2);
 
-            if(a > 1)
+            if(percent > 1)
             {
-                a = 1;
+                percent = 1;
             }
-            if(a < 0)
+            if(percent < 0)
             {
-                a = 0;
+                percent = 0;
             }
-            progress.percentage = a;
-            int l = Mathf.RoundToInt(a*15);
-            if(l > 15)
+            progress.percentage = percent;
+            int frame = Mathf.RoundToInt(percent*15);
+            if(frame > 15)
             {
-                l = 15;
+                frame = 15;
             }
-            if(l < 0)
+            if(frame < 0)
             {
-                l = 0;
+                frame = 0;
             }
-            progress.frame = l;
+            progress.frame = frame;
         }
         else
         {
@@ -120,19 +120,19 @@ public class GearMove : MonoBehaviour
             {
                 v = GameObject.Find("Camera").GetComponent<Camera>().ScreenToWorldPoint(new Vector3(x, y, 10));
             }
-            float z = v.x - originPos.position.x;
-            float zz = v.x - (originPos.position.x - flex);
-            float m = z;
-            if (z < 0)
+            float distance = v.x - originPos.position.x;
+            float fromStart = v.x - (originPos.position.x - flex);
+            float offset = distance;
+            if (distance < 0)
             {
-                z *= -1;
+                distance *= -1;
             }
-            if (z < flex)
+            if (distance < flex)
             {
                 transform.position = new Vector3(v.x, transform.position.y, originPos.position.z);
             }
 
-            else if (m<0)
+            else if (offset<0)
             {
                 transform.position = new Vector3(originPos.position.x - flex, transform.position.y, originPos.position.z);
             }
@@ -140,28 +140,28 @@ public class GearMove : MonoBehaviour
             {
                 transform.position = new Vector3(originPos.position.x + flex, transform.position.y, originPos.position.z);
             }
-            float zzz = zz / (flex*2);
-            float n = zzz * 15;
-            float a = zzz;
-            if(a > 1)
+            float fraction = fromStart / (flex*2);
+            float frameValue = fraction * 15;
+            float percent = fraction;
+            if(percent > 1)
             {
-                a = 1;
+                percent = 1;
             }
-            if(a < 0)
+            if(percent < 0)
             {
-                a = 0;
+                percent = 0;
             }
-            progress.percentage = a;
-            int l = Mathf.RoundToInt(n);
-            if (l > 15)
+            progress.percentage = percent;
+            int frame = Mathf.RoundToInt(frameValue);
+            if (frame > 15)
             {
-                l = 15;
+                frame = 15;
             }
-            if (l < 0)
+            if (frame < 0)
             {
-                l = 0;
+                frame = 0;
             }
-            progress.frame = l;
+            progress.frame = frame;
 
 
         }
