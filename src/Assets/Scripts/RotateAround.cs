@@ -34,7 +34,7 @@ public class RotateAround : MonoBehaviour {
     public GameObject Fishing2; // This is the fishing rod we hold in our left hand.
     public GameObject sword;
     public GameObject wood;
-    private GameObject hodl;
+    private GameObject heldWeapon;
     public GameObject pistol;
     public Staff[] StaffCollection; // This is the collection of different staffs a player might want to use.
     public Vector3 pstL; // This is Left position of a pistol(?)
@@ -154,32 +154,32 @@ public class RotateAround : MonoBehaviour {
         }// Shows the consume UI
         float time = 0f;
         FireFlintLock flay = null;
-        if (hodl != null) {
-            flay = hodl.GetComponent<FireFlintLock>();
+        if (heldWeapon != null) {
+            flay = heldWeapon.GetComponent<FireFlintLock>();
         }
-        if (hodl == null || pistDir != dir || flay == null) {
+        if (heldWeapon == null || pistDir != dir || flay == null) {
             pistDir = dir;
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             if (dir) {
-                hodl = Instantiate(pistol, Rfarm.transform.position, pistol.transform.rotation);
-                flay = hodl.GetComponent<FireFlintLock>();
+                heldWeapon = Instantiate(pistol, Rfarm.transform.position, pistol.transform.rotation);
+                flay = heldWeapon.GetComponent<FireFlintLock>();
                 if (flay != null) {
-                    hodl.transform.eulerAngles = new Vector3(0, 0, 0);
-                    hodl.transform.parent = transform;
-                    hodl.transform.localPosition = new Vector3(1.05f, 0.4f, -0.2f);
+                    heldWeapon.transform.eulerAngles = new Vector3(0, 0, 0);
+                    heldWeapon.transform.parent = transform;
+                    heldWeapon.transform.localPosition = new Vector3(1.05f, 0.4f, -0.2f);
                     flay.setTarget = true;
                     flay.target = tar;
                     flay.time = time;
                     flay.Fire(new Vector3(0.37f, 0.1f, 0));
                 }
             } else {
-                hodl = Instantiate(pistol, Lfarm.transform.position, pistol.transform.rotation);
-                flay = hodl.GetComponent<FireFlintLock>();
+                heldWeapon = Instantiate(pistol, Lfarm.transform.position, pistol.transform.rotation);
+                flay = heldWeapon.GetComponent<FireFlintLock>();
                 if (flay != null) {
-                    hodl.transform.parent = transform;
-                    hodl.transform.localPosition = new Vector3(-1.15f, 0.4f, -0.2f);
+                    heldWeapon.transform.parent = transform;
+                    heldWeapon.transform.localPosition = new Vector3(-1.15f, 0.4f, -0.2f);
                     flay.setTarget = true;
                     flay.target = tar;
                     flay.time = time;
@@ -188,21 +188,21 @@ public class RotateAround : MonoBehaviour {
             }
         } else {
             if (dir) {
-                flay = hodl.GetComponent<FireFlintLock>();
+                flay = heldWeapon.GetComponent<FireFlintLock>();
                 if (flay != null) {
-                    hodl.transform.eulerAngles = new Vector3(0, 0, 0);
-                    hodl.transform.parent = transform;
-                    hodl.transform.localPosition = new Vector3(1.05f, 0.4f, -0.2f);
+                    heldWeapon.transform.eulerAngles = new Vector3(0, 0, 0);
+                    heldWeapon.transform.parent = transform;
+                    heldWeapon.transform.localPosition = new Vector3(1.05f, 0.4f, -0.2f);
                     flay.setTarget = true;
                     flay.target = tar;
                     flay.time = time;
                     flay.Fire(new Vector3(0.37f, 0.1f, 0));
                 }
             } else {
-                flay = hodl.GetComponent<FireFlintLock>();
+                flay = heldWeapon.GetComponent<FireFlintLock>();
                 if (flay != null) {
-                    hodl.transform.parent = transform;
-                    hodl.transform.localPosition = new Vector3(-1.15f, 0.4f, -0.2f);
+                    heldWeapon.transform.parent = transform;
+                    heldWeapon.transform.localPosition = new Vector3(-1.15f, 0.4f, -0.2f);
                     flay.setTarget = true;
                     flay.target = tar;
                     flay.time = time;
@@ -218,15 +218,15 @@ public class RotateAround : MonoBehaviour {
             if (StaffCollection.Length != 0) { // This scans the staff collection and selects the one the player specifices.
                 foreach (Staff stf in StaffCollection) {
                     if (stf.staffName == staffName) {
-                        hodl = Instantiate(stf.objStaff, new Vector3(0, 0, 0), stf.objStaff.transform.rotation);
+                        heldWeapon = Instantiate(stf.objStaff, new Vector3(0, 0, 0), stf.objStaff.transform.rotation);
                         if (dir) {
-                            hodl.transform.parent = transform;
-                            hodl.transform.localPosition = new Vector3(0.88f, 0.4f, -0.1f);
+                            heldWeapon.transform.parent = transform;
+                            heldWeapon.transform.localPosition = new Vector3(0.88f, 0.4f, -0.1f);
                         } else {
-                            hodl.transform.parent = transform;
-                            hodl.transform.localPosition = new Vector3(-1.03f, 0.4f, -0.1f);
+                            heldWeapon.transform.parent = transform;
+                            heldWeapon.transform.localPosition = new Vector3(-1.03f, 0.4f, -0.1f);
                             if (staffName == "dragonstaff") {
-                                hodl.GetComponent<SpriteRenderer>().flipX = true;
+                                heldWeapon.GetComponent<SpriteRenderer>().flipX = true;
                             }
                         }
                         UseStaff(stf, tar);
@@ -255,11 +255,11 @@ public class RotateAround : MonoBehaviour {
             // this fires an arrow from the staff toward the target
             if (stf.Effect != null) {
                 if (csm.Order >= stf.Order && csm.Chaos >= stf.Chaos) {
-                    GameObject pro = Instantiate(stf.Effect, hodl.transform.position + new Vector3(0, 0.4f, 0), stf.Effect.transform.rotation);
+                    GameObject pro = Instantiate(stf.Effect, heldWeapon.transform.position + new Vector3(0, 0.4f, 0), stf.Effect.transform.rotation);
                     pro.GetComponent<shotArrow>().trg = cp.MouseAngle(tar, transform.position).moveVector;
                     float angl = StaffAngle(tar, transform.position);
                     pro.transform.eulerAngles = new Vector3(0f, 0f, angl);
-                    Instantiate(stf.AudioObj, hodl.transform.position, stf.Effect.transform.rotation).transform.parent = pro.transform;
+                    Instantiate(stf.AudioObj, heldWeapon.transform.position, stf.Effect.transform.rotation).transform.parent = pro.transform;
                     csm.Order -= stf.Order;
                     if (csm.Order < 0) { csm.Order = 0; }
                     csm.Chaos -= stf.Chaos;
@@ -272,7 +272,7 @@ public class RotateAround : MonoBehaviour {
             // this creates the staff's effect at the target point.
             if (stf.Effect != null) {
                 if (csm.Order >= stf.Order && csm.Chaos >= stf.Chaos) {
-                    tar.z = hodl.transform.position.z - 10;
+                    tar.z = heldWeapon.transform.position.z - 10;
                     RaycastHit hit; // The raycast will help us fire a projectile at the target firing direction
                     if (Physics.Raycast(tar, Vector3.forward, out hit, 50)) {
                         Instantiate(stf.Effect, hit.point + new Vector3(0, 4f, 0), stf.Effect.transform.rotation);
@@ -289,7 +289,7 @@ public class RotateAround : MonoBehaviour {
             // this fires a blast of chaos into a target unit or object. Deals 80 damage if a unit, harvests the item instantly if an object
             if (stf.Effect != null) {
                 if (csm.Order >= stf.Order && csm.Chaos >= stf.Chaos) {
-                    tar.z = hodl.transform.position.z - 30;
+                    tar.z = heldWeapon.transform.position.z - 30;
                     RaycastHit hit; // The raycast will help us fire a projectile at the target firing direction
                     if (Physics.Raycast(tar, Vector3.forward, out hit, 50)) {
                         Instantiate(stf.Effect, hit.point + new Vector3(0, 0f, -0.5f), stf.Effect.transform.rotation);
@@ -316,9 +316,9 @@ public class RotateAround : MonoBehaviour {
         } else if (stf.staffName == "redstaff") {
             if (stf.Effect != null) {
                 if (csm.Order >= stf.Order && csm.Chaos >= stf.Chaos) {
-                    GameObject pro = Instantiate(stf.Effect, hodl.transform.position + new Vector3(0f, 0f, -0.1f), stf.Effect.transform.rotation);
+                    GameObject pro = Instantiate(stf.Effect, heldWeapon.transform.position + new Vector3(0f, 0f, -0.1f), stf.Effect.transform.rotation);
                     pro.GetComponent<ShotSpin>().trg = cp.MouseAngle(tar, transform.position).moveVector;
-                    Instantiate(stf.AudioObj, hodl.transform.position, stf.Effect.transform.rotation).transform.parent = pro.transform;
+                    Instantiate(stf.AudioObj, heldWeapon.transform.position, stf.Effect.transform.rotation).transform.parent = pro.transform;
                     csm.Order -= stf.Order;
                     if (csm.Order < 0) { csm.Order = 0; }
                     csm.Chaos -= stf.Chaos;
@@ -343,8 +343,8 @@ public class RotateAround : MonoBehaviour {
     }
 
     public void RemoveW() {
-        if (hodl != null) {
-            Destroy(hodl);
+        if (heldWeapon != null) {
+            Destroy(heldWeapon);
         }
     }
 
@@ -367,9 +367,9 @@ public class RotateAround : MonoBehaviour {
                 b1.transform.localPosition = orgr_act + new Vector3(100f, 0f, 20f);
                 f1.transform.localPosition = orgr_bob;
             }
-            if (hodl != null) {
+            if (heldWeapon != null) {
                 if (!action2.Contains("swing")) {
-                    Destroy(hodl);
+                    Destroy(heldWeapon);
                 }
             }
             action = "waiting";
@@ -389,9 +389,9 @@ public class RotateAround : MonoBehaviour {
                 b2.transform.localPosition = orgl_act + new Vector3(100f, 0f, 20f);
                 f2.transform.localPosition = orgl_bob;
             }
-            if (hodl != null) {
+            if (heldWeapon != null) {
                 if (!action.Contains("swing")) {
-                    Destroy(hodl);
+                    Destroy(heldWeapon);
                 }
             }
             action2 = "waiting";
@@ -417,8 +417,8 @@ public class RotateAround : MonoBehaviour {
 
         //This if statement is where the pick is grabbed and the animation for axing begins
         if (action == "pick0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             Pick.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action = "pick1";
@@ -426,8 +426,8 @@ public class RotateAround : MonoBehaviour {
         }
         //This if statement is where the axe is grabbed and the animation for pick begins
         if (action == "axe0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             axe.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action = "pick1";
@@ -474,8 +474,8 @@ public class RotateAround : MonoBehaviour {
 
         //This if statement is where the pick is grabbed
         if (action2 == "pick0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             PickL.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action2 = "pick1";
@@ -483,8 +483,8 @@ public class RotateAround : MonoBehaviour {
         }
         //This if statement is where the axe is grabbed
         if (action2 == "axe0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             axeL.transform.localPosition -= new Vector3(100f, 0f, 0f);
             action2 = "pick1";
@@ -540,8 +540,8 @@ public class RotateAround : MonoBehaviour {
             fresh = "false";
         }
         if (action == "fish0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             toolInUse = "fs";
             Fishing.transform.localPosition -= new Vector3(100f, 0f, 0f);
@@ -610,8 +610,8 @@ public class RotateAround : MonoBehaviour {
             fresh = "false";
         }
         if (action2 == "fish0") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             toolInUse = "fs";
             Fishing2.transform.localPosition -= new Vector3(100f, 0f, 0f);
@@ -661,8 +661,8 @@ public class RotateAround : MonoBehaviour {
         }
 
         if (action == "harvest") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             if (RotateToPosition(50, 10, RightArm, Point, speed * 5)) {
                 action = "harvest2";
@@ -685,8 +685,8 @@ public class RotateAround : MonoBehaviour {
             }
         }
         if (action2 == "harvest") {
-            if (hodl != null) {
-                Destroy(hodl);
+            if (heldWeapon != null) {
+                Destroy(heldWeapon);
             }
             if (RotateToPosition(320, 10, LeftArm, Point2, -speed * 5)) {
                 action2 = "harvest2";
@@ -715,18 +715,18 @@ public class RotateAround : MonoBehaviour {
                 par = true;
             }
             if (RotateToPosition(40, 10, Rfarm, PointRight, speed * 12) & par == true) {
-                if (hodl != null) {
-                    Destroy(hodl);
+                if (heldWeapon != null) {
+                    Destroy(heldWeapon);
                 }
                 if (weapon.Name == "sword") {
-                    hodl = Instantiate(sword, new Vector3(0, 0, 0), sword.transform.rotation);
+                    heldWeapon = Instantiate(sword, new Vector3(0, 0, 0), sword.transform.rotation);
                 }
                 if (weapon.Name == "wood") {
-                    hodl = Instantiate(wood, new Vector3(0, 0, 0), sword.transform.rotation);
+                    heldWeapon = Instantiate(wood, new Vector3(0, 0, 0), sword.transform.rotation);
                 }
-                hodl.transform.parent = Rfarm.transform;
-                hodl.transform.eulerAngles = new Vector3(0, 0, 90);
-                hodl.transform.localPosition = swing;
+                heldWeapon.transform.parent = Rfarm.transform;
+                heldWeapon.transform.eulerAngles = new Vector3(0, 0, 90);
+                heldWeapon.transform.localPosition = swing;
                 action = "swing2";
             }
         }
@@ -742,7 +742,7 @@ public class RotateAround : MonoBehaviour {
         }
         if (action == "swing4") {
             if (RotateToPosition(350, 10, RightArm, Point, -speed * 5)) {
-                Destroy(hodl);
+                Destroy(heldWeapon);
                 FindObjectOfType<energyLevel>().Spend(hvEnergy);
                 action = "waiting";
             }
@@ -754,19 +754,19 @@ public class RotateAround : MonoBehaviour {
                 par = true;
             }
             if (RotateToPosition(10, 10, LeftArm, Point2, speed * 12) & par == true) {
-                if (hodl != null) {
-                    Destroy(hodl);
+                if (heldWeapon != null) {
+                    Destroy(heldWeapon);
                 }
-                if (hodl == null) {
+                if (heldWeapon == null) {
                     if (weapon.Name == "sword") {
-                        hodl = Instantiate(sword, new Vector3(0, 0, 0), sword.transform.rotation);
+                        heldWeapon = Instantiate(sword, new Vector3(0, 0, 0), sword.transform.rotation);
                     }
                     if (weapon.Name == "wood") {
-                        hodl = Instantiate(wood, new Vector3(0, 0, 0), sword.transform.rotation);
+                        heldWeapon = Instantiate(wood, new Vector3(0, 0, 0), sword.transform.rotation);
                     }
-                    hodl.transform.parent = Lfarm.transform;
-                    hodl.transform.eulerAngles = new Vector3(0, 180, 90);
-                    hodl.transform.localPosition = swingl;
+                    heldWeapon.transform.parent = Lfarm.transform;
+                    heldWeapon.transform.eulerAngles = new Vector3(0, 180, 90);
+                    heldWeapon.transform.localPosition = swingl;
                     action2 = "swing2";
                 }
             }
@@ -783,7 +783,7 @@ public class RotateAround : MonoBehaviour {
         }
         if (action2 == "swing4") {
             if (RotateToPosition(10, 10, LeftArm, Point2, speed * 5)) {
-                Destroy(hodl);
+                Destroy(heldWeapon);
                 FindObjectOfType<energyLevel>().Spend(hvEnergy);
                 action2 = "waiting";
             }
