@@ -21,7 +21,7 @@ public class CustomText : MonoBehaviour
 
     private float x;
     private float y;
-    private bool check = false;
+    private bool drawnSinceReset = false;
 
 
 
@@ -214,7 +214,7 @@ public class CustomText : MonoBehaviour
         {
             if (ind < Text.Length)
             {
-                check = true;
+                drawnSinceReset = true;
                 if (Text[ind] == ' ')
                 {
                     x += distance * .85f;
@@ -298,7 +298,7 @@ public class CustomText : MonoBehaviour
 
                 if(primary)
                 {
-                    if(check)
+                    if(drawnSinceReset)
                     {
                         if (scName == "f1")
                         {
@@ -401,7 +401,7 @@ public class CustomText : MonoBehaviour
                             ct.Text = "Continue...";
                             ct.Reset();
                         }
-                        check = false;
+                        drawnSinceReset = false;
                     }
                 }
             }
@@ -409,7 +409,7 @@ public class CustomText : MonoBehaviour
     }
     public class TimeKeeper
     {
-        public float tme = 0.0f;
+        public float duration = 0.0f;
         public float start = 0.0f;
         private bool started = false;
         private bool forceStoped = false;
@@ -431,7 +431,7 @@ public class CustomText : MonoBehaviour
             if (forceStoped == false)
             {
                 start = Time.fixedTime;
-                tme = Seconds;
+                duration = Seconds;
                 started = true;
             }
         }
@@ -439,7 +439,7 @@ public class CustomText : MonoBehaviour
         public void ForceStart(float Seconds)
         {
             start = Time.fixedTime;
-            tme = Seconds;
+            duration = Seconds;
             started = true;
             forceStoped = false;
         }
@@ -472,7 +472,7 @@ public class CustomText : MonoBehaviour
                 {
                     return false;
                 }
-                if (Time.fixedTime - start >= tme)
+                if (Time.fixedTime - start >= duration)
                 {
                     if (hitOne == true)
                     {
