@@ -8,8 +8,8 @@ public class FactoryScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {      
-        GameObject d = GameObject.Find("Display");
-        d.GetComponentInChildren<CustomText>().SetScale(.8f);
+        GameObject display = GameObject.Find("Display");
+        display.GetComponentInChildren<CustomText>().SetScale(.8f);
         
     }
 
@@ -20,18 +20,18 @@ public class FactoryScene : MonoBehaviour
 
     private void OnMouseUp()
     {
-        GameObject d = GameObject.Find("Display");
-        d.GetComponentInChildren<CustomText>().SetScale(.8f);
+        GameObject display = GameObject.Find("Display");
+        display.GetComponentInChildren<CustomText>().SetScale(.8f);
 
         if (ClickEvent == "factory")
         {
             this.Events.GetComponent<factoryStart>().Begin_2();
-            d.GetComponentInChildren<CustomText>().Reset("TextDisplay", "", "f2", "A robot slaved away|in a rocket factory...", "Continue...", "");
+            display.GetComponentInChildren<CustomText>().Reset("TextDisplay", "", "f2", "A robot slaved away|in a rocket factory...", "Continue...", "");
             ClickEvent = "factory2";
         }
         else if (ClickEvent == "factory2")
         {
-            CustomText t = d.GetComponentInChildren<CustomText>();
+            CustomText t = display.GetComponentInChildren<CustomText>();
             t.Text = "You are that robot...";
             t.Reset(false);
             t.scName = "f2";
@@ -39,7 +39,7 @@ public class FactoryScene : MonoBehaviour
         }
         else if (ClickEvent == "factory3")
         {
-            CustomText t = d.GetComponentInChildren<CustomText>();
+            CustomText t = display.GetComponentInChildren<CustomText>();
             this.Events.GetComponent<factoryStart>().SecondScene();
             t.Text = "But soon you will|be replaced with |the Item Zapper 7200!";
             t.scName = "f3";
@@ -48,7 +48,7 @@ public class FactoryScene : MonoBehaviour
         }
         else if (ClickEvent == "factory4")
         {
-            CustomText t = d.GetComponentInChildren<CustomText>();
+            CustomText t = display.GetComponentInChildren<CustomText>();
             this.Events.GetComponent<factoryStart>().CloseScene();
             t.Text = "Now might be the|time to make a|break for it!";
             t.scName = "f4";
@@ -61,21 +61,21 @@ public class FactoryScene : MonoBehaviour
         else if (ClickEvent == "factory5")
         {
             ClickEvent = "ship1";
-            d.transform.position = new Vector3(d.transform.position.x, d.transform.position.y, 4.1f);
+            display.transform.position = new Vector3(display.transform.position.x, display.transform.position.y, 4.1f);
 
             GameObject options = GameObject.Find("optionTwoButton");
             options.GetComponentInChildren<ChoiceTwo>().ch = "drown";
 
             GameObject.Find("RunRobo").GetComponent<Animator>().Play("roboWater");
 
-            GameObject c = GameObject.Find("Camera");
-            c.GetComponent<factoryStart>().Slide();
+            GameObject camera = GameObject.Find("Camera");
+            camera.GetComponent<factoryStart>().Slide();
         }
         else if (ClickEvent == "ship1")
         {
             //first display disappear
-            d.transform.position = new Vector3(d.transform.position.x + 3.8f, d.transform.position.y, 4.1f);
-            CustomText t = d.GetComponentInChildren<CustomText>();
+            display.transform.position = new Vector3(display.transform.position.x + 3.8f, display.transform.position.y, 4.1f);
+            CustomText t = display.GetComponentInChildren<CustomText>();
             t.Text = "You are on a pirate |ship. You role play |as a pirate...";
             t.scName = "f6";
             ClickEvent = "ship2";
@@ -89,8 +89,8 @@ public class FactoryScene : MonoBehaviour
 
 
             GameObject.Find("RunRobo").GetComponent<Animator>().Play("ship");
-            GameObject c = GameObject.Find("Camera");
-            c.GetComponent<factoryStart>().SlideEdge();
+            GameObject camera = GameObject.Find("Camera");
+            camera.GetComponent<factoryStart>().SlideEdge();
         }
         else if (ClickEvent == "ship2")
         {
