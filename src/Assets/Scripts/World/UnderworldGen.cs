@@ -99,8 +99,8 @@ public class UnderworldGen : MonoBehaviour
         float nx;
         float ny;
 
-        nx = UnityEngine.Random.Range(5f, (float)(width * 3));
-        ny = UnityEngine.Random.Range(5f, (float)(width * 3));
+        nx = UnityEngine.Random.Range(5f, width * 3);
+        ny = UnityEngine.Random.Range(5f, width * 3);
 
         
 
@@ -113,8 +113,8 @@ public class UnderworldGen : MonoBehaviour
         }
         for (int i = 0; i < 1200; i++)
         {
-            nx = UnityEngine.Random.Range(-10,((float)(width) *4f) );
-            ny = UnityEngine.Random.Range(-10, ((float)(width) * 4f));
+            nx = UnityEngine.Random.Range(-10,width * 4f);
+            ny = UnityEngine.Random.Range(-10, width * 4f);
             if (Vector2.Distance(new Vector2(16, 16), new Vector2(nx, ny)) < circlePoints[0].Distance - 8 )
             {
                 rockKind++;
