@@ -72,7 +72,7 @@ ItemName=Item;
 quantity=qty;
 g2=g;
 if(prefab)
-{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation) as GameObject;}
+{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation);}
 orgn=v;
 updateColor();
 
@@ -84,7 +84,7 @@ ItemName=Item;
 quantity=qty;
 g2=g;
 if(prefab)
-{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation) as GameObject;}
+{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation);}
 orgn=g2.transform.localPosition;
 updateColor();
 
@@ -96,7 +96,7 @@ quantity=qty;
 if(g2!=null){Destroy(g2.gameObject);}
 g2=g;
 if(prefab)
-{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation) as GameObject;}
+{g2 = Instantiate(g,new Vector3(0f,0f,500f),g.transform.rotation);}
 orgn=g2.transform.localPosition;
 orgn=new Vector3(orgn.x,orgn.y+y,orgn.z);
 updateColor();
@@ -146,7 +146,7 @@ if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,.3f),g.transform.rotation) as GameObject;
+gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,.3f),g.transform.rotation);
 gb.transform.parent=buildTr;
 PlaySound();
 }
@@ -172,7 +172,7 @@ if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,z),g.transform.rotation) as GameObject;
+gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,z),g.transform.rotation);
 gb.transform.parent=buildTr;
 PlaySound();
 }
@@ -199,7 +199,7 @@ if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow,g.transform.rotation) as GameObject;
+gb = Instantiate(g,vnarrrow,g.transform.rotation);
 	
 	gb.transform.parent=buildTr;
 	Obj1=g;
@@ -232,7 +232,7 @@ for (float unit = .5f; unit < dist; unit += .5f)
 {
 vpc=new Vector3(vb.x-unit*vdf.x,vb.y-unit*vdf.y,vb.z-unit*vdf.z);
 GameObject gb;
-gb = Instantiate(g,vpc-new Vector3(0f,0f,z),g.transform.rotation) as GameObject;
+gb = Instantiate(g,vpc-new Vector3(0f,0f,z),g.transform.rotation);
 gb.transform.parent=buildTr;
 }
 

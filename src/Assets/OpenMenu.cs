@@ -20,7 +20,7 @@ public class OpenMenu : MonoBehaviour
             Destroy(h.transform.parent.gameObject);
         }
 
-        GameObject g = Instantiate(menu, GameObject.Find("Camera").transform.position + new Vector3(0,0,2.33f),menu.transform.rotation) as GameObject;
+        GameObject g = Instantiate(menu, GameObject.Find("Camera").transform.position + new Vector3(0,0,2.33f),menu.transform.rotation);
 
     }
 

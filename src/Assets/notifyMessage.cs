@@ -37,7 +37,7 @@ public class notifyMessage : MonoBehaviour
 
         wPos.y+=y;
 
-        GameObject g = Instantiate(prefab,wPos, prefab.transform.rotation) as GameObject;
+        GameObject g = Instantiate(prefab,wPos, prefab.transform.rotation);
 
         CustomText ctp = g.transform.Find("OnlyText").GetComponent<CustomText>();
 
@@ -82,7 +82,7 @@ public class notifyMessage : MonoBehaviour
                         wPos.x = wPos.x - 4;
                     }
 
-                    GameObject g = Instantiate(bubble,wPos, prefab.transform.rotation) as GameObject;
+                    GameObject g = Instantiate(bubble,wPos, prefab.transform.rotation);
 
                     GameItem GI = library.GetItemByName(text[i]);
 
@@ -142,7 +142,7 @@ public class notifyMessage : MonoBehaviour
                         wPos.x = wPos.x - 4;
                     }
 
-                    GameObject g = Instantiate(bubble,wPos, prefab.transform.rotation) as GameObject;
+                    GameObject g = Instantiate(bubble,wPos, prefab.transform.rotation);
 
                     GameItem GI = library.GetItemByName(text[i]);
 
@@ -186,7 +186,7 @@ public class notifyMessage : MonoBehaviour
 
     public Color FromValue(int r, int g, int b, int a) {
 
-        return new Color((float)r/255f,(float)g/255f,(float)b/255f,(float)a/255f);
+        return new Color(r/255f,g/255f,b/255f,a/255f);
     }
 
     // Update is called once per frame

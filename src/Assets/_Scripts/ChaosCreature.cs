@@ -37,7 +37,7 @@ public class ChaosCreature : MonoBehaviour {
 
     public void FireArrow()
     {
-        GameObject a = Instantiate(Arrow, transform.position, Arrow.transform.rotation) as GameObject;
+        GameObject a = Instantiate(Arrow, transform.position, Arrow.transform.rotation);
     }
 
     public void CorrectPosition()

@@ -168,7 +168,7 @@ public class FinchMove : MonoBehaviour
                 status = "OffPlant";
                 if (Feather != null)
                 {
-                    GameObject d = Instantiate(Feather, transform.position + new Vector3(0, 0, -0.2f), Feather.transform.rotation) as GameObject;
+                    GameObject d = Instantiate(Feather, transform.position + new Vector3(0, 0, -0.2f), Feather.transform.rotation);
                     Destroy(d, 35f);
                 }
                 Flip(lastPlace);
@@ -209,7 +209,7 @@ public class FinchMove : MonoBehaviour
                             GameObject item = MagnetItem;
                             item.GetComponent<MagneticItemNature>().Target = this.gameObject;
                             item.GetComponent<MagneticItemNature>().ItemName = hoc.objName.ToLower();
-                            GameObject g = Instantiate(item, transform.position + new Vector3(0, -2f, -0.2f), item.transform.rotation) as GameObject;
+                            GameObject g = Instantiate(item, transform.position + new Vector3(0, -2f, -0.2f), item.transform.rotation);
                             hoc.harvestPlant();
                             //spawn a new plant to near area
                             Propogate(RePlants[i], zMove[i]);
@@ -238,7 +238,7 @@ public class FinchMove : MonoBehaviour
         {
             if (hit.transform.tag == "floor")
             {
-                GameObject p = Instantiate(propPlant, hit.point + new Vector3(0,0,z), propPlant.transform.rotation) as GameObject;
+                GameObject p = Instantiate(propPlant, hit.point + new Vector3(0,0,z), propPlant.transform.rotation);
                 p.transform.parent = GameObject.Find("Folliage").transform;
             }
         }

@@ -23,7 +23,7 @@ public class UnitHealth : MonoBehaviour {
     {
         if (displayDamage)
         {
-            GameObject g = Instantiate(DamageInd, transform.position + new Vector3(0, 0, -0.4f), transform.rotation) as GameObject;
+            GameObject g = Instantiate(DamageInd, transform.position + new Vector3(0, 0, -0.4f), transform.rotation);
             g.GetComponent<CustomText>().Text = h.ToString();
             g.GetComponent<CustomText>().Reset();
         }
