@@ -16,7 +16,7 @@ public class toStars : MonoBehaviour
 
     void OnMouseUp()
     {
-        GameObject Wheel = GameObject.Find("Main Camera");
-        Wheel.transform.position = new Vector3(63, Wheel.transform.position.y, Wheel.transform.position.z);
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        mainCamera.transform.position = new Vector3(63, mainCamera.transform.position.y, mainCamera.transform.position.z);
     }
 }
