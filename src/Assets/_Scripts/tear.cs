@@ -7,11 +7,11 @@ public class tear : MonoBehaviour {
     public GameObject tearWater;
     bool drop;
     public float dist = 1f;
-    Vector3 vector3;
+    Vector3 tearStart;
 
     private void Start()
     {
-        vector3 = tearWater.transform.localPosition;
+        tearStart = tearWater.transform.localPosition;
 
         GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         water.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
@@ -22,7 +22,7 @@ public class tear : MonoBehaviour {
     public void triggerDrop()
     {
         drop = true;
-        tearWater.transform.localPosition = vector3;
+        tearWater.transform.localPosition = tearStart;
 
         transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         tearWater.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
@@ -39,7 +39,7 @@ public class tear : MonoBehaviour {
             trail.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, a - 0.01f);
         }
 
-        if (vector3.y - tearWater.transform.localPosition.y > dist)
+        if (tearStart.y - tearWater.transform.localPosition.y > dist)
         {
             drop = false;
         }
