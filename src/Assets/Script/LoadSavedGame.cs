@@ -15,10 +15,10 @@ public class LoadSavedGame : MonoBehaviour {
 	void OnMouseUp() {
 		notifyMessage notice = FindObjectOfType<notifyMessage> ();
 
-		PlanetSelect pttt = FindObjectOfType<PlanetSelect> ();
-		if (pttt != null) {
+		PlanetSelect planetSelect = FindObjectOfType<PlanetSelect> ();
+		if (planetSelect != null) {
 
-			if (pttt.underworld != 20) {
+			if (planetSelect.underworld != 20) {
 				LoadSpecific loadspec = FindObjectOfType<LoadSpecific> ();
 
 				if (System.IO.File.Exists (loadspec.folderTemp + "player.falData")) {
