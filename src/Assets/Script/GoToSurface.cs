@@ -18,11 +18,11 @@ public class GoToSurface : MonoBehaviour
     {
         if (tmk.CheckStatus()) {
         	PlanetSelect ps = FindObjectOfType<PlanetSelect> ();
-        	int upp = ps.underworld;
+        	int underworld = ps.underworld;
 
-        	if(upp >= 0 && upp <= 12){
+        	if(underworld >= 0 && underworld <= 12){
         		if (sv != null) {
-					sv.SavePlayerInfo ("TOSURFACE", upp);
+					sv.SavePlayerInfo ("TOSURFACE", underworld);
 				}
 
 				SceneManager.LoadScene ("underworld");
@@ -52,13 +52,13 @@ public class GoToSurface : MonoBehaviour
 			if (ps) ps.overrideUnderworld = false;
 			shotHit springHit = FindObjectOfType<shotHit> ();
 
-			int sss = -1;
+			int levelAbove = -1;
 			if (ps) {
-				sss = ps.underworld - 1;
+				levelAbove = ps.underworld - 1;
 
 				if (springHit && springHit.hp >= 0 && sv != null) {
 					sv.SaveToFile (false, sv.folderName + sv.fileName);
-					ps.underworld = sss;
+					ps.underworld = levelAbove;
 					sv.SavePlayerInfo ("UNDERWORLD", -1);
 					tmk.Start (0.02f);
 				}
