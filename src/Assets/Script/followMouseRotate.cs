@@ -14,7 +14,7 @@ public class followMouseRotate : MonoBehaviour {
 	GameObject fish;
 	fishRotate frotate;
 	CustomText.TimeKeeper timeKeeper;
-	int imsBait = 0;
+	int baitNumber = 0;
 	public GameObject Bait;
 
 	// Use this for initializations
@@ -23,10 +23,10 @@ public class followMouseRotate : MonoBehaviour {
 	}
 
 	public void StartIt() {
-		ItemSlot bowlsCheck = GameObject.Find ("poleUpgrade").GetComponentInChildren<ItemSlot> ();
-		string bches = bowlsCheck.Name;
-		bowlsCheck.RemoveQuantity (1);
-		GameItem itemFind = FindObjectOfType<ItemLibrary> ().GetItemByName (bches);
+		ItemSlot baitSlot = GameObject.Find ("poleUpgrade").GetComponentInChildren<ItemSlot> ();
+		string baitName = baitSlot.Name;
+		baitSlot.RemoveQuantity (1);
+		GameItem itemFind = FindObjectOfType<ItemLibrary> ().GetItemByName (baitName);
 
 		if (itemFind != null) {
 			Bait.GetComponent<SpriteRenderer> ().sprite = itemFind.InventoryImage;
@@ -35,22 +35,22 @@ public class followMouseRotate : MonoBehaviour {
 			}
 		}
 
-		imsBait = FindObjectOfType<fishWater> ().getBaitNumber ();
+		baitNumber = FindObjectOfType<fishWater> ().getBaitNumber ();
 		timeKeeper = new CustomText.TimeKeeper();
-		RotateAround rid = FindObjectOfType<RotateAround> ();
+		RotateAround robot = FindObjectOfType<RotateAround> ();
 		string fishStr = "";
-		if (rid.action != "waiting") {
+		if (robot.action != "waiting") {
 			fishStr = "line (1)";
 		} else {
 			fishStr = "line2 (1)";
 		}
 		fish = GameObject.Find (fishStr).GetComponent<ThrowLine> ().SetFish ();
 		frotate = transform.parent.GetComponent<fishRotate>();
-		fishInfo info1 = fish.GetComponent<fishInfo>();
+		fishInfo info = fish.GetComponent<fishInfo>();
 
-		difficult = info1.diff;
-		frotate.speed = info1.speed;
-		frotate.maxRotate = info1.maxRotate;
+		difficult = info.diff;
+		frotate.speed = info.speed;
+		frotate.maxRotate = info.maxRotate;
 
 		start = true;
 		timeKeeper.Start (0.7f);
@@ -67,7 +67,7 @@ public class followMouseRotate : MonoBehaviour {
 			}
 
 			float diffMinus = 250;
-			float minus = 20 - imsBait;
+			float minus = 20 - baitNumber;
 			float total = difficult + totalTime - minus;
 
 			if (lastTime < 0) {
