@@ -4,8 +4,8 @@ using System.Linq;
 
 public class fishWater : MonoBehaviour
 {
-    RotateAround r;
-    string universal = "";
+    RotateAround robot;
+    string armAction = "";
     MouseItem mi;
     equipInfo ei;
     Consume cnsm;
@@ -19,7 +19,7 @@ public class fishWater : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        r = GameObject.Find("roboProp").GetComponent<RotateAround>();
+        robot = GameObject.Find("roboProp").GetComponent<RotateAround>();
         mi = FindObjectOfType<MouseItem>();
         ei = FindObjectOfType<equipInfo>();
         cnsm = FindObjectOfType<Consume>();
@@ -36,17 +36,17 @@ public class fishWater : MonoBehaviour
 		{
 			ei = FindObjectOfType<equipInfo>();
 		}
-        if(r == null)
+        if(robot == null)
         {
-            r = GameObject.Find("roboProp").GetComponent<RotateAround>();
+            robot = GameObject.Find("roboProp").GetComponent<RotateAround>();
         }
         if (right)
         {
-            universal = r.action;
+            armAction = robot.action;
         }
         else
         {
-            universal = r.action2;
+            armAction = robot.action2;
         }
         if (Input.GetMouseButtonDown(1))
         {
@@ -57,7 +57,7 @@ public class fishWater : MonoBehaviour
         {
 
 
-            if(universal == "waiting" || universal.Contains("fish"))
+            if(armAction == "waiting" || armAction.Contains("fish"))
             {
                 if(!mi.CheckForUI() && !mi.capture)
                 {
@@ -67,7 +67,7 @@ public class fishWater : MonoBehaviour
                         RaycastHit hit;
                         bool ok = false;
                         bool freshwatering = false;
-                        if (Physics.Raycast(r.gameObject.transform.position +new Vector3(3.5f, 0, 0), Vector3.forward, out hit, 4.0f))
+                        if (Physics.Raycast(robot.gameObject.transform.position +new Vector3(3.5f, 0, 0), Vector3.forward, out hit, 4.0f))
                         {
                             right = true;
                             if (ei.CanEquip("fish"))
@@ -98,12 +98,12 @@ public class fishWater : MonoBehaviour
                                     }
                                     else
                                     {
-                                        r.fresh = fresh;
+                                        robot.fresh = fresh;
                                     }
                                 }
                             }
                         }
-                        if (Physics.Raycast(r.gameObject.transform.position + new Vector3(-3.5f, 0, 0), Vector3.forward, out hit, 4.0f) && !ok)
+                        if (Physics.Raycast(robot.gameObject.transform.position + new Vector3(-3.5f, 0, 0), Vector3.forward, out hit, 4.0f) && !ok)
                         {
                             right = false;
                             if (FindObjectOfType<equipInfo>().CanEquip("fish"))
@@ -134,7 +134,7 @@ public class fishWater : MonoBehaviour
                                     }
                                     else
                                     {
-                                        r.fresh = fresh;
+                                        robot.fresh = fresh;
                                     }
                                 }
                             }
@@ -145,41 +145,41 @@ public class fishWater : MonoBehaviour
                         {
 							if (!hook)
 							{
-								if (universal == "fishWait")
+								if (armAction == "fishWait")
 								{
 									hook = false;
 									reeling = false;
 									if (right)
 									{
-										r.action = "empty";
+										robot.action = "empty";
 									}
 									else
 									{
-										r.action2 = "empty";
+										robot.action2 = "empty";
 									}
 								}
-								else if (universal == "waiting" & ok)
+								else if (armAction == "waiting" & ok)
 								{
 									if (right)
 									{
                                         if (freshwatering)
                                         {
-                                            r.action = "fishLK";
+                                            robot.action = "fishLK";
                                         }
                                         else 
                                         {
-                                            r.action = "fishOC";
+                                            robot.action = "fishOC";
                                         }
 									}
 									else
 									{
                                         if (freshwatering)
                                         {
-                                            r.action2 = "fishLK";
+                                            robot.action2 = "fishLK";
                                         }
                                         else
                                         {
-                                            r.action2 = "fishOC";
+                                            robot.action2 = "fishOC";
                                         }
                                     }
 									reeling = false;
@@ -189,29 +189,29 @@ public class fishWater : MonoBehaviour
 							}
 							else
 							{
-								if (universal == "fishWait")
+								if (armAction == "fishWait")
 								{
 									if (right)
 									{
-										r.action = "empty";
+										robot.action = "empty";
 									}
 									else
 									{
-										r.action2 = "empty";
+										robot.action2 = "empty";
 									}
 									hook = false;
 								}
-								else if (universal == "fishNone")
+								else if (armAction == "fishNone")
 								{
                                     reeling = true;
                                     if (right)
 									{
-										r.action = "fishReel";
+										robot.action = "fishReel";
 										GameObject.Find("orange").GetComponent<blink>().Stop();
 									}
 									else
 									{
-                                        r.action2 = "fishReel";
+                                        robot.action2 = "fishReel";
 										GameObject.Find("orange1").GetComponent<blink>().Stop();
 									}
 									tmk.Stop(true);
@@ -225,7 +225,7 @@ public class fishWater : MonoBehaviour
                 }
             }
         }
-        if (universal == "fishWait" && reeling)
+        if (armAction == "fishWait" && reeling)
         {
             reeling = false;
             mi.harvesting = false;
@@ -248,25 +248,25 @@ public class fishWater : MonoBehaviour
                 }
                 if (right)
                 {
-                    r.action = "fishLoose";
+                    robot.action = "fishLoose";
                 }
                 else
                 {
-                    r.action2 = "fishLoose";
+                    robot.action2 = "fishLoose";
                 }
             }
             if (rndm % getBaitNumber() == 0)
             {
-                if (universal == "fishNone" || universal=="fish4")
+                if (armAction == "fishNone" || armAction=="fish4")
                 {
                     hook = true;
                     if (right)
                     {
-                        r.action = "fishTense";
+                        robot.action = "fishTense";
                     }
                     else
                     {
-                        r.action2 = "fishTense";
+                        robot.action2 = "fishTense";
                     }
                     if (right)
                     {
@@ -288,22 +288,22 @@ public class fishWater : MonoBehaviour
     public int getBaitNumber()
     {
         // poleUpgrade
-        string temp = GameObject.Find("poleUpgrade").GetComponentInChildren<ItemSlot>().Name;
-        int val = 40;
-        if (temp == "flower") { val = 19; }
-        else if (temp == "flower1") { val = 17; }
-        else if (temp == "apple") { val = 21; }
-        else if (temp == "cactuspear") { val = 24; }
-        else if (temp == "berry") { val = 22; }
-        else if (temp == "popcorn") { val = 14; }
-        else if (temp == "coppercoin") { val = 19; }
-        else if(temp == "silvercoin") { val = 17; }
-        else if (temp == "goldcoin") { val = 12; }
-        else if (temp == "gin") { val = 14; }
-        else if (temp == "beer") { val = 21; }
-        else if (temp == "tequila") { val = 17; }
-        else if (temp == "vodka") { val = 19; }
-        return val - cnsm.GetLevel("fishing");
+        string bait = GameObject.Find("poleUpgrade").GetComponentInChildren<ItemSlot>().Name;
+        int baitNumber = 40;
+        if (bait == "flower") { baitNumber = 19; }
+        else if (bait == "flower1") { baitNumber = 17; }
+        else if (bait == "apple") { baitNumber = 21; }
+        else if (bait == "cactuspear") { baitNumber = 24; }
+        else if (bait == "berry") { baitNumber = 22; }
+        else if (bait == "popcorn") { baitNumber = 14; }
+        else if (bait == "coppercoin") { baitNumber = 19; }
+        else if(bait == "silvercoin") { baitNumber = 17; }
+        else if (bait == "goldcoin") { baitNumber = 12; }
+        else if (bait == "gin") { baitNumber = 14; }
+        else if (bait == "beer") { baitNumber = 21; }
+        else if (bait == "tequila") { baitNumber = 17; }
+        else if (bait == "vodka") { baitNumber = 19; }
+        return baitNumber - cnsm.GetLevel("fishing");
     }
 
     public void Cancel()
@@ -313,8 +313,8 @@ public class fishWater : MonoBehaviour
         reeling = false;
         mi.harvesting = false;
         mi.capture = false;
-        r.action = "fishCancel";
-        r.action2 = "fishCancel";
+        robot.action = "fishCancel";
+        robot.action2 = "fishCancel";
         fishRotate fr = FindObjectOfType<fishRotate>();
         if(fr != null)
             fr.End();
