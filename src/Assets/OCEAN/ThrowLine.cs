@@ -31,7 +31,7 @@ public class ThrowLine : MonoBehaviour
     LineRenderer ln;
     LineRenderer orgln;
 
-    Vector3 v;
+    Vector3 lineEnd;
     Vector3 dest;
 
     TimeKeeper tk = new TimeKeeper();
@@ -83,14 +83,14 @@ public class ThrowLine : MonoBehaviour
         ln = this.gameObject.GetComponent<LineRenderer>();
         orgln = gameObject.transform.parent.GetComponent<LineRenderer>();
         unBendln = new Vector3[] { orgln.GetPosition(0), orgln.GetPosition(1) };
-        r = GameObject.Find("roboProp").GetComponent<RotateAround>();
+        robot = GameObject.Find("roboProp").GetComponent<RotateAround>();
         mi = FindObjectOfType<MouseItem>();
         BND = new Vector3(-0.9f, -0.1f, 0f);
         ORGN = ln.GetPosition(0);
-        v = new Vector3(-20.0f, -7.2f, 0.0f);
-        thrLine = new Vector3[] { ORGN, v };
+        lineEnd = new Vector3(-20.0f, -7.2f, 0.0f);
+        thrLine = new Vector3[] { ORGN, lineEnd };
     }
-    RotateAround r;
+    RotateAround robot;
     public GameObject SetFish()
     {
         if (pond == "none")
@@ -125,9 +125,9 @@ public class ThrowLine : MonoBehaviour
                 }
             }
             
-            string temp = GameObject.Find("poleUpgrade").GetComponentInChildren<ItemSlot>().Name;
+            string bait = GameObject.Find("poleUpgrade").GetComponentInChildren<ItemSlot>().Name;
             List<string> booze = new List<string>() {"vodka", "beer", "gin", "tequila" };
-            if (consme.alcLevel != 0 || booze.Contains(temp))
+            if (consme.alcLevel != 0 || booze.Contains(bait))
             {
                 rand = UnityEngine.Random.Range(0, eligible2.Count);
                 selectedFish = eligible2[rand];
@@ -164,7 +164,7 @@ public class ThrowLine : MonoBehaviour
     }
     public void ThrowL()
     {
-        if (universal == "fishWait" || universal == "fishCaught")
+        if (armAction == "fishWait" || armAction == "fishCaught")
         {
             tk.Stop();
             if (rand != -1 && catchbl)
@@ -179,17 +179,17 @@ public class ThrowLine : MonoBehaviour
             {
                 if (right)
                 {
-                    r.action = "fishCaught";
+                    robot.action = "fishCaught";
                 }
                 else
                 {
-                    r.action2 = "fishCaught";
+                    robot.action2 = "fishCaught";
                 }
                 reeling = false;
                 UnBendLine();
                 ln.positionCount = 2;
-                v = v + new Vector3(0, 3.5f, 0);
-                ln.SetPositions(new Vector3[] { ORGN , v });
+                lineEnd = lineEnd + new Vector3(0, 3.5f, 0);
+                ln.SetPositions(new Vector3[] { ORGN , lineEnd });
             }
             tk2.ForceStart(1.0f);
         }
@@ -199,31 +199,31 @@ public class ThrowLine : MonoBehaviour
             BendLine();
             
             ln.positionCount = 2;
-            ln.SetPositions(new Vector3[] { BND, v });
-            v = v + new Vector3(0.2f, 0, 0);
-            if (ORGN.x - v.x < 0.1f)
+            ln.SetPositions(new Vector3[] { BND, lineEnd });
+            lineEnd = lineEnd + new Vector3(0.2f, 0, 0);
+            if (ORGN.x - lineEnd.x < 0.1f)
             {
                 if (right)
                 {
-                    r.action = "fishCaught";
+                    robot.action = "fishCaught";
                 }
                 else
                 {
-                    r.action2 = "fishCaught";
+                    robot.action2 = "fishCaught";
                 }
                 reeling = false;
                 catchbl = true;
                 UnBendLine();
                 ln.positionCount = 2;
-                v = v + new Vector3(0.0f, 3.5f, 0.0f);
-                ln.SetPositions(new Vector3[] { ORGN, v });
+                lineEnd = lineEnd + new Vector3(0.0f, 3.5f, 0.0f);
+                ln.SetPositions(new Vector3[] { ORGN, lineEnd });
                 
             }
             tk.Start(0.05f);
         }
         else
         {
-            ln.SetPosition(1, v);
+            ln.SetPosition(1, lineEnd);
             float totval = 6.7f;
             float totx = -4.3f;
             ln.positionCount = slackline.Length;
@@ -260,7 +260,7 @@ public class ThrowLine : MonoBehaviour
     {
         reeling = false;
         ln.positionCount = 2;
-        v = thrLine[1];
+        lineEnd = thrLine[1];
         ln.SetPositions(thrLine);
     }
     bool right;
@@ -279,28 +279,28 @@ public class ThrowLine : MonoBehaviour
         go.transform.parent = GameObject.Find("Main Camera").transform;
         tk.Start(0.005f);
         ln.positionCount = 2;
-        ln.SetPositions(new Vector3[] { BND, v });
+        ln.SetPositions(new Vector3[] { BND, lineEnd });
         BendLine();
     }
     public void TenseLine()
     {
         ln.positionCount = 2;
-        ln.SetPositions(new Vector3[] { BND, v });
+        ln.SetPositions(new Vector3[] { BND, lineEnd });
         BendLine();
     }
-    string universal;
+    string armAction;
     // Update is called once per frame
     void Update()
     {
-        if (r.action != "waiting")
+        if (robot.action != "waiting")
         {
-            universal = r.action;
+            armAction = robot.action;
             right = true;
         }
         else
         {
             right = false;
-            universal = r.action2;
+            armAction = robot.action2;
         }
         if (tk.CheckStatus())
         {
@@ -310,11 +310,11 @@ public class ThrowLine : MonoBehaviour
         {
             if (right)
             {
-                r.action = "empty";
+                robot.action = "empty";
             }
             else
             {
-                r.action2 = "empty";
+                robot.action2 = "empty";
             }
             tk2.Stop(true);
         }
