@@ -11,7 +11,7 @@ public class UnitHealth : MonoBehaviour {
 
     public ItemDrop[] DropItems;
 
-    bool ded;
+    bool dead;
 
     InventorySquares inv;
 
@@ -19,16 +19,16 @@ public class UnitHealth : MonoBehaviour {
         inv = FindObjectOfType<InventorySquares>();
     }
 
-    public void DealDamage(float h)
+    public void DealDamage(float damage)
     {
         if (displayDamage)
         {
             GameObject g = Instantiate(DamageInd, transform.position + new Vector3(0, 0, -0.4f), transform.rotation);
-            g.GetComponent<CustomText>().Text = h.ToString();
+            g.GetComponent<CustomText>().Text = damage.ToString();
             g.GetComponent<CustomText>().Reset();
         }
 
-        cHealth -= h;
+        cHealth -= damage;
         if(cHealth <= 0)
         {
             Die();
@@ -51,9 +51,9 @@ public class UnitHealth : MonoBehaviour {
                 {
                     if (DropItems[i].DropChance < 1 && DropItems[i].DropChance > 0)
                     {
-                        int half = 100000;
-                        int calc = UnityEngine.Random.Range(1, half);
-                        if (calc > (half - (half * DropItems[i].DropChance)))
+                        int rollRange = 100000;
+                        int roll = UnityEngine.Random.Range(1, rollRange);
+                        if (roll > (rollRange - (rollRange * DropItems[i].DropChance)))
                         {
                             p.y += 0.2f;
                             Instantiate(newItem, transform.position + p, newItem.transform.rotation);
@@ -71,7 +71,7 @@ public class UnitHealth : MonoBehaviour {
 
     public void Die()
     {
-        if(!ded)
+        if(!dead)
         {
             dropItem();
 
@@ -122,7 +122,7 @@ public class UnitHealth : MonoBehaviour {
                 }
             }
 
-            ded = true;
+            dead = true;
         }
     }
 
