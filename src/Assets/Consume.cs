@@ -4,7 +4,7 @@ public class Consume : MonoBehaviour {
 
     private MouseItem mi;
 
-    private bool local;
+    private bool mouseOver;
 
     public AudioClip audioClip;
 
@@ -33,7 +33,7 @@ public class Consume : MonoBehaviour {
 
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
     CustomText.TimeKeeper tmkOp = new CustomText.TimeKeeper();
-    CustomText.TimeKeeper rend = new CustomText.TimeKeeper();
+    CustomText.TimeKeeper maskTimer = new CustomText.TimeKeeper();
     public bool Pause;
 
     public SpriteRenderer eyeL;
@@ -148,7 +148,7 @@ public class Consume : MonoBehaviour {
            
             
             tmk.Start(5f);
-            rend.Start(.33f);
+            maskTimer.Start(.33f);
             alc.MaxHealth = 250f;
 
         tmkOp.Stop();
@@ -168,7 +168,7 @@ public class Consume : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if((Input.GetMouseButtonUp(0) && local ) && CheckItem())
+        if((Input.GetMouseButtonUp(0) && mouseOver ) && CheckItem())
         {      
             GameObject.Find("SoundFX").GetComponent<AudioSource>().clip = audioClip;
 
@@ -235,11 +235,11 @@ public class Consume : MonoBehaviour {
                 
         } 
 
-        if(rend.CheckStatus())
+        if(maskTimer.CheckStatus())
         {
             if(!Pause)
                 updateMask();
-            rend.Start(.33f);
+            maskTimer.Start(.33f);
         }
 
 
@@ -355,7 +355,7 @@ public class Consume : MonoBehaviour {
 
     public bool CheckItem()
     {
-        bool b = false;
+        bool consumed = false;
         int count = mi.quantity;
 
         if (mi.ItemName == "tobacco")
@@ -370,7 +370,7 @@ public class Consume : MonoBehaviour {
             
 
             mi.quantity = mi.quantity - 1;
-            b = true;
+            consumed = true;
         }
 
         if (mi.ItemName == "mushroomdeathcap" && el.MaxEnergy > el.currentE)
@@ -429,7 +429,7 @@ public class Consume : MonoBehaviour {
                                 Order += edibleList[i].Order;
                                 Chaos += edibleList[i].Chaos;
                                 mi.quantity = mi.quantity - 1;
-                                b = true;
+                                consumed = true;
                             }
                         }
                         else if (edibleList[i].energy == 0) //Only affects Health
@@ -441,7 +441,7 @@ public class Consume : MonoBehaviour {
                                 Order += edibleList[i].Order;
                                 Chaos += edibleList[i].Chaos;
                                 mi.quantity = mi.quantity - 1;
-                                b = true;
+                                consumed = true;
                             }
                         }
                         else //affects both
@@ -451,7 +451,7 @@ public class Consume : MonoBehaviour {
                             Order += edibleList[i].Order;
                             Chaos += edibleList[i].Chaos;
                             mi.quantity = mi.quantity - 1;
-                            b = true;
+                            consumed = true;
                         }
 
                     }
@@ -462,14 +462,14 @@ public class Consume : MonoBehaviour {
         }
          
         mi.Reset();
-        return b;
+        return consumed;
     }
 
     private void OnMouseEnter()
     {
         if(mi == null)
             mi = GameObject.FindObjectOfType<MouseItem>();
-        local = true;
+        mouseOver = true;
         if (mi.ItemName != "empty")
         {
             mi.capture = true;
@@ -513,8 +513,8 @@ public class Consume : MonoBehaviour {
     }
     public bool LevelUpTrait(string trait)
     {
-        int count = CalcXp(trait);
-        if(count <= xp)
+        int cost = CalcXp(trait);
+        if(cost <= xp)
         {
             if (Levels != null)
             {
@@ -524,7 +524,7 @@ public class Consume : MonoBehaviour {
                     {
                         if(Levels[i].Value < Levels[i].MaxValue)
                         { 
-                            xp -= count;
+                            xp -= cost;
                             Levels[i].Value += 1;
                             if(trait == "movement")
                             {
@@ -553,7 +553,7 @@ public class Consume : MonoBehaviour {
     GameObject statObj;
     private void OnMouseExit()
     {
-        local = false;
+        mouseOver = false;
         if (mi.ItemName == "empty")
         {
             mi.capture = false;
