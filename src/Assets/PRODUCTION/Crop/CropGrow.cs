@@ -13,7 +13,7 @@ public class CropGrow : MonoBehaviour
     float crnSet;
     public float timeInterval = 0.1f;
     float tmint;
-    bool local = false;
+    bool mouseOver = false;
     public string CropName = "empty";
     MouseItem mi;
 
@@ -89,7 +89,7 @@ public class CropGrow : MonoBehaviour
             }
 
 
-            if (local)
+            if (mouseOver)
             {
                 if(Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1))
                 {
@@ -101,7 +101,7 @@ public class CropGrow : MonoBehaviour
                             mi = FindObjectOfType<MouseItem>();
                             return;
                         }
-                        local = false;
+                        mouseOver = false;
                         if (mi.ItemName.Contains("fish"))
                         {
 
@@ -133,11 +133,11 @@ public class CropGrow : MonoBehaviour
         {
             mi = GameObject.Find("CodeSource").GetComponent<CodeSource>().GetMi();
         }
-        local = true;
+        mouseOver = true;
        
         if (mi.ItemName == "empty" && crnt < max)
         {
-            local = false;
+            mouseOver = false;
             BoxCollider2D box = gameObject.GetComponent<BoxCollider2D>();
             if (box != null)
             {
@@ -152,7 +152,7 @@ public class CropGrow : MonoBehaviour
         {
             mi = GameObject.Find("CodeSource").GetComponent<CodeSource>().GetMi();
         }
-        local = false;
+        mouseOver = false;
         
         tmkEn.Start(0.1f);
     }
