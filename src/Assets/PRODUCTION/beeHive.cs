@@ -13,7 +13,7 @@ public class beeHive : MonoBehaviour
     public float beeCost = 45;
     float time = 3.01f;
     MouseItem mi;
-    bool local;
+    bool mouseOver;
     public Sprite[] FaceSprite;
 
     public List<string> acceptedCrop;
@@ -34,14 +34,14 @@ public class beeHive : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (local)
+        if (mouseOver)
         {
             if (Input.GetMouseButtonUp(0))
             {
                 if(mi.ItemName == "bee")
                 {
-                    int i = mi.quantity;
-                    for (int n = 0; n < i; n++)
+                    int held = mi.quantity;
+                    for (int n = 0; n < held; n++)
                     {
                         if (Population < 9)
                         {
@@ -68,10 +68,10 @@ public class beeHive : MonoBehaviour
             {
                 if (tmd.Time > time)
                 {
-                    GameObject e = Instantiate(Bee, transform.position + new Vector3(0, 0.2f, -0.001f), Bee.transform.rotation);
+                    GameObject bee = Instantiate(Bee, transform.position + new Vector3(0, 0.2f, -0.001f), Bee.transform.rotation);
                     Population--;
-                    e.GetComponent<BeeMove>().bhv = this;
-                    e.transform.parent = GameObject.Find("Folliage").transform;
+                    bee.GetComponent<BeeMove>().bhv = this;
+                    bee.transform.parent = GameObject.Find("Folliage").transform;
                     UpdateImage();
                 }
                 else if(tmd.Time < 1f)
@@ -81,11 +81,11 @@ public class beeHive : MonoBehaviour
                         honey = 0f;
                         if ((Random.Range(0, 100) ) % 8 == 0 && potentialCrop.Count > 0)
                         {
-                            int u = (Random.Range(0, 100)) % potentialCrop.Count;
-                            if (!acceptedCrop.Contains(potentialCrop[u]))
+                            int cropIndex = (Random.Range(0, 100)) % potentialCrop.Count;
+                            if (!acceptedCrop.Contains(potentialCrop[cropIndex]))
                             {
-                                acceptedCrop.Add(potentialCrop[u]);
-                                Debug.Log(potentialCrop[u]);
+                                acceptedCrop.Add(potentialCrop[cropIndex]);
+                                Debug.Log(potentialCrop[cropIndex]);
                             }
                         }
                     }
@@ -105,12 +105,12 @@ public class beeHive : MonoBehaviour
     private void OnMouseOver()
     {
         
-        local = true;
+        mouseOver = true;
         mi.capture = true;
     }
     private void OnMouseExit()
     {
-        local = false;
+        mouseOver = false;
         mi.capture = false;
     }
 
@@ -171,7 +171,7 @@ public class beeHive : MonoBehaviour
         }
     }
     // comeback
-    public void ReturnBee(float h, string potential)
+    public void ReturnBee(float honeyBrought, string potential)
     {
         if(potential != "empty" && !acceptedCrop.Contains(potential) && !potentialCrop.Contains(potential))
         {
@@ -179,7 +179,7 @@ public class beeHive : MonoBehaviour
         }
         if (Population < 9)
             Population += 1;
-        honey += h;
+        honey += honeyBrought;
         UpdateImage();
     }
 
