@@ -3,7 +3,7 @@ using UnityEngine;
 public class addFuel : MonoBehaviour {
 
 	MouseItem mi;
-	bool local;
+	bool mouseOver;
 	public int fuel;
 	heartLevel hl;
 	public GameObject rocket;
@@ -17,10 +17,10 @@ public class addFuel : MonoBehaviour {
     {
 		hl = gameObject.transform.Find("bluewave").GetComponent<heartLevel>();
 		rocket = g;
-		UsableItem g2 = rocket.GetComponentInChildren<UsableItem>();
-		if(g2 != null)
+		UsableItem rocketItem = rocket.GetComponentInChildren<UsableItem>();
+		if(rocketItem != null)
         {
-			fuel = g2.fuel;
+			fuel = rocketItem.fuel;
 			if (fuel != 0)
 			{
 				hl.SetStaticHealth(fuel);
@@ -32,17 +32,17 @@ public class addFuel : MonoBehaviour {
 
 		if(Input.GetMouseButtonUp(0))
         {
-			if(local)
+			if(mouseOver)
             {
 				if (mi.ItemName == "fuel") {
 					fuel += mi.quantity * 10;
 					if(rocket != null)
                     {
 						//Set Fuel to Fuel Level
-						UsableItem g = rocket.GetComponentInChildren<UsableItem>();
-						if(g != null)
+						UsableItem rocketItem = rocket.GetComponentInChildren<UsableItem>();
+						if(rocketItem != null)
                         {
-							g.fuel = fuel;
+							rocketItem.fuel = fuel;
                         }
 					}
 					hl.SetHealth(mi.quantity * 10);
@@ -57,12 +57,12 @@ public class addFuel : MonoBehaviour {
 	private void OnMouseOver()
 	{
 		mi.capture = true;
-		local = true;
+		mouseOver = true;
     }
 
 	private void OnMouseExit()
 	{
 		mi.capture = false;
-		local = false;
+		mouseOver = false;
 	}
 }
