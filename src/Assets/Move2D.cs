@@ -18,24 +18,24 @@ public class Move2D : MonoBehaviour
     float eyemove = .07f;
     public GameObject EyeR;
 
-    Vector3 ver;
-    Vector3 vel;
+    Vector3 eyeRStart;
+    Vector3 eyeLStart;
 
     // Start is called before the first frame update
     void Start()
     {
         mi = GameObject.FindObjectOfType<MouseItem>();
-        ver = EyeR.transform.localPosition;
-        vel = EyeL.transform.localPosition;
+        eyeRStart = EyeR.transform.localPosition;
+        eyeLStart = EyeL.transform.localPosition;
 
         Wheel.SetMove(0.0f, false);
         EyeLook(0);
     }
 
     bool run;
-    Vector2 m;
-    Vector2 c;
-    Vector2 r;
+    Vector2 cameraTarget;
+    Vector2 cameraPosition;
+    Vector2 robotTarget;
 
     public bool newInput = true;
 
@@ -54,20 +54,20 @@ public class Move2D : MonoBehaviour
                 SetPosition();
             }
            
-            c = new Vector2(Camera_m.transform.position.x, Camera_m.transform.position.y);
+            cameraPosition = new Vector2(Camera_m.transform.position.x, Camera_m.transform.position.y);
 
-            if (Vector2.Distance(m, c) > .1f)
+            if (Vector2.Distance(cameraTarget, cameraPosition) > .1f)
             {
-                Camera_m.transform.position = Vector3.Lerp(Camera_m.transform.position, new Vector3(m.x, m.y, Camera_m.transform.position.z), Speed * Time.deltaTime);
+                Camera_m.transform.position = Vector3.Lerp(Camera_m.transform.position, new Vector3(cameraTarget.x, cameraTarget.y, Camera_m.transform.position.z), Speed * Time.deltaTime);
             }
             else
             {
-                Camera_m.transform.position = new Vector3(m.x, m.y, -10);
+                Camera_m.transform.position = new Vector3(cameraTarget.x, cameraTarget.y, -10);
             }
 
-            if (Vector2.Distance(new Vector2(Robo.transform.position.x, Robo.transform.position.y), r) > .3f)
+            if (Vector2.Distance(new Vector2(Robo.transform.position.x, Robo.transform.position.y), robotTarget) > .3f)
             {
-                if (Robo.transform.position.x > r.x)
+                if (Robo.transform.position.x > robotTarget.x)
                 {
                     Robo.transform.position -= new Vector3(rSpeed * Time.deltaTime, 0, 0);
                 }
@@ -76,9 +76,9 @@ public class Move2D : MonoBehaviour
                     Robo.transform.position += new Vector3(rSpeed * Time.deltaTime, 0, 0);
                 }
             }
-            else if (Vector2.Distance(new Vector2(Robo.transform.position.x, Robo.transform.position.y), r) > .05f)
+            else if (Vector2.Distance(new Vector2(Robo.transform.position.x, Robo.transform.position.y), robotTarget) > .05f)
             {
-                if (Robo.transform.position.x > r.x)
+                if (Robo.transform.position.x > robotTarget.x)
                 {
                     Wheel.SetMove(2.0f, false);
                     Robo.transform.position -= new Vector3(rSpeed / 2 * Time.deltaTime, 0, 0);
@@ -91,7 +91,7 @@ public class Move2D : MonoBehaviour
             }
             else
             {
-                Robo.transform.position = new Vector3(r.x, Robo.transform.position.y, Robo.transform.position.z);
+                Robo.transform.position = new Vector3(robotTarget.x, Robo.transform.position.y, Robo.transform.position.z);
                 Wheel.SetMove(0.0f, false);
             }
 
@@ -116,16 +116,16 @@ public class Move2D : MonoBehaviour
 
             var v = Camera_m.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(mouseClick.x, mouseClick.y, 10));
 
-            r.x = v.x;
-            r.y = Robo.transform.position.y;
+            robotTarget.x = v.x;
+            robotTarget.y = Robo.transform.position.y;
 
-            if (Robo.transform.position.x < r.x)
+            if (Robo.transform.position.x < robotTarget.x)
             {
                 EyeLook(0);
                 Wheel.SetMove(4.0f, true);
             }
 
-            if (Robo.transform.position.x > r.x)
+            if (Robo.transform.position.x > robotTarget.x)
             {
                 EyeLook(1);
                 Wheel.SetMove(4.0f, false);
@@ -141,8 +141,8 @@ public class Move2D : MonoBehaviour
                 v.x = Min_x;
             }
 
-            m.x = v.x;
-            m.y = Camera_m.transform.position.y;
+            cameraTarget.x = v.x;
+            cameraTarget.y = Camera_m.transform.position.y;
 
             run = true;
         }
@@ -152,38 +152,38 @@ public class Move2D : MonoBehaviour
     {
         if(d == 0)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(eyemove, 0, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(eyemove, 0, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(eyemove, 0, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(eyemove, 0, 0));
         }
         else if(d == 1)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(-eyemove, 0, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(-eyemove, 0, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(-eyemove, 0, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(-eyemove, 0, 0));
         }
         else if (d == 2)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(eyemove, -eyemove, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(eyemove, -eyemove, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(eyemove, -eyemove, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(eyemove, -eyemove, 0));
         }
         else if (d == 3)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(eyemove, eyemove, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(eyemove, eyemove, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(eyemove, eyemove, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(eyemove, eyemove, 0));
         }
         else if (d == 4)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(-eyemove, eyemove, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(-eyemove, eyemove, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(-eyemove, eyemove, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(-eyemove, eyemove, 0));
         }
         else if (d == 5)
         {
-            EyeL.transform.localPosition = vel + (new Vector3(-eyemove, -eyemove, 0));
-            EyeR.transform.localPosition = ver + (new Vector3(-eyemove, -eyemove, 0));
+            EyeL.transform.localPosition = eyeLStart + (new Vector3(-eyemove, -eyemove, 0));
+            EyeR.transform.localPosition = eyeRStart + (new Vector3(-eyemove, -eyemove, 0));
         }
         else
         {
-            EyeL.transform.localPosition = vel;
-            EyeR.transform.localPosition = ver;
+            EyeL.transform.localPosition = eyeLStart;
+            EyeR.transform.localPosition = eyeRStart;
         }
     }
 
@@ -191,15 +191,15 @@ public class Move2D : MonoBehaviour
     {
         var v = new Vector3(11, -3.38f, -1);
 
-        r.x = v.x;
-        r.y = Robo.transform.position.y;
+        robotTarget.x = v.x;
+        robotTarget.y = Robo.transform.position.y;
 
-        if (Robo.transform.position.x < r.x)
+        if (Robo.transform.position.x < robotTarget.x)
         {
             Wheel.SetMove(4.0f, true);
         }
 
-        if (Robo.transform.position.x > r.x)
+        if (Robo.transform.position.x > robotTarget.x)
         {
             Wheel.SetMove(4.0f, false);
         }
@@ -214,8 +214,8 @@ public class Move2D : MonoBehaviour
             v.x = Min_x;
         }
 
-        m.x = v.x;
-        m.y = Camera_m.transform.position.y;
+        cameraTarget.x = v.x;
+        cameraTarget.y = Camera_m.transform.position.y;
 
         run = true;
 
@@ -226,15 +226,15 @@ public class Move2D : MonoBehaviour
     {
         var v = new Vector3(-22, -3.38f, -1);
 
-        r.x = v.x;
-        r.y = Robo.transform.position.y;
+        robotTarget.x = v.x;
+        robotTarget.y = Robo.transform.position.y;
 
-        if (Robo.transform.position.x < r.x)
+        if (Robo.transform.position.x < robotTarget.x)
         {
             Wheel.SetMove(4.0f, true);
         }
 
-        if (Robo.transform.position.x > r.x)
+        if (Robo.transform.position.x > robotTarget.x)
         {
             Wheel.SetMove(4.0f, false);
         }
@@ -249,8 +249,8 @@ public class Move2D : MonoBehaviour
             v.x = Min_x;
         }
 
-        m.x = v.x;
-        m.y = Camera_m.transform.position.y;
+        cameraTarget.x = v.x;
+        cameraTarget.y = Camera_m.transform.position.y;
 
         run = true;
 
