@@ -17,12 +17,12 @@ private CustomText.TimeKeeper Mousetmk= new CustomText.TimeKeeper();
 private Vector3 orgn;
 private Vector3 vpt;
 private Vector3 scaleOne = new Vector3(0.1f,0.1f,0.1f);
-private Vector3 vnarrrow;
+private Vector3 placedPoint;
 public InventorySquares inventory;
 private ItemLibrary library;
 private GameObject cont;
-private GameObject Obj1;
-private GameObject Obj2;
+private GameObject rowItem;
+private GameObject rowItemExt;
 public GameObject g2;
 public ItemSlot itemSlot;
 public Sprite[] cursors;
@@ -142,11 +142,11 @@ hits = Physics.RaycastAll( ph, 60 ); // All 3D colliders a distance of 60 in fro
 if ( hits.Length != 0 )
 {
 	for(int i=0;i<hits.Length;i++){
-if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
+if(hits[i].transform.tag==tag){placedPoint=hits[i].point;detect=true;break;}
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,.3f),g.transform.rotation);
+gb = Instantiate(g,placedPoint-new Vector3(0f,0f,.3f),g.transform.rotation);
 gb.transform.parent=buildTr;
 PlaySound();
 }
@@ -167,12 +167,12 @@ hits = Physics.RaycastAll( ph, 60 ); // All 3D colliders a distance of 60 in fro
 if ( hits.Length != 0 )
 {
 	for(int i=0;i<hits.Length;i++){
-if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
+if(hits[i].transform.tag==tag){placedPoint=hits[i].point;detect=true;break;}
 
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow-new Vector3(0f,0f,z),g.transform.rotation);
+gb = Instantiate(g,placedPoint-new Vector3(0f,0f,z),g.transform.rotation);
 gb.transform.parent=buildTr;
 PlaySound();
 }
@@ -194,16 +194,16 @@ hits = Physics.RaycastAll( ph, 60 ); // All 3D colliders a distance of 60 in fro
 if ( hits.Length != 0 )
 {
 	for(int i=0;i<hits.Length;i++){
-if(hits[i].transform.tag==tag){vnarrrow=hits[i].point;detect=true;break;}
+if(hits[i].transform.tag==tag){placedPoint=hits[i].point;detect=true;break;}
 
 	}
 	if(detect){
 GameObject gb;
-gb = Instantiate(g,vnarrrow,g.transform.rotation);
+gb = Instantiate(g,placedPoint,g.transform.rotation);
 	
 	gb.transform.parent=buildTr;
-	Obj1=g;
-	Obj2=gext;
+	rowItem=g;
+	rowItemExt=gext;
 	next=rows;
 	PlaySound();
 	}
@@ -224,10 +224,10 @@ for(int i=0;i<hits.Length;i++){
 	if(hits[i].transform.tag==tag){vb=hits[i].point;break;}
 }
 vb=vb-new Vector3(0f,0f,z);
-float dist=Vector3.Distance(vnarrrow,vb);			
+float dist=Vector3.Distance(placedPoint,vb);			
 
 Vector3 vpc=new Vector3();
-Vector3 vdf=vDiffs(vnarrrow,vb);
+Vector3 vdf=Direction(placedPoint,vb);
 for (float unit = .5f; unit < dist; unit += .5f)
 {
 vpc=new Vector3(vb.x-unit*vdf.x,vb.y-unit*vdf.y,vb.z-unit*vdf.z);
@@ -237,8 +237,8 @@ gb.transform.parent=buildTr;
 }
 
 
-Obj1=null;
-Obj2=null;
+rowItem=null;
+rowItemExt=null;
 PlaySound();
 }
 Reset();
@@ -365,7 +365,7 @@ Vector3 pointalong(Vector3 start, Vector3 end, float distance)
 	return new Vector3(start.x + x * distance, start.y + y * distance, start.z + z * distance);
 }
 
-Vector3 vDiffs(Vector3 start, Vector3 end)
+Vector3 Direction(Vector3 start, Vector3 end)
 {
   float x, y, z,dist;
   
@@ -434,7 +434,7 @@ if(ItemName!="empty" || cursorI!=-1){
 
 if(next){
 if(Input.GetMouseButtonDown(0) && !CheckForUI()){
-finishWorldItem(Obj1,Obj2,0f,true,"floor");
+finishWorldItem(rowItem,rowItemExt,0f,true,"floor");
 next=false;
 }
 }
