@@ -6,7 +6,7 @@ public class timeClock : MonoBehaviour
 
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
 
-    string lasS="."; 
+    string lastText="."; 
     // Start is called before the first frame update
     void Start()
     {
@@ -32,9 +32,9 @@ public class timeClock : MonoBehaviour
                 s="0";
             }
 
-            if(lasS!=s) {
+            if(lastText!=s) {
                 c.Text = s;
-                lasS = s;
+                lastText = s;
                 c.Reset();
             }
 
