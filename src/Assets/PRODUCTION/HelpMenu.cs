@@ -6,7 +6,7 @@ public class HelpMenu : MonoBehaviour
     public string[] Text;
     public Sprite[] NextSprite;
     public SpriteRenderer spr;
-    int val = 0;
+    int page = 0;
     public CustomText ct;
     void Start()
     {
@@ -15,12 +15,12 @@ public class HelpMenu : MonoBehaviour
 
     private void OnMouseDown()
     {
-        ct.Text = Text[val];
+        ct.Text = Text[page];
         ct.Reset();
-        spr.sprite = NextSprite[val++];
-        if(val >= Text.Length)
+        spr.sprite = NextSprite[page++];
+        if(page >= Text.Length)
         {
-            val = 0;
+            page = 0;
         }
     }
 
