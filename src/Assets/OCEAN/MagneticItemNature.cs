@@ -11,19 +11,19 @@ public class MagneticItemNature : MonoBehaviour
     {
         rend = gameObject.GetComponent<SpriteRenderer>();
         library = FindObjectOfType<ItemLibrary>();
-        GameItem temp = library.GetItemByName(ItemName);
+        GameItem item = library.GetItemByName(ItemName);
         Sprite toUse = null;
         Color col = new Color(1,1,1,1);
-        if (temp != null)
+        if (item != null)
         {
-            toUse = temp.MagneticImage;
+            toUse = item.MagneticImage;
             if (toUse == null)
             {
-                toUse = temp.InventoryImage;
+                toUse = item.InventoryImage;
             }
-            if (temp.ColorOver)
+            if (item.ColorOver)
             {
-                col = temp.Color;
+                col = item.Color;
             }
         }
         rend.sprite = toUse;
