@@ -73,23 +73,23 @@ public class GenPlanet : MonoBehaviour
         {
             if (first++ == 0)
             {
-                string[] typ2 = { "Water World", "Earth Like" };
-                int x2 = Random.Range(1, 999);
-                type = typ2[x2 % typ2.Length];
+                string[] types = { "Water World", "Earth Like" };
+                int roll = Random.Range(1, 999);
+                type = types[roll % types.Length];
                 return;
             }
         }
         if (ww)
         {
-            string[] typ = { "Water World", "Gas Giant", "Earth Like", "Savanna" };
-            int x1 = Random.Range(1, 999);
-            type = typ[x1 % typ.Length];
+            string[] types = { "Water World", "Gas Giant", "Earth Like", "Savanna" };
+            int roll = Random.Range(1, 999);
+            type = types[roll % types.Length];
             return;
         }
         {
-            string[] typ = { "Water World", "Gas Giant", "Earth Like", "Rocky", "Savanna" };
-            int x = Random.Range(1, 999);
-            type = typ[x % typ.Length];
+            string[] types = { "Water World", "Gas Giant", "Earth Like", "Rocky", "Savanna" };
+            int roll = Random.Range(1, 999);
+            type = types[roll % types.Length];
         }
     }
 
@@ -112,29 +112,29 @@ public class GenPlanet : MonoBehaviour
     }
     public void GenAtmo()
     {
-        string[] typ1 = { "Thick", "Thin", "None" };
-        string[] typ2 = { "Oxygen", "Carbon", "Carbon DiOxide", "Nitrogen" };
+        string[] thicknesses = { "Thick", "Thin", "None" };
+        string[] gases = { "Oxygen", "Carbon", "Carbon DiOxide", "Nitrogen" };
         int x = Random.Range(1, 999);
-        string col1 = typ1[x % typ1.Length];
-        string col2 = typ2[x % typ2.Length];
+        string thickness = thicknesses[x % thicknesses.Length];
+        string gas = gases[x % gases.Length];
         if(type == "Gas Giant")
         {
-            col1 = "Thick";
+            thickness = "Thick";
             
         }
-        if (col1 == "Thick" && type == "Rocky")
+        if (thickness == "Thick" && type == "Rocky")
         {
-            col1 = "Thin";
-            atmosphere = "|" + col1 + " " + col2;
+            thickness = "Thin";
+            atmosphere = "|" + thickness + " " + gas;
             return;
         }
-        if(col1 == "None" && type != "Rocky")
+        if(thickness == "None" && type != "Rocky")
         {
-            col1 = "Thin";
-            atmosphere = "|" + col1 + " " + col2;
+            thickness = "Thin";
+            atmosphere = "|" + thickness + " " + gas;
             return;
         }
-        atmosphere = "|" + col1 +" "+ col2;
+        atmosphere = "|" + thickness +" "+ gas;
         
     }
 
@@ -150,15 +150,15 @@ public class GenPlanet : MonoBehaviour
 
     public void GenName()
     {
-        string[] typ1 = { "Kepler", "Pyscyum", "Glyese", "Herculys", "WASP", "Pegasy", "Cancry", "Cygny", "LYRA", 
+        string[] catalogues = { "Kepler", "Pyscyum", "Glyese", "Herculys", "WASP", "Pegasy", "Cancry", "Cygny", "LYRA", 
             "LYBRA", "LYNX", "PYXYS" };
         int x = Random.Range(1, 999);
-        string[] typ2 = { "a","b", "c", "v", "w", "p", "x", "s" };
+        string[] letters = { "a","b", "c", "v", "w", "p", "x", "s" };
         if(x%3 == 0)
         {
-            planetName = typ1[x % typ1.Length] + " " + x.ToString() + typ2[x % typ2.Length];
+            planetName = catalogues[x % catalogues.Length] + " " + x.ToString() + letters[x % letters.Length];
             return;
         }
-        planetName = typ1[x % typ1.Length] +" "+ x.ToString();
+        planetName = catalogues[x % catalogues.Length] +" "+ x.ToString();
     }
 }
