@@ -184,18 +184,18 @@ public class TestGen : MonoBehaviour
     {
         if (ind < total)
         {
-            string pf = "Star: " + selectedStar.starName + "|";
-          string aa = selectedStar.planets[ind].all;
-            if (aa == null)
+            string starLine = "Star: " + selectedStar.starName + "|";
+          string info = selectedStar.planets[ind].all;
+            if (info == null)
             {
-                aa = infoAll(selectedStar.planets[ind]);
+                info = infoAll(selectedStar.planets[ind]);
             }
             else
             {
-                aa = pf + aa;
+                info = starLine + info;
             }
 
-            ct.Text = aa;
+            ct.Text = info;
             string[] typ = { "Water World", "Gas Giant", "Earth Like", "Rocky", "Savanna" };
             int j = 0;
 
