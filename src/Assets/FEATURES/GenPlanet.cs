@@ -101,14 +101,14 @@ public class GenPlanet : MonoBehaviour
     }
     public void GenMass()
     {
-        float mss = Random.Range(0.1f, 3.01f);
-        float mssbgs = Random.Range(3.2f, 29f);
+        float smallMass = Random.Range(0.1f, 3.01f);
+        float giantMass = Random.Range(3.2f, 29f);
         if (type == "Gas Giant")
         {
-            mass = mssbgs.ToString("F2");
+            mass = giantMass.ToString("F2");
             return;
         }
-        mass = mss.ToString("F2");
+        mass = smallMass.ToString("F2");
     }
     public void GenAtmo()
     {
