@@ -82,9 +82,8 @@ public class TestGen : MonoBehaviour
 
     public string infoAll(GenPlanet.planet plnt)
     {
-        string tt = "Star: " + selectedStar.starName + "|Name: " + plnt.name + "|Type: " + plnt.type + "|Mass: " +
+        return "Star: " + selectedStar.starName + "|Name: " + plnt.name + "|Type: " + plnt.type + "|Mass: " +
              plnt.mass + " earths" + "||Atmosphere: " + plnt.atmosphere + "||Day Length: " + "||" + plnt.day + " Seconds";
-        return tt;
 
     }
 
