@@ -7,7 +7,7 @@ public class JunkyardDefault : MonoBehaviour
 	public List<string> items;
 	public List<int> amount;
 	CustomText.TimeKeeper tm;
-	bool hit = false;
+	bool given = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -19,11 +19,11 @@ public class JunkyardDefault : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-    	if (tm.CheckStatus() && !hit) {
+    	if (tm.CheckStatus() && !given) {
     		for (int i = 0; i < items.Count; i++) {
 		    	DefaultInventory.AddItem (items [i], amount[i],true,true);
 		    }
-		    hit = true;
+		    given = true;
     	}
     }
 }
