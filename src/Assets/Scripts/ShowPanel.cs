@@ -187,8 +187,8 @@ public class ShowPanel : MonoBehaviour
 
     }
 
-    public void hideShow(bool ShowPanel) {
-        if(ShowPanel) {
+    public void hideShow(bool showPanel) {
+        if(showPanel) {
             if(show == false){
 
                  StarChart.transform.position = ScreenPos.transform.position;
