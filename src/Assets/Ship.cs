@@ -9,8 +9,8 @@ public class Ship : MonoBehaviour
 
     public bool start;
 
-    private GameObject g;
-    private GameObject gr;
+    private GameObject pirate;
+    private GameObject runRobo;
 
     private int count;
 
@@ -24,9 +24,9 @@ public class Ship : MonoBehaviour
     void Start()
     {
         ttm.Start(.01f);
-        g = GameObject.Find("pirate");
+        pirate = GameObject.Find("pirate");
 
-        gr = GameObject.Find("RunRobo");
+        runRobo = GameObject.Find("RunRobo");
     }
 
     // Update is called once per frame
@@ -36,8 +36,8 @@ public class Ship : MonoBehaviour
         if(start) {
             if(ttm.CheckStatus()) {
 
-                g.transform.position = g.transform.position + new Vector3(speed,0,0);
-                gr.transform.position = gr.transform.position + new Vector3(speed,0,0);
+                pirate.transform.position = pirate.transform.position + new Vector3(speed,0,0);
+                runRobo.transform.position = runRobo.transform.position + new Vector3(speed,0,0);
                 ttm.Start(.01f);
                 count++;
             }
