@@ -6,7 +6,7 @@ public class ChangeColor : MonoBehaviour
     public string[] spr;
     SpriteRenderer[] spriteR;
     MouseItem mi;
-    bool local;
+    bool mouseOver;
     string sve = "none";
     string[] dys;
     void Start()
@@ -33,7 +33,7 @@ public class ChangeColor : MonoBehaviour
         }
         if (Input.GetMouseButtonUp(0))
         {
-            if (local)
+            if (mouseOver)
             {
                 for (int i = 0; i < dys.Length; i++)
                 {
@@ -103,11 +103,11 @@ public class ChangeColor : MonoBehaviour
     void OnMouseOver()
     {
         mi.capture = true;
-        local = true;
+        mouseOver = true;
     }
     void OnMouseExit()
     {
         mi.capture = false;
-        local = false;
+        mouseOver = false;
     }
 }

@@ -33,11 +33,11 @@ public class CustomizeTinGuard : MonoBehaviour
     }
     int selection = 0;
     bool on = false;
-    bool local = false;
+    bool mouseOver = false;
     // Update is called once per frame
     void Update()
     {
-        if(local)
+        if(mouseOver)
         {
             mi.capture = true;
             Recieve(mi.ItemName);
@@ -45,12 +45,12 @@ public class CustomizeTinGuard : MonoBehaviour
     }
     private void OnMouseEnter()
     {
-        local = true;
+        mouseOver = true;
     }
 
     private void OnMouseExit()
     {
-        local = false;
+        mouseOver = false;
         mi.capture = false;
     }
     public bool Recieve(string item)

@@ -17,7 +17,7 @@ public class HarvestableItem : MonoBehaviour
     public int              runTimes;
     private float           rnn = 0.7f;
     public bool             deactivate;
-    private bool            local;
+    private bool            mouseOver;
     public float            diameter = 2.5f;
     CustomText.TimeKeeper   tk = new CustomText.TimeKeeper(true);
     public bool             SetHarvest;
@@ -49,7 +49,7 @@ public class HarvestableItem : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(!deactivate && local){
+        if(!deactivate && mouseOver){
             if(ei.CanEquip(sourceName)){
                 mouseI.SetCursor(sourceName);
             }
@@ -66,7 +66,7 @@ public class HarvestableItem : MonoBehaviour
             ei = GameObject.FindObjectOfType<equipInfo>();
         }
         if(mouseI.ItemName == "empty"){
-            local = true;
+            mouseOver = true;
             mouseI.capture = true;
         }
     }
@@ -75,7 +75,7 @@ public class HarvestableItem : MonoBehaviour
             mouseI.capture = false;
         }
         mouseI.SetCursor("n");
-        local = false;
+        mouseOver = false;
     }
     public void dropItem(string iName,  int qty){
         

@@ -16,7 +16,7 @@ public class ItemSlot : MonoBehaviour
     InventorySquares inv;
     Dictionary<string, string> detail = new Dictionary<string, string>();
 
-    bool local = false;
+    bool mouseOver = false;
     public bool rClick = false;
     private CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
     void Start()
@@ -41,9 +41,9 @@ public class ItemSlot : MonoBehaviour
            nfym = FindObjectOfType<notifyMessage>();
         }
         if(this.transform.position.y > 3) {
-            local = false;
+            mouseOver = false;
         }
-        if(ItemFilters != null && mouseI.ItemName != "empty" && local && ItemFilters.Length > 0) {
+        if(ItemFilters != null && mouseI.ItemName != "empty" && mouseOver && ItemFilters.Length > 0) {
             bool found = false;
 
             for (int i = 0; i < ItemFilters.Length; i++) {
@@ -54,7 +54,7 @@ public class ItemSlot : MonoBehaviour
             }
             if (filterBlock) {
                 if (found) {
-                    local = false;
+                    mouseOver = false;
                     mouseI.Reset();
                     nfym.CreateMessage("Item Blocked! ",0);
                 }
@@ -63,14 +63,14 @@ public class ItemSlot : MonoBehaviour
             }else {
 
                 if (!found) {
-                    local = false;
+                    mouseOver = false;
                     mouseI.Reset();
                     nfym.CreateMessage("Item Blocked! ", 0);
                 }
 
             }
         }
-        if (local)
+        if (mouseOver)
         {
             if (Input.GetMouseButtonDown(0)) // left click
             {
@@ -470,11 +470,11 @@ public class ItemSlot : MonoBehaviour
     {
 
         mouseI.capture = true;
-        local = true;
+        mouseOver = true;
         if(this.transform.position.y < 3) { 
        
     
-            if (   local && Name != "empty" && tmk.CheckStatus() ) {
+            if (   mouseOver && Name != "empty" && tmk.CheckStatus() ) {
             string messag = Name;
             string label = library.GetItemByName(Name).DisplayName;
             if(label != "empty" )
@@ -501,7 +501,7 @@ public class ItemSlot : MonoBehaviour
     }
     public void OnMouseExit()
     {
-        local = false;
+        mouseOver = false;
 
         if(this.transform.position.y < 3) {
             GameObject child = gameObject.transform.Find("c2").gameObject;
