@@ -24,21 +24,21 @@ public class ItemSlot : MonoBehaviour
        tmk.Start(0.1f);
 
         library = FindObjectOfType<ItemLibrary>();
-        nfym = FindObjectOfType<notifyMessage>();
+        notify = FindObjectOfType<notifyMessage>();
         mouseI = FindObjectOfType<MouseItem>();
         GameObject child = gameObject.transform.Find("c2").gameObject;
         child.transform.localPosition = new Vector3(0, 200,0);
         GameObject b = GameObject.Find("topBar");
         hidePanel = GameObject.Find("chest").GetComponent<HidePanel>();
         inv = GameObject.Find("container").GetComponent<InventorySquares>();
-         v3 = sprt.transform.localPosition;
+         spriteOrigin = sprt.transform.localPosition;
     }
-    Vector3 v3;
+    Vector3 spriteOrigin;
     void Update()
     {
         if(mouseI == null) {
             mouseI =    FindObjectOfType<MouseItem>();
-           nfym = FindObjectOfType<notifyMessage>();
+           notify = FindObjectOfType<notifyMessage>();
         }
         if(this.transform.position.y > 3) {
             mouseOver = false;
@@ -56,7 +56,7 @@ public class ItemSlot : MonoBehaviour
                 if (found) {
                     mouseOver = false;
                     mouseI.Reset();
-                    nfym.CreateMessage("Item Blocked! ",0);
+                    notify.CreateMessage("Item Blocked! ",0);
                 }
 
 
@@ -65,7 +65,7 @@ public class ItemSlot : MonoBehaviour
                 if (!found) {
                     mouseOver = false;
                     mouseI.Reset();
-                    nfym.CreateMessage("Item Blocked! ", 0);
+                    notify.CreateMessage("Item Blocked! ", 0);
                 }
 
             }
@@ -92,14 +92,14 @@ public class ItemSlot : MonoBehaviour
 
                     sprt.GetComponent<SpriteRenderer>().sprite = sp;
                     sprt.GetComponent<SpriteRenderer>().color = c;
-                    mouseI.SetItem(Name, quantity, sprt, v3);
+                    mouseI.SetItem(Name, quantity, sprt, spriteOrigin);
                     RemoveQuantity(quantity);
                 }
                 if(Name == "empty") {
-                    if (nfym != null) {
+                    if (notify != null) {
                         if (ItemFilters != null )
                         if (ItemFilters.Length >0) {
-                            nfym.CreateBubble(ItemFilters);
+                            notify.CreateBubble(ItemFilters);
                         }
                     }
                 }
@@ -117,7 +117,7 @@ public class ItemSlot : MonoBehaviour
                         qt = 1;
                     }
                     mouseI.itemSlot = this;
-                    mouseI.SetItem( Name, qt, sprt, v3);
+                    mouseI.SetItem( Name, qt, sprt, spriteOrigin);
                     RemoveQuantity(qt);
                 }
             }
@@ -249,7 +249,7 @@ public class ItemSlot : MonoBehaviour
     // return amount remaining of request
     public int RemoveQuantity(int amount)
     {
-        int xx = amount;
+        int remaining = amount;
         if (quantity >= amount)
         {
             quantity -= amount;
@@ -265,9 +265,9 @@ public class ItemSlot : MonoBehaviour
                 gameObject.GetComponentInChildren<CustomText>().Text= quantity.ToString();
                 gameObject.GetComponentInChildren<CustomText>().Reset();
             }
-            xx = 0;
+            remaining = 0;
         }else {
-            xx -= quantity;
+            remaining -= quantity;
             quantity = 0;
             Name = "empty";
             used = false;
@@ -275,33 +275,33 @@ public class ItemSlot : MonoBehaviour
             gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
             gameObject.GetComponentInChildren<CustomText>().Reset();
         }
-        return xx;
+        return remaining;
     }
     // return amount remaining of request
     public int HasQuantity(int amount)
     {
-        int xx = amount;
+        int remaining = amount;
         if (quantity >= amount)
         {
 
-            xx = 0;
+            remaining = 0;
         }
         else
         {
-            xx -= quantity;
+            remaining -= quantity;
         }
-        return xx;
+        return remaining;
     }
 
     public ItemSlot Copy() {
-        ItemSlot ddd = new ItemSlot();
-        ddd.Name = Name;
-        ddd.quantity = quantity;
+        ItemSlot copy = new ItemSlot();
+        copy.Name = Name;
+        copy.quantity = quantity;
         foreach(KeyValuePair<string,string> kr in detail) {
-            ddd.AddDetail(kr.Key, kr.Value);
+            copy.AddDetail(kr.Key, kr.Value);
         }
 
-        return ddd;
+        return copy;
     }
 
     public void SetItemSlot( string n, int qt ) {
@@ -346,24 +346,24 @@ public class ItemSlot : MonoBehaviour
             }
             else
             { // different stack in slot: put the old stack back into the inventory
-                string nm = Name;
-                int qt2 = quantity;
+                string oldName = Name;
+                int oldQuantity = quantity;
                 Name = ItemName;
                 quantity = qt;
                 sprt.GetComponent<SpriteRenderer>().sprite = sp;
 
                 used = true;
 
-                inv.AddItem(nm, qt2);
+                inv.AddItem(oldName, oldQuantity);
 
             }
             gameObject.GetComponentInChildren<CustomText>().Text = quantity.ToString();
             gameObject.GetComponentInChildren<CustomText>().Reset();
         }
-        GameItem item2 = library.GetItemByName(ItemName);
-        if (item2 != null) {
-            if (item2.ColorOver) {
-                sprt.GetComponent<SpriteRenderer>().color = item2.Color;
+        GameItem item = library.GetItemByName(ItemName);
+        if (item != null) {
+            if (item.ColorOver) {
+                sprt.GetComponent<SpriteRenderer>().color = item.Color;
             }else {
                 sprt.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
             } 
@@ -446,8 +446,7 @@ public class ItemSlot : MonoBehaviour
     }
 
     public Color FromValue(int r, int g, int b, int a) {
-        Color ddd = new Color(r/255f,g/255f,b/255f,a/255f);
-        return ddd;
+        return new Color(r/255f,g/255f,b/255f,a/255f);
     }
 
     public void OnMouseDown()
@@ -463,7 +462,7 @@ public class ItemSlot : MonoBehaviour
 
     public  string[] ItemFilters;
     public bool filterBlock = false;
-    notifyMessage nfym;
+    notifyMessage notify;
 
 
     public void OnMouseOver()
@@ -481,8 +480,7 @@ public class ItemSlot : MonoBehaviour
                 {
                     messag = label;
                 }
-            GameObject original = GameObject.Find("InfoText");
-            original.GetComponent<InfoText>().SetText(messag);
+            GameObject.Find("InfoText").GetComponent<InfoText>().SetText(messag);
 
             tmk.Start(2.25f); // seconds to display status, then nothing
         }
