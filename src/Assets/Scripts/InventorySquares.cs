@@ -35,21 +35,21 @@ public class InventorySquares : MonoBehaviour
         }
     }
     public  List<InventorySquares.Item> GetInventory(){
-         List<InventorySquares.Item> list = new List<InventorySquares.Item>();
+         List<InventorySquares.Item> items = new List<InventorySquares.Item>();
          for(int i = 0; i < slots.Length; i++){
-             ItemSlot psl = slots[i].GetComponent<ItemSlot>(); 
-             if(psl.Name != "empty"){
+             ItemSlot slot = slots[i].GetComponent<ItemSlot>(); 
+             if(slot.Name != "empty"){
                  InventorySquares.Item inv = new InventorySquares.Item();
-                 inv.item = psl.Name;
-                 inv.qty = psl.quantity;
-                 list.Add(inv);
+                 inv.item = slot.Name;
+                 inv.qty = slot.quantity;
+                 items.Add(inv);
                  
              }
          }
-         return list;
+         return items;
     }
     public bool RemoveItem(string ItemName, int amount){
-        bool s = false;
+        bool removed = false;
         int rAmt = amount;
         for(int i = 0; i < slots.Length; i++){
             if(ItemName == slots[i].GetComponent<ItemSlot>().Name){
@@ -57,28 +57,28 @@ public class InventorySquares : MonoBehaviour
                 if( r > 0){
                     rAmt = r;
                 }else{
-                    s = true;
+                    removed = true;
                     break;
                 }    
             }
         }
         if(mi.ItemName == ItemName){
             if(rAmt <= mi.quantity){
-                if(!s){
+                if(!removed){
                     mi.quantity -= rAmt;
                     if(mi.quantity <= 0){
                         mi.Reset();
                     }
-                    s = true;
+                    removed = true;
                 }
                     
             }
         }
-        return s;
+        return removed;
     }
     public bool chargeAmount(int amount){
         int checkAmount = 0;
-        bool s = false;
+        bool charged = false;
         for(int i = 0; i < slots.Length; i++){
             if("goldcoin" == slots[i].GetComponent<ItemSlot>().Name){
                 int amt = slots[i].GetComponent<ItemSlot>().quantity;
@@ -95,30 +95,30 @@ public class InventorySquares : MonoBehaviour
         }
         int amtC = amount;
         if(checkAmount >= amount){
-            int an = indivChange(amtC);
-            if(an <= 0){
-                s = true;
+            int unpaid = indivChange(amtC);
+            if(unpaid <= 0){
+                charged = true;
             }
-            if(!s){
-                an = indivChange(an,true);
-                if(an <= 0){
-                    s = true;
+            if(!charged){
+                unpaid = indivChange(unpaid,true);
+                if(unpaid <= 0){
+                    charged = true;
                 }
-                if(!s){
-                    an = indivChange(an,true);
-                    if(an <= 0){
-                        s = true;
+                if(!charged){
+                    unpaid = indivChange(unpaid,true);
+                    if(unpaid <= 0){
+                        charged = true;
                     }
-                    if(!s){
-                        an = indivChange(an,true);
-                        if(an <= 0){
-                            s = true;
+                    if(!charged){
+                        unpaid = indivChange(unpaid,true);
+                        if(unpaid <= 0){
+                            charged = true;
                         }
                     }
                 }
             }
-            if(!s){ // give back what the passes took
-                int paid = amtC - an;
+            if(!charged){ // give back what the passes took
+                int paid = amtC - unpaid;
                 if(paid >= 100){
                     AddItem("goldcoin",paid/100,false,true);
                 }
@@ -133,15 +133,15 @@ public class InventorySquares : MonoBehaviour
              notifyMessage notify = GameObject.FindObjectOfType<notifyMessage>();
              notify.CreateMessage("Not Enough Funds!  ",0);
         }
-        return s;
+        return charged;
     }
     public int indivChange(int amt, bool brk=false){
         int amtC = amt;
         for(int i = 0; i < slots.Length; i++){
             if("goldcoin" == slots[i].GetComponent<ItemSlot>().Name){
                 if(amt >= 100){
-                    int num = slots[i].GetComponent<ItemSlot>().quantity;
-                    for(int j = 0; j < num; j++){
+                    int coins = slots[i].GetComponent<ItemSlot>().quantity;
+                    for(int j = 0; j < coins; j++){
                         if(amt >= 100){
                             amt -= 100;
                             slots[i].GetComponent<ItemSlot>().RemoveQuantity(1);
@@ -167,8 +167,8 @@ public class InventorySquares : MonoBehaviour
         for(int i = 0; i < slots.Length; i++){
             if("silvercoin" == slots[i].GetComponent<ItemSlot>().Name){
                 if(amt >= 10){
-                    int num = slots[i].GetComponent<ItemSlot>().quantity;
-                    for(int j = 0; j < num; j++){
+                    int coins = slots[i].GetComponent<ItemSlot>().quantity;
+                    for(int j = 0; j < coins; j++){
                         if(amt >= 10){
                             amt -= 10;
                             slots[i].GetComponent<ItemSlot>().RemoveQuantity(1);
@@ -194,8 +194,8 @@ public class InventorySquares : MonoBehaviour
         for(int i = 0; i < slots.Length; i++){
             if("coppercoin" == slots[i].GetComponent<ItemSlot>().Name){
                 if(amt >= 1){
-                    int num = slots[i].GetComponent<ItemSlot>().quantity;
-                    for(int j = 0; j < num; j++){
+                    int coins = slots[i].GetComponent<ItemSlot>().quantity;
+                    for(int j = 0; j < coins; j++){
                         if(amt >= 1){
                             amt -= 1;
                             slots[i].GetComponent<ItemSlot>().RemoveQuantity(1);
@@ -230,11 +230,11 @@ public class InventorySquares : MonoBehaviour
          return count;
     }
     public bool HasItem(string name, int amount){
-        bool flag = false;
+        bool enough = false;
         if(TotalCount(name) >= amount){
-            flag = true;
+            enough = true;
         }
-        return flag;
+        return enough;
      }
      public bool HasDiscovered(string ItemName){
          return true;
@@ -246,36 +246,36 @@ public class InventorySquares : MonoBehaviour
         if(!discovered.Contains(ItemName)){
             discovered.Add(ItemName);
         }
-        bool s = false;
-         int e = -1;
+        bool stacked = false;
+         int emptySlot = -1;
          for(int i = 0; i < slots.Length; i ++){
              if(ItemName == slots[i].GetComponent<ItemSlot>().Name){
-                 s = true;
+                 stacked = true;
                  slots[i].GetComponent<ItemSlot>().AddQuantity(amount);
                  if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                  }
                  break;
-             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty" && e < 0){
-                 e = i;
+             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty" && emptySlot < 0){
+                 emptySlot = i;
              }
          }
-         if(!s){
+         if(!stacked){
              GameItem g = library.GetItemByName(ItemName);
              Sprite sp = null;
              if(g != null){
                  sp = g.InventoryImage;
              }
-             if(sp != null && e != -1){
-                slots[e].GetComponent<ItemSlot>().AddItem(ItemName,amount,sp);
+             if(sp != null && emptySlot != -1){
+                slots[emptySlot].GetComponent<ItemSlot>().AddItem(ItemName,amount,sp);
                 if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                 }
              }else{
-                e = -1;
+                emptySlot = -1;
              }
          }
-         if(e == -1 && !s){
+         if(emptySlot == -1 && !stacked){
             if(add){
                 for(int i = 0; i < amount; i ++){
                    GameObject m = GetMagneticItem(ItemName,1);
@@ -290,39 +290,39 @@ public class InventorySquares : MonoBehaviour
         if(!discovered.Contains(ItemName)){
             discovered.Add(ItemName);
         }
-        bool s = false;
-        int e = -1;
+        bool stacked = false;
+        int emptySlot = -1;
          for(int i = 0; i < slots.Length; i ++){
              if(ItemName == slots[i].GetComponent<ItemSlot>().Name){
-                 s = true;
+                 stacked = true;
                  slots[i].GetComponent<ItemSlot>().AddQuantity(amount);
                  if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                  }
                  break;
-             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty" && e < 0){
-                 e = i;
+             }else if(slots[i].GetComponent<ItemSlot>().Name == "empty" && emptySlot < 0){
+                 emptySlot = i;
              }
          }
-         if(!s){
+         if(!stacked){
              GameItem g = library.GetItemByName(ItemName);
              Sprite sp = null;
              if(g != null){
                  sp = g.InventoryImage;
              }
-             if(sp != null && e != -1){
-                slots[e].GetComponent<ItemSlot>().AddItem(ItemName,amount,sp);
+             if(sp != null && emptySlot != -1){
+                slots[emptySlot].GetComponent<ItemSlot>().AddItem(ItemName,amount,sp);
                 for(int i = 0; i < keys.Length; i ++){
-                    slots[e].GetComponent<ItemSlot>().AddDetail(keys[i],values[i]);
+                    slots[emptySlot].GetComponent<ItemSlot>().AddDetail(keys[i],values[i]);
                 }
                 if(sound){
                     this.gameObject.GetComponent<AudioSource>().Play();
                 }
              }else{
-                e = -1;
+                emptySlot = -1;
              }
          }
-         if(e == -1 && !s){
+         if(emptySlot == -1 && !stacked){
              if(add){
                 for(int i = 0; i < amount; i ++){
                    GameObject m = GetMagneticItem(ItemName,1);
@@ -334,20 +334,20 @@ public class InventorySquares : MonoBehaviour
          return true;
      }
     public GameObject GetMagneticItem(string ItemName, int qty){
-        GameItem i = library.GetItemByName(ItemName);
+        GameItem item = library.GetItemByName(ItemName);
         magneticItem mag =  MagneticItem.GetComponent<magneticItem>();
         mag.Dist = 7;
         mag.ItemName = new string[]{ItemName};
         mag.quantity = new int[]{qty};
         Sprite sp = null;
         Color c = new Color(1,1,1,1);
-        if(i != null){
-            sp = i.MagneticImage;
+        if(item != null){
+            sp = item.MagneticImage;
             if(sp == null){
-                sp = i.InventoryImage;
+                sp = item.InventoryImage;
             }
-            if(i.ColorOver){
-                c = i.Color;
+            if(item.ColorOver){
+                c = item.Color;
             }
         }
         mag.GetComponent<SpriteRenderer>().sprite = sp; 
@@ -355,7 +355,7 @@ public class InventorySquares : MonoBehaviour
         return MagneticItem;
     }
     public GameObject GetMagneticItem(string ItemName, int qty, int xp){
-        GameItem i = library.GetItemByName(ItemName);
+        GameItem item = library.GetItemByName(ItemName);
         magneticItem mag =  MagneticItem.GetComponent<magneticItem>();
         mag.Dist = 7;
         mag.ItemName = new string[]{ItemName};
@@ -363,13 +363,13 @@ public class InventorySquares : MonoBehaviour
         mag.xp = xp;
         Sprite sp = null;
         Color c = new Color(1,1,1,1);
-        if(i != null){
-            sp = i.MagneticImage;
+        if(item != null){
+            sp = item.MagneticImage;
             if(sp == null){
-                sp = i.InventoryImage;
+                sp = item.InventoryImage;
             }
-            if(i.ColorOver){
-                c = i.Color;
+            if(item.ColorOver){
+                c = item.Color;
             }
         }
         mag.GetComponent<SpriteRenderer>().sprite = sp; 
