@@ -105,9 +105,9 @@ public class HarvestableItem : MonoBehaviour
                 for(int i = 0; i< DropItems[a].Quantity; i++) {
                     if(DropItems[a].DropChance < 1 && DropItems[a].DropChance > 0 ){
                         int range = 100000;
-                        int val = UnityEngine.Random.Range(1,range);
-                        float num = (range - (range * DropItems[a].DropChance));
-                        if(val > num){
+                        int roll = UnityEngine.Random.Range(1,range);
+                        float threshold = (range - (range * DropItems[a].DropChance));
+                        if(roll > threshold){
                             dVector.y+=0.2f;
                             GameObject.Instantiate(droppy, this.transform.position + dVector,droppy.transform.rotation);
                         }
@@ -160,15 +160,15 @@ public class HarvestableItem : MonoBehaviour
         }
         
     }
-    public bool CanHarvest(Vector3 dist, string name){
+    public bool CanHarvest(Vector3 position, string name){
         GameObject player = GameObject.Find("Wheel");
         RotateAround rt = GameObject.FindObjectOfType<RotateAround>(); 
         equipInfo equip = GameObject.FindObjectOfType<equipInfo>();
         if(equip.CanEquip(name) && !mouseI.harvesting){
             if(SetHarvest){
-                if(Vector3.Distance(player.transform.position, dist) < diameter){
+                if(Vector3.Distance(player.transform.position, position) < diameter){
                     if(name == "tree"){
-                        if(player.transform.position.x < dist.x){
+                        if(player.transform.position.x < position.x){
                             rt.action = "axe0";
                         }else{
                             rt.action2 = "axe0";
@@ -176,7 +176,7 @@ public class HarvestableItem : MonoBehaviour
                         mouseI.harvesting = true;
                         return true;
                     }else if(name == "rock"){
-                        if(player.transform.position.x < dist.x){
+                        if(player.transform.position.x < position.x){
                             rt.action ="pick0";
                         }else{
                             rt.action2 = "pick0";
@@ -185,9 +185,9 @@ public class HarvestableItem : MonoBehaviour
                         return true;
                     }
                 }
-            }else if(Vector3.Distance(player.transform.position, dist) < 3){
+            }else if(Vector3.Distance(player.transform.position, position) < 3){
                 if(name == "tree"){
-                    if(player.transform.position.x < dist.x){
+                    if(player.transform.position.x < position.x){
                         rt.action ="axe0";
                     }else{
                         rt.action2 = "axe0";
@@ -195,7 +195,7 @@ public class HarvestableItem : MonoBehaviour
                     mouseI.harvesting = true;
                     return true;
                 }else if(name == "rock"){
-                    if(player.transform.position.x < dist.x){
+                    if(player.transform.position.x < position.x){
                         rt.action ="pick0";
                     }else{
                         rt.action2 = "pick0";
@@ -204,19 +204,19 @@ public class HarvestableItem : MonoBehaviour
                     return true;
                 }
             }
-            if(name == "shipwreck" && Vector3.Distance(player.transform.position, dist) < 5){
+            if(name == "shipwreck" && Vector3.Distance(player.transform.position, position) < 5){
                     Debug.Log(name);
-                    if(player.transform.position.x < dist.x){
+                    if(player.transform.position.x < position.x){
                         rt.action ="axe0";
                     }else{
                         rt.action2 = "axe0";
                     }
                     mouseI.harvesting = true;
                     return true;
-            }else if(Vector3.Distance(player.transform.position, dist) < 2){
-                if(rt.action == "waiting" && rt.action2 == "waiting" &&  dist.y - player.transform.position.y < 5  && dist.y - player.transform.position.y > 0){
+            }else if(Vector3.Distance(player.transform.position, position) < 2){
+                if(rt.action == "waiting" && rt.action2 == "waiting" &&  position.y - player.transform.position.y < 5  && position.y - player.transform.position.y > 0){
                     if(name == "tree"){
-                        if(player.transform.position.x < dist.x){
+                        if(player.transform.position.x < position.x){
                             rt.action ="axe0";
                         }else{
                             rt.action2 = "axe0";
@@ -224,7 +224,7 @@ public class HarvestableItem : MonoBehaviour
                         mouseI.harvesting = true;
                         return true;
                     }else if(name == "rock"){
-                        if(player.transform.position.x < dist.x){
+                        if(player.transform.position.x < position.x){
                             rt.action ="pick0";
                         }else{
                             rt.action2 = "pick0";
