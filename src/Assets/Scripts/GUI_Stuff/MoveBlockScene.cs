@@ -16,9 +16,9 @@ public class MoveBlockScene : MonoBehaviour
 
     private Vector3 mouseLoc;
     private Vector3 lastPos;
-    private Vector3 ver;
+    private Vector3 eyeROrigin;
     private Vector3 ray;
-    private Vector3 vel;
+    private Vector3 eyeLOrigin;
     private Vector3 org;
     private int redirectMove = 0;
     private int redirectMoven = 0;
@@ -56,8 +56,8 @@ public class MoveBlockScene : MonoBehaviour
     private Transform bdy;
     void Start()
     {
-        ver = EyeR.transform.localPosition;
-        vel = EyeL.transform.localPosition;
+        eyeROrigin = EyeR.transform.localPosition;
+        eyeLOrigin = EyeL.transform.localPosition;
         org = this.transform.localPosition;
         weapon = GameObject.Find("EquipWeapon").GetComponent<ItemSlot>();
         tmk.Start(1f);
@@ -98,7 +98,7 @@ public class MoveBlockScene : MonoBehaviour
             harvstObj = null;
         }
     }
-    public bool CanHarvest(Vector3 dist, string name, GameObject hv)
+    public bool CanHarvest(Vector3 position, string name, GameObject hv)
     {
         if (GameObject.FindObjectOfType<equipInfo>().CanEquip(name) && mi.harvesting == false)
         {
@@ -107,11 +107,11 @@ public class MoveBlockScene : MonoBehaviour
             {
                 if (hvi.SetHarvest)
                 {
-                    if (Vector3.Distance(Wheel.transform.position, dist) < hvi.diameter)
+                    if (Vector3.Distance(Wheel.transform.position, position) < hvi.diameter)
                     {
                         if (name == "tree")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "axe0";
                             }
@@ -125,7 +125,7 @@ public class MoveBlockScene : MonoBehaviour
                         }
                         else if (name == "rock")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "pick0";
                             }
@@ -141,11 +141,11 @@ public class MoveBlockScene : MonoBehaviour
                 }
                 else
                 {
-                    if (Vector3.Distance(Wheel.transform.position, dist) < 3f)
+                    if (Vector3.Distance(Wheel.transform.position, position) < 3f)
                     {
                         if (name == "tree")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "axe0";
                             }
@@ -159,7 +159,7 @@ public class MoveBlockScene : MonoBehaviour
                         }
                         else if (name == "rock")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "pick0";
                             }
@@ -176,10 +176,10 @@ public class MoveBlockScene : MonoBehaviour
             }
             if (hv.name == "shipwreck")
             {
-                if (Vector3.Distance(Wheel.transform.position, dist) < 5f)
+                if (Vector3.Distance(Wheel.transform.position, position) < 5f)
                 {
                     Debug.Log(hv.name);
-                    if (Wheel.transform.position.x < dist.x)
+                    if (Wheel.transform.position.x < position.x)
                     {
                         Robo.action = "axe0";
                     }
@@ -192,15 +192,15 @@ public class MoveBlockScene : MonoBehaviour
                     return true;
                 }
             }
-            if (Vector3.Distance(Wheel.transform.position, dist) < 2f)
+            if (Vector3.Distance(Wheel.transform.position, position) < 2f)
             {
                 if (Robo.action == "waiting" && Robo.action2 == "waiting")
                 {
-                    if ((dist.y - Wheel.transform.position.y) < 5f && (dist.y - Wheel.transform.position.y) > 0f)
+                    if ((position.y - Wheel.transform.position.y) < 5f && (position.y - Wheel.transform.position.y) > 0f)
                     {
                         if (name == "tree")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "axe0";
                             }
@@ -214,7 +214,7 @@ public class MoveBlockScene : MonoBehaviour
                         }
                         else if (name == "rock")
                         {
-                            if (Wheel.transform.position.x < dist.x)
+                            if (Wheel.transform.position.x < position.x)
                             {
                                 Robo.action = "pick0";
                             }
@@ -238,38 +238,38 @@ public class MoveBlockScene : MonoBehaviour
     {
         if (d == 0)
         {
-            EyeL.transform.localPosition = vel + new Vector3(eyemove, 0f, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(eyemove, 0f, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(eyemove, 0f, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(eyemove, 0f, 0f);
         }
         else if (d == 1)
         {
-            EyeL.transform.localPosition = vel + new Vector3(-eyemove, 0f, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(-eyemove, 0f, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(-eyemove, 0f, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(-eyemove, 0f, 0f);
         }
         else if (d == 2)
         {
-            EyeL.transform.localPosition = vel + new Vector3(eyemove, -eyemove, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(eyemove, -eyemove, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(eyemove, -eyemove, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(eyemove, -eyemove, 0f);
         }
         else if (d == 3)
         {
-            EyeL.transform.localPosition = vel + new Vector3(eyemove, eyemove, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(eyemove, eyemove, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(eyemove, eyemove, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(eyemove, eyemove, 0f);
         }
         else if (d == 4)
         {
-            EyeL.transform.localPosition = vel + new Vector3(-eyemove, eyemove, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(-eyemove, eyemove, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(-eyemove, eyemove, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(-eyemove, eyemove, 0f);
         }
         else if (d == 5)
         {
-            EyeL.transform.localPosition = vel + new Vector3(-eyemove, -eyemove, 0f);
-            EyeR.transform.localPosition = ver + new Vector3(-eyemove, -eyemove, 0f);
+            EyeL.transform.localPosition = eyeLOrigin + new Vector3(-eyemove, -eyemove, 0f);
+            EyeR.transform.localPosition = eyeROrigin + new Vector3(-eyemove, -eyemove, 0f);
         }
         else
         {
-            EyeL.transform.localPosition = vel;
-            EyeR.transform.localPosition = ver;
+            EyeL.transform.localPosition = eyeLOrigin;
+            EyeR.transform.localPosition = eyeROrigin;
         }
 
     }
@@ -402,7 +402,7 @@ public class MoveBlockScene : MonoBehaviour
             lastDist = 0.3f;
         }
         angle = Mathf.Atan2(direction.x, direction.y); //Finds Atan2(direction.x, direction.y) to get the angle to turn the object
-        float realangle = angle * 57.29578f;
+        float realangle = angle * Mathf.Rad2Deg;
         if (realangle > 0)
         {
             angle = 360f - realangle;
@@ -627,11 +627,11 @@ public class MoveBlockScene : MonoBehaviour
 
         if (Input.GetButtonDown("SwapWeapon"))
         {
-            ItemSlot s = GameObject.Find("SecondWeapon").GetComponent<ItemSlot>();
-            int quan = s.quantity;
-            string text2 = s.Name;
-            s.SetItemInfo(weapon.Name, weapon.quantity, true);
-            weapon.SetItemInfo(text2, quan, true);
+            ItemSlot second = GameObject.Find("SecondWeapon").GetComponent<ItemSlot>();
+            int secondQuantity = second.quantity;
+            string secondName = second.Name;
+            second.SetItemInfo(weapon.Name, weapon.quantity, true);
+            weapon.SetItemInfo(secondName, secondQuantity, true);
         }
 
         if (Input.GetButton("FireLaser"))
@@ -724,11 +724,11 @@ public class MoveBlockScene : MonoBehaviour
                                 {
                                     if (fireTime.CheckStatus())
                                     {
-                                        GameObject go1 = GameObject.Find("Main Camera");
+                                        GameObject mainCamera = GameObject.Find("Main Camera");
                                         RaycastHit hit;
                                         Vector2 clickPosition = Input.mousePosition;
 
-                                        Ray rayCam = go1.GetComponent<Camera>().ScreenPointToRay(clickPosition);
+                                        Ray rayCam = mainCamera.GetComponent<Camera>().ScreenPointToRay(clickPosition);
                                         Vector3 pos3 = new Vector3();
                                         if (Physics.Raycast(rayCam, out hit, 100.0f))
                                         {
@@ -814,7 +814,7 @@ public class MoveBlockScene : MonoBehaviour
                 }
             }
         }
-        int co = 1000;
+        int freeDirection = 1000;
         if (direct != -1 && noMovement == false && !stopMove)
         {
             if (GameObject.Find("whCheck").GetComponent<CheckBox>().Checked == true)
@@ -928,14 +928,14 @@ public class MoveBlockScene : MonoBehaviour
                 }
                 if (redirectMove > 0)
                 {
-                    Vector3 override2 = Vector3.zero;
+                    Vector3 detour = Vector3.zero;
                     if (left == true)
                     {
-                        override2 = MouseAngle(false, 4);
+                        detour = MouseAngle(false, 4);
                     }
                     else
                     {
-                        override2 = MouseAngle(false, 2);
+                        detour = MouseAngle(false, 2);
                     }
                     float yCheck = mouseDirected.y;
                     if (yCheck < 0f)
@@ -944,16 +944,16 @@ public class MoveBlockScene : MonoBehaviour
                     {
                         if (mouseDirected.y < 0f)
                         {
-                            override2 = MouseAngle(false, 6);
+                            detour = MouseAngle(false, 6);
                         }
                         else
                         {
-                            override2 = MouseAngle(false, 0);
+                            detour = MouseAngle(false, 0);
                         }
                         upDown = true;
                     }
                     redirectMove--;
-                    if (!Physics.Raycast(bdy.position, override2, 0.2f) && left == true)
+                    if (!Physics.Raycast(bdy.position, detour, 0.2f) && left == true)
                     {
                         left = true;
                     }
@@ -961,11 +961,11 @@ public class MoveBlockScene : MonoBehaviour
                     {
                         if (upDown == false)
                         {
-                            override2 = MouseAngle(false, 2);
+                            detour = MouseAngle(false, 2);
                         }
 
 
-                        if (!Physics.Raycast(bdy.position, override2, 0.2f))
+                        if (!Physics.Raycast(bdy.position, detour, 0.2f))
                         {
                             left = false;
                         }
@@ -973,23 +973,23 @@ public class MoveBlockScene : MonoBehaviour
                         {
                             if (direct == 3000)
                             {
-                                co = OverrideMove();
+                                freeDirection = OverrideMove();
                             }
                         }
                     }
-                    if (co != 1000)
+                    if (freeDirection != 1000)
                     {
-                        if (co != -1)
+                        if (freeDirection != -1)
                         {
-                            override2 = MouseAngle(false, co);
+                            detour = MouseAngle(false, freeDirection);
                         }
                         else
                         {
-                            override2 = MouseAngle(false, 0);
+                            detour = MouseAngle(false, 0);
                         }
                     }
-                    SceneCont.transform.position = SceneCont.transform.position + override2 * Time.deltaTime * 0.6f * ((speed + boost) * fSpeed);
-                    if (override2.x > 0.0f)
+                    SceneCont.transform.position = SceneCont.transform.position + detour * Time.deltaTime * 0.6f * ((speed + boost) * fSpeed);
+                    if (detour.x > 0.0f)
                     {
                         Wheel.GetComponent<RotateWheel>().Speed = -2f * (speed + boost);
                         EyeLook(0);
@@ -1042,11 +1042,11 @@ public class MoveBlockScene : MonoBehaviour
         {
             Robo.action = "fishCancel";
             Robo.action2 = "fishCancel";
-            fishRotate go = GameObject.FindObjectOfType<fishRotate>();
+            fishRotate fishing = GameObject.FindObjectOfType<fishRotate>();
 
-            if (go != null)
+            if (fishing != null)
             {
-                Destroy(go.gameObject);
+                Destroy(fishing.gameObject);
             }
         }
     }
