@@ -20,8 +20,7 @@ public class GenWaveNew : MonoBehaviour
         {
             if (Vector3.Distance(Body.transform.position, this.transform.position) < 20)
             {
-                GameObject instance = (GameObject)Instantiate(Wave, this.transform.position, this.transform.rotation);
-                instance.GetComponent<waveMove>().StartIT(orient);
+                Instantiate(Wave, this.transform.position, this.transform.rotation).GetComponent<waveMove>().StartIT(orient);
             }
             
             tmk.Start(4.25f);

@@ -29,7 +29,7 @@ public class enlight : MonoBehaviour
 
     public void DropGem(string gem)
     {
-        GameObject instance = (GameObject)Instantiate(Gem, this.transform.position + new Vector3(0,-3.25f,0), Gem.transform.rotation);
+        GameObject instance = Instantiate(Gem, this.transform.position + new Vector3(0,-3.25f,0), Gem.transform.rotation);
 
         clickHarvest ch = instance.GetComponent<clickHarvest>();
 

@@ -36,7 +36,7 @@ public class launchRocket : MonoBehaviour
         {
             save.SavePlayerInfo("empty", -1);
             fm.rocket.transform.parent.parent = GameObject.Find("SceneContainer").transform;
-            GameObject act = (GameObject)Instantiate(activeLnch, fm.rocket.transform.position + new Vector3(0, -1.85f, 0), activeLnch.transform.rotation);
+            GameObject act = Instantiate(activeLnch, fm.rocket.transform.position + new Vector3(0, -1.85f, 0), activeLnch.transform.rotation);
             act.transform.parent = fm.rocket.transform;
             act.transform.localPosition = new Vector3(0f, 0f, 0f);
             this.gameObject.transform.parent.transform.position = new Vector3(1000, 2000, 0);
@@ -51,7 +51,7 @@ public class launchRocket : MonoBehaviour
                 c.Pause = true;
             }
 
-            GameObject gc = (GameObject)Instantiate(StarsCloud, act.transform.position + new Vector3(0,75, 3), StarsCloud.transform.rotation);
+            GameObject gc = Instantiate(StarsCloud, act.transform.position + new Vector3(0,75, 3), StarsCloud.transform.rotation);
 
             foreach (SpriteRenderer sp in renderer)
             {
