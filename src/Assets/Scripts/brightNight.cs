@@ -9,7 +9,7 @@ public class brightNight : MonoBehaviour {
     void Start() {
         percent = 0f;
         Color col = gameObject.GetComponent<SpriteRenderer>().color;
-        gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, (float)percent);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, percent);
         tmd = GameObject.Find("TimeControl").GetComponent<timeOfDay>();
     }
 
@@ -17,10 +17,10 @@ public class brightNight : MonoBehaviour {
     void Update() {
         
         if (c == 3) {
-            float tmd = this.tmd.Time;
+            float time = this.tmd.Time;
             c = 0;
-            if (tmd < 4) {
-                percent = (1 / (tmd + 0.0001f));
+            if (time < 4) {
+                percent = (1 / (time + 0.0001f));
                 if (percent > 1) {
                     percent = 1;
                 }
@@ -28,13 +28,13 @@ public class brightNight : MonoBehaviour {
                     percent = 0;
                 }
                 Color col = gameObject.GetComponent<SpriteRenderer>().color;
-                gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, (float)percent);
+                gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, percent);
 
             }
             else if (percent > 0) {
                 percent -= 0.05f;
                 Color col = gameObject.GetComponent<SpriteRenderer>().color;
-                gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, (float)percent);
+                gameObject.GetComponent<SpriteRenderer>().color = new Color(col.r, col.g, col.b, percent);
             }
         }
         else {
