@@ -17,28 +17,28 @@ public class GoDeeper : MonoBehaviour
             PlanetSelect ps = FindObjectOfType<PlanetSelect>();
             if (ps != null) { ps.overrideUnderworld = false; }
             SaveLoad sl = FindObjectOfType<SaveLoad>();
-            int go = -1; 
+            int depth = -1; 
 
             if (ps != null)
             {
                 sl.SaveToFile(false, sl.folderName + sl.fileName);
 
 
-                go = ps.underworld + 1;
+                depth = ps.underworld + 1;
 
-                if(go < -50)
+                if(depth < -50)
                 {
-                    go = -1;
+                    depth = -1;
                 }
 
-                if (go >= 0 && go <= 12)
+                if (depth >= 0 && depth <= 12)
                 {
                     sl.SavePlayerInfo("UNDERWORLD", -1);
-                    sl.SavePlayerInfo("TOSURFACE", go);
-                    sl.SwapScenes("underworld", false, go);
+                    sl.SavePlayerInfo("TOSURFACE", depth);
+                    sl.SwapScenes("underworld", false, depth);
                 }
 
-                ps.underworld = go;
+                ps.underworld = depth;
             }
 
             

@@ -5,11 +5,11 @@ public class dontDestroyLoad : MonoBehaviour
     void Start()
     {
         DontDestroyOnLoad(gameObject);
-        GameObject go = GameObject.Find("planet");
-        if (go != null)
+        GameObject planet = GameObject.Find("planet");
+        if (planet != null)
         {
-            int undr = go.GetComponent<PlanetSelect>().underworld;
-            if (undr < -50 && FindObjectsOfType(GetType()).Length > 1)
+            int underworld = planet.GetComponent<PlanetSelect>().underworld;
+            if (underworld < -50 && FindObjectsOfType(GetType()).Length > 1)
             {
                 Destroy(gameObject);
             }
