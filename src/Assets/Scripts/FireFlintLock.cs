@@ -7,8 +7,8 @@ public class FireFlintLock : MonoBehaviour
     public Vector3 target;
     public bool setTarget;
     public float time = 3.25f;
-    CpuMovement m = new CpuMovement();
-    CustomText.TimeKeeper tmk5 = new CustomText.TimeKeeper();
+    CpuMovement movement = new CpuMovement();
+    CustomText.TimeKeeper reload = new CustomText.TimeKeeper();
     private bool fire = true;
     private Vector3 localR = new Vector3(0,0,14.5f);
     float z = 0;
@@ -23,7 +23,7 @@ public class FireFlintLock : MonoBehaviour
         return fire;
     }
 
-    public void Fire(Vector3 v)
+    public void Fire(Vector3 offset)
     {
         
         if (FireReady())
@@ -33,17 +33,17 @@ public class FireFlintLock : MonoBehaviour
                 target = GameObject.Find("Body").transform.position;
             }
 
-            tmk5.ForceStart(time);
+            reload.ForceStart(time);
             this.transform.GetChild(0).localEulerAngles = new Vector3(0, 0, -55);
             z = -55;
 
-            if (v.x > 0)
+            if (offset.x > 0)
             {
                 this.transform.GetChild(0).localPosition += new Vector3(0, 0, -0.02f);
             }
-            GameObject instance = Instantiate(Flash, this.transform.position + v, Flash.transform.rotation);
+            GameObject instance = Instantiate(Flash, this.transform.position + offset, Flash.transform.rotation);
             instance.transform.parent = this.transform;
-            (Instantiate(Ball, this.transform.position + v, Ball.transform.rotation)).GetComponent<shotArrow>().trg = m.MouseAngle(target, this.transform.position).moveVector;
+            (Instantiate(Ball, this.transform.position + offset, Ball.transform.rotation)).GetComponent<shotArrow>().trg = movement.MouseAngle(target, this.transform.position).moveVector;
 
             this.gameObject.GetComponent<AudioSource>().Play();
             fire = false;
@@ -54,10 +54,10 @@ public class FireFlintLock : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (tmk5.CheckStatus())
+        if (reload.CheckStatus())
         {
             fire = true;
-            tmk5.Stop();
+            reload.Stop();
             
         }
 
