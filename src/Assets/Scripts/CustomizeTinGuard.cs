@@ -14,7 +14,7 @@ public class CustomizeTinGuard : MonoBehaviour
     public GameObject Bow;
     public GameObject Flame;
     public GameObject Weapon;
-    bool rl = false;
+    bool pistolRight = false;
     GameObject gpistol;
     public Vector3 pstL;
     public Vector3 pstR;
@@ -169,7 +169,7 @@ public class CustomizeTinGuard : MonoBehaviour
         {
             if (Target.x > transform.position.x)
             {
-                if (rl == false)
+                if (pistolRight == false)
                 {
                     PutAway();
                 }
@@ -180,7 +180,7 @@ public class CustomizeTinGuard : MonoBehaviour
             }
             else
             {
-                if (rl == true)
+                if (pistolRight == true)
                 {
                     PutAway();
                 }
@@ -193,7 +193,7 @@ public class CustomizeTinGuard : MonoBehaviour
         {
             if (Target.x > transform.position.x)
             {
-                rl = true;
+                pistolRight = true;
                 gpistol = Instantiate(Weapon, pstR, Weapon.transform.rotation);
                 gpistol.transform.eulerAngles = new Vector3(0, 0, 0);
                 gpistol.transform.parent = transform;
@@ -202,7 +202,7 @@ public class CustomizeTinGuard : MonoBehaviour
             }
             else
             {
-                rl = false;
+                pistolRight = false;
                 gpistol = Instantiate(Weapon, pstL, Weapon.transform.rotation);
                 gpistol.transform.parent = transform;
                 gpistol.transform.localPosition = pstL;
@@ -224,11 +224,11 @@ public class CustomizeTinGuard : MonoBehaviour
         }
     }
 
-    public void Look(Vector3 Move)
+    public void Look(Vector3 target)
     {
         if (on == true)
         {
-            if (Move.x > transform.position.x)
+            if (target.x > transform.position.x)
             {
                 EyeBall.transform.localPosition = lookR;
                 
