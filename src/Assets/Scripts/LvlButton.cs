@@ -40,14 +40,14 @@ public class LvlButton : MonoBehaviour
     {
         if (cnsm.LevelUpTrait(LvlName)) {
             if (LvlName == "health") {
-                shotHit g = FindObjectOfType<shotHit>();
-                g.maxhp += g.maxhp/25.0f;
+                shotHit health = FindObjectOfType<shotHit>();
+                health.maxhp += health.maxhp/25.0f;
 
             }
             if (LvlName == "energy") {
-                energyLevel g = FindObjectOfType<energyLevel>();
-                g.MaxEnergy += g.MaxEnergy / 25.0f;
-                g.lossRate -= g.lossRate/10;
+                energyLevel energy = FindObjectOfType<energyLevel>();
+                energy.MaxEnergy += energy.MaxEnergy / 25.0f;
+                energy.lossRate -= energy.lossRate/10;
             }
             gameObject.GetComponent<AudioSource>().Play();
         }

@@ -9,13 +9,13 @@ public class energyLevel : MonoBehaviour
     private CustomText.TimeKeeper tm = new CustomText.TimeKeeper();
     Consume consume;
     shotHit hl;
-    blink b;
+    blink blinker;
     // Start is called before the first frame update
     void Start()
     {
         consume = FindObjectOfType<Consume>();
         hl = this.gameObject.transform.parent.gameObject.GetComponentInChildren<shotHit>();
-        b = this.gameObject.GetComponentInChildren<blink>();
+        blinker = this.gameObject.GetComponentInChildren<blink>();
         tm.Start(0.5f);
     }
 
@@ -63,7 +63,7 @@ public class energyLevel : MonoBehaviour
             hl.DealDamage((float)System.Math.Round(lossRate, 2), false);
             if (!blinking)
             {
-                b.blinkLetter();
+                blinker.blinkLetter();
                 blinking = true;
             }
         }
@@ -71,16 +71,16 @@ public class energyLevel : MonoBehaviour
         {
             if (blinking)
             {
-                b.Stop();
+                blinker.Stop();
                 blinking = false;
             }
         }
 
-        float num = currentE / MaxEnergy;
+        float fraction = currentE / MaxEnergy;
 
         Color c = this.gameObject.GetComponent<SpriteRenderer>().color;
 
-        this.gameObject.GetComponent<SpriteRenderer>().color = new Color(c.r, c.g, c.b, num);
+        this.gameObject.GetComponent<SpriteRenderer>().color = new Color(c.r, c.g, c.b, fraction);
 
     }
 }
