@@ -38,8 +38,8 @@ public class BlazeIt : MonoBehaviour
         for (int i = 0; i < ammount; i++)
         {
             Vector3 rot = new Vector3(Random.Range(0.1f, 1), Random.Range(0.1f, 1), 0);
-            var npwn = Instantiate(SmokeCloud, transform.position + new Vector3(-0.23f, 0, -0.5f), transform.rotation);
-            npwn.transform.Rotate(rot);
+            var puff = Instantiate(SmokeCloud, transform.position + new Vector3(-0.23f, 0, -0.5f), transform.rotation);
+            puff.transform.Rotate(rot);
         }
     }
 }

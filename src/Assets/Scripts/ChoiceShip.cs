@@ -5,7 +5,7 @@ using AdvancedRPG;
 public class ChoiceShip : MonoBehaviour
 {
     public CustomText ct;
-    string sc = "one";
+    string step = "one";
     // Start is called before the first frame update
     void Start()
     {
@@ -18,10 +18,10 @@ public class ChoiceShip : MonoBehaviour
         
     }
     private void OnMouseUp() {
-        if (sc == "one") {
+        if (step == "one") {
             GameObject.Find("island").GetComponent<Animator>().Play("move");
             ct.Reset("ButtonDisplay","","island2","A rogue island |careens off course|and smashes into| your ship...", "Continue...","");
-            sc = "two";
+            step = "two";
         } else {
             SceneManager.LoadScene("island");
         }

@@ -15,16 +15,16 @@ public class ClickSelectStar : MonoBehaviour
     {
         if (MenuStarGo != null)
         {
-            ShowInfoStar sis = FindObjectOfType<ShowInfoStar>();
-            if (sis != null)
+            ShowInfoStar shownInfo = FindObjectOfType<ShowInfoStar>();
+            if (shownInfo != null)
             {
-                Destroy(sis.transform.parent.parent.gameObject);
+                Destroy(shownInfo.transform.parent.parent.gameObject);
             }
-            ShowInfoStar SIS = Instantiate<GameObject>(MenuStarGo, new Vector3(0f, 0f, -25.8F), MenuStarGo.transform.rotation).GetComponentInChildren<ShowInfoStar>();
-            SIS.nameCT.Text = "Star Name: " + StarName;
-            SIS.fuelCT.Text = "Fuel Cost: " + (dist*11);
-            SIS.fuelCost = dist * 11f;
-            SIS.StarName = StarName;
+            ShowInfoStar info = Instantiate<GameObject>(MenuStarGo, new Vector3(0f, 0f, -25.8F), MenuStarGo.transform.rotation).GetComponentInChildren<ShowInfoStar>();
+            info.nameCT.Text = "Star Name: " + StarName;
+            info.fuelCT.Text = "Fuel Cost: " + (dist*11);
+            info.fuelCost = dist * 11f;
+            info.StarName = StarName;
         }
     }
 }

@@ -33,9 +33,9 @@ public class saplingTree : MonoBehaviour
         if (tmk.CheckStatus()) {
             growCurrent += growRate;
             if (growCurrent > 5f) {
-                var Set = GameObject.Find("Folliage");
+                var foliage = GameObject.Find("Folliage");
                 var tree = Instantiate(Tree, this.gameObject.transform.position + new Vector3(0, yMove, 0), this.gameObject.transform.rotation);
-                tree.transform.parent = Set.transform;
+                tree.transform.parent = foliage.transform;
                 Destroy(this.gameObject.transform.parent.gameObject);
             }
             tmk.Start(25f);
