@@ -47,11 +47,11 @@ public class CpuMovement:MonoBehaviour
 
         var differenceVector = new Vector2(targetMove.x, targetMove.y) - new Vector2(currentLoc.x, currentLoc.y);
         xAngle = Mathf.Atan2(differenceVector.x, differenceVector.y);
-        var test = xAngle * Mathf.Rad2Deg;
-        if (test > 0) {
-            xAngle = 360 - test;
+        var degrees = xAngle * Mathf.Rad2Deg;
+        if (degrees > 0) {
+            xAngle = 360 - degrees;
         } else {
-            xAngle = test * -1;
+            xAngle = degrees * -1;
         }
         float xVal = 0, yVal = 0;
         if (xAngle >= 0 && xAngle <= 90) {

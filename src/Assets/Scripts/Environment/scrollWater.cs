@@ -6,7 +6,7 @@ public class scrollWater : MonoBehaviour
     public float scrollSpeed = 0.0002f;
     public float scrollSpeed2 = 0.0002f;
     public string TexMap = "_MainTex";
-    float test = 0.01f;
+    float step = 0.01f;
     private int frams;
     // Start is called before the first frame update
     void Start()
@@ -20,9 +20,9 @@ public class scrollWater : MonoBehaviour
     void FixedUpdate()
     {
         if (frams++ > 3) {
-            tm = tm + test;
-            if (tm > 0.3f) { test *= -1; }
-            if (tm < -.3f) { test *= -1; }
+            tm = tm + step;
+            if (tm > 0.3f) { step *= -1; }
+            if (tm < -.3f) { step *= -1; }
             float offset = tm * scrollSpeed;
             float offset2 = tm * scrollSpeed2;
             this.gameObject.GetComponent<Renderer>().material.SetTextureOffset(TexMap, new Vector2(offset2, -offset));
