@@ -5,8 +5,8 @@ public class ShadowStrength : MonoBehaviour
     public float Str = 0.8f;
     public float btm = 0.1f;
     public float div =  7f;
-    private int ck = 5;
-    private int vc;
+    private int checkFrames = 5;
+    private int frameCount;
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
     private timeOfDay tmd;
     public GameObject ChaosCreature;
@@ -18,7 +18,7 @@ public class ShadowStrength : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        var tmdJ = GameObject.Find("TimeControl");
+        var timeControl = GameObject.Find("TimeControl");
         bdy = GameObject.Find("Body").transform;
         var ps = FindObjectOfType<PlanetSelect>();
         if (ps != null) {
@@ -33,11 +33,11 @@ public class ShadowStrength : MonoBehaviour
                 und = 0;
             }
         }
-        if (tmdJ == null) {
+        if (timeControl == null) {
             tmd = FindObjectOfType<timeOfDay>();
             return;
         } else {
-            tmd = tmdJ.GetComponent<timeOfDay>();
+            tmd = timeControl.GetComponent<timeOfDay>();
         }
         var TimeD = tmd.Time / div;
         if (TimeD > Str) {
@@ -48,7 +48,7 @@ public class ShadowStrength : MonoBehaviour
         }
         var cl = this.gameObject.GetComponent<SpriteRenderer>().color;
         this.gameObject.GetComponent<SpriteRenderer>().color = new Color(cl.r, cl.g, cl.b, TimeD);
-        vc = 0;
+        frameCount = 0;
     }
 
     
@@ -57,7 +57,7 @@ public class ShadowStrength : MonoBehaviour
     void FixedUpdate() {
 
         if (tmd != null) {
-            if (vc == ck) {
+            if (frameCount == checkFrames) {
 
                 if (Vector3.Distance(bdy.position, this.transform.position) < 30) {
 
@@ -74,21 +74,21 @@ public class ShadowStrength : MonoBehaviour
                     }
                     var cl = this.gameObject.GetComponent<SpriteRenderer>().color;
                     this.gameObject.GetComponent<SpriteRenderer>().color = new Color(cl.r, cl.g, cl.b, TimeD);
-                    ck = 5;
+                    checkFrames = 5;
                 } else {
-                    ck = 60;
+                    checkFrames = 60;
                 }
-                vc = 0;
+                frameCount = 0;
             }
-            vc++;
+            frameCount++;
         }
         if (tmk.CheckStatus()) {
             if (Random.Range(0, 100) > (rand - und)) {
                 if (tmd.Time < 3f || ovrd) {
                     if (tmd.spawn) {
                         var folliage = GameObject.Find("Folliage");
-                        var Element = Instantiate(ChaosCreature, this.transform.position + new Vector3(0, 0.5f, -0.1f), ChaosCreature.transform.rotation);
-                        Element.transform.parent = folliage.transform;
+                        var creature = Instantiate(ChaosCreature, this.transform.position + new Vector3(0, 0.5f, -0.1f), ChaosCreature.transform.rotation);
+                        creature.transform.parent = folliage.transform;
                     }
                 }
             }
