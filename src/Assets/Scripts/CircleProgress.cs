@@ -12,22 +12,22 @@ public class CircleProgress : MonoBehaviour
     public void Setup(float current, float total){
         Renderer = this.gameObject.GetComponent<SpriteRenderer>();
         Renderer.color = new Color(0,0,0,0);
-        float fr = current/total;
-        if(fr > 1){
+        float fraction = current/total;
+        if(fraction > 1){
              Renderer.color = new Color(1,1,1,1);
             this.gameObject.GetComponent<SpriteRenderer>().sprite = Progress[Progress.Length-1];
-        }else if(fr != 0){
-             float count = Progress.Length * fr;
+        }else if(fraction != 0){
+             float count = Progress.Length * fraction;
             
-            int cn = (int)count;
-            if(cn == Progress.Length-1 && current < total){
-                cn = Progress.Length -2;
+            int index = (int)count;
+            if(index == Progress.Length-1 && current < total){
+                index = Progress.Length -2;
                 
             }
-            if(cn >= Progress.Length-1){
-                cn = Progress.Length-1;
+            if(index >= Progress.Length-1){
+                index = Progress.Length-1;
             }
-            Renderer.sprite = Progress[cn];
+            Renderer.sprite = Progress[index];
             Renderer.color = new Color(1,1,1,1);
         }
     }

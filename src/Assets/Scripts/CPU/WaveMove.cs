@@ -12,7 +12,7 @@ public class waveMove : MonoBehaviour
     private bool startt;
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
 
-    private int ct;
+    private int frames;
     // Start is called before the first frame update
     void Start()
     {
@@ -24,9 +24,9 @@ public class waveMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(ct < 1) {
+        if(frames < 1) {
 
-            ct++;
+            frames++;
             Vector2 change = orient - new Vector2(this.transform.position.x, this.transform.position.y);
             change.Normalize();
             //angle between your position and change vector
@@ -34,7 +34,7 @@ public class waveMove : MonoBehaviour
             //adjust your transform to that angle
             transform.localRotation = Quaternion.Euler(new Vector3(20, 0, angle));
            
-        } else if(ct++ == 2) {
+        } else if(frames++ == 2) {
 
             Color c2 = this.gameObject.GetComponent<SpriteRenderer>().color;
             this.gameObject.GetComponent<SpriteRenderer>().color = new Color(c2.r, c2.g, c2.b, 0.02f);
