@@ -17,8 +17,8 @@ public class SaveLoad : MonoBehaviour
 	GameObject Buildings;
 
 	int frms;
-	TestGen.StarInfo selec;
-	bool begining;
+	TestGen.StarInfo selectedStar;
+	bool loadStarted;
 	public bool underworldSave;
 
 	CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
@@ -52,7 +52,7 @@ public class SaveLoad : MonoBehaviour
 					}
 					if (System.IO.Directory.Exists(folderName) && FindObjectOfType<PlanetSelect>() == null)
 					{
-						(Instantiate (planet, planet.transform.position, planet.transform.rotation) as GameObject).name = "planet";
+						Instantiate (planet, planet.transform.position, planet.transform.rotation).name = "planet";
 					}
 					PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 					if (ps != null)
@@ -250,7 +250,7 @@ public class SaveLoad : MonoBehaviour
 	{
 
 		string ret = "";
-		string d = "+";
+		string data = "+";
 		int type = 0;
 		//SPECIAL TILE
 		if (g.tag == "floor")
@@ -260,11 +260,11 @@ public class SaveLoad : MonoBehaviour
 			if (mf != null && me != null)
 			{
 				ret += "?\r\n";
-				string comp = me.material.name.Replace(" (Instance)", "");
+				string materialName = me.material.name.Replace(" (Instance)", "");
 				type = 0;
 				for (int j = 0; j < mapTileMaterials.Length; j ++)
 				{
-					if (comp == mapTileMaterials[j].name)
+					if (materialName == mapTileMaterials[j].name)
 					{
 						type = j;
 						break;
@@ -309,19 +309,19 @@ public class SaveLoad : MonoBehaviour
 			if (!g.name.Contains("underworld"))
 			{
 				MeshFilter mf = g.GetComponent<MeshFilter>();
-				int m = 0;
+				int materialIndex = 0;
 				if (g.tag == "water")
 				{
-					m = 9;
+					materialIndex = 9;
 				}
 				if (g.tag == "lava")
 				{
-					m = 1;
+					materialIndex = 1;
 				}
 				if (mf != null)
 				{
 					ret += "?\r\n";
-					ret += m + "\r\n";
+					ret += materialIndex + "\r\n";
 					ret += g.tag + "\r\n";
 					//Save vertices
 					ret += ConvertV3(mf.mesh.vertices[0]);
@@ -344,36 +344,36 @@ public class SaveLoad : MonoBehaviour
 		CropGrow cg = g.GetComponent<CropGrow>();
 		if (cg != null)
 		{
-			d = cg.crnt.ToString("r");
+			data = cg.crnt.ToString("r");
 		} else {
 			CropGrow[] cgc = g.GetComponentsInChildren<CropGrow>();
 			if (cgc.Length != 0)
 			{
-				d = "";
+				data = "";
 				for (int i = 0; i < cgc.Length; i ++)
 				{
-					d += cgc[i].crnt.ToString("r");
+					data += cgc[i].crnt.ToString("r");
 					if (i < cgc.Length-1)
 					{
-						d += ":";
+						data += ":";
 					}
 				}
 			} else {
 				BeeMove bm = g.GetComponent<BeeMove>();
 				if (bm != null)
 				{
-					d = bm.bhv.transform.position.x.ToString("r") + ":" + bm.bhv.transform.position.y.ToString("r") + ":" + bm.honey.ToString("r") + ":" + bm.moveRight.ToString();
+					data = bm.bhv.transform.position.x.ToString("r") + ":" + bm.bhv.transform.position.y.ToString("r") + ":" + bm.honey.ToString("r") + ":" + bm.moveRight.ToString();
 				} else {
 					harvestOnClick hc = g.GetComponent<harvestOnClick>();
 					if (hc != null)
 					{
-						d = hc.quantity.ToString();
-						d += ":" + hc.grow.ToString("r");
+						data = hc.quantity.ToString();
+						data += ":" + hc.grow.ToString("r");
 					} else {
 						beeHive bh = g.GetComponent<beeHive> ();
 						if (bh != null)
 						{
-							d = bh.honey.ToString("r") + ":" + bh.Population.ToString();
+							data = bh.honey.ToString("r") + ":" + bh.Population.ToString();
 						}
 					}
 				}
@@ -441,25 +441,25 @@ public class SaveLoad : MonoBehaviour
 			chestStore cs = g.GetComponent<chestStore>();
 			if (cs != null)
 			{
-				d = "";
+				data = "";
 				for (int i = 0; i < 9; i ++)
 				{
-					d += cs.itms[i] + "," + cs.qty[i].ToString();
-					d += ":";
+					data += cs.itms[i] + "," + cs.qty[i].ToString();
+					data += ":";
 				}
-				ret += d;
+				ret += data;
 				ret += "\r\n";
 			} else {
-				ret += d;
+				ret += data;
 				ret += "\r\n";
 			}
 
 			ProductionBuilding cb = g.GetComponent<ProductionBuilding>();
 			if (cb != null)
 			{
-				d = "";
-				d += cb.first + ":" + cb.curTime.ToString("r") + ":" + cb.curHarvest.ToString() + ":" + cb.maxHarvest.ToString();
-				ret += d;
+				data = "";
+				data += cb.first + ":" + cb.curTime.ToString("r") + ":" + cb.curHarvest.ToString() + ":" + cb.maxHarvest.ToString();
+				ret += data;
 				ret += "\r\n";
 			} else {
 				UsableItem usi = g.GetComponent<UsableItem>();
@@ -495,7 +495,7 @@ public class SaveLoad : MonoBehaviour
 				}
 			}
 		} else {
-			ret += d;
+			ret += data;
 			ret += "\r\n";
 		}
 
@@ -556,7 +556,7 @@ public class SaveLoad : MonoBehaviour
 		return ret;
 	}
 
-	public void SavePlayerInfo(string scene="empty", int srf=-1)
+	public void SavePlayerInfo(string scene="empty", int underworldLevel=-1)
 	{
 		GameObject scn = GameObject.Find("SceneContainer");
 		InventorySquares inv = FindObjectOfType(typeof(InventorySquares)) as InventorySquares;
@@ -574,11 +574,11 @@ public class SaveLoad : MonoBehaviour
 					{
 						if (psave[i][0] == '?')
 						{
-							if (srf == -1)
+							if (underworldLevel == -1)
 							{
 								psave[i+1] = "_";
 							} else {
-								psave[i+1] = srf.ToString();
+								psave[i+1] = underworldLevel.ToString();
 							}
 						}
 					}
@@ -586,9 +586,9 @@ public class SaveLoad : MonoBehaviour
 				System.IO.File.WriteAllLines(pData, psave);
 			}
 		} else {
-			string savensce = "empty";
-			float tmd = -1;
-			float tmi = -1;
+			string otherPosition = "empty";
+			float savedTime = -1;
+			float savedIncrement = -1;
 
 			//store underworld data if loaded as the surface data.
 			if (System.IO.File.Exists(pData))
@@ -602,17 +602,17 @@ public class SaveLoad : MonoBehaviour
 						{
 							if (underworldSave == true)
 							{
-								savensce = psave[i+1];
+								otherPosition = psave[i+1];
 							} else {
-								savensce = psave[i+2];
+								otherPosition = psave[i+2];
 							}
 						}
 						if (psave[i][0] == '^')
 						{
 							if (underworldSave == true)
 							{
-								tmd = (float)Convert.ToDouble(psave[i+14]);
-								tmi = (float)Convert.ToDouble(psave[i+15]);
+								savedTime = (float)Convert.ToDouble(psave[i+14]);
+								savedIncrement = (float)Convert.ToDouble(psave[i+15]);
 							}
 						}
 					}
@@ -623,13 +623,13 @@ public class SaveLoad : MonoBehaviour
 			ret = "@\r\n";
 			if (underworldSave == true)
 			{
-				ret += savensce;
+				ret += otherPosition;
 				ret += "\r\n";
 				ret += ConvertV3(scn.transform.position);
 			} else {
 				ret += ConvertV3(scn.transform.position);
 				ret += "\r\n";
-				ret += savensce;
+				ret += otherPosition;
 			}
 			Consume cn = FindObjectOfType(typeof(Consume)) as Consume;
 			shotHit sh = FindObjectOfType(typeof(shotHit)) as shotHit;
@@ -665,13 +665,13 @@ public class SaveLoad : MonoBehaviour
 			ret += "\r\n";
 			ret += "!\r\n";
 
-			ItemSlot[] islts = inv.GetComponentsInChildren<ItemSlot>();
+			ItemSlot[] slots = inv.GetComponentsInChildren<ItemSlot>();
 
-			for (int i = 0; i < islts.Length; i ++)
+			for (int i = 0; i < slots.Length; i ++)
 			{
 				ret += "*\r\n";
-				ret += islts[i].Name+"\r\n";
-				ret += islts[i].quantity.ToString()+"\r\n";
+				ret += slots[i].Name+"\r\n";
+				ret += slots[i].quantity.ToString()+"\r\n";
 			}
 
 			equipInfo ei = FindObjectOfType(typeof(equipInfo)) as equipInfo;
@@ -692,15 +692,15 @@ public class SaveLoad : MonoBehaviour
 				ret += GameObject.Find("colorHead").GetComponent<ChangeColor>().Save()+"\r\n";
 				ret += GameObject.Find("colorTie").GetComponent<ChangeColor>().Save()+"\r\n";
 				ret += GameObject.Find("colorArm").GetComponent<ChangeColor>().Save()+"\r\n";
-				if (scene == "UNDERWORLD" && tmd != -1)
+				if (scene == "UNDERWORLD" && savedTime != -1)
 				{
-					ret += tmd.ToString("r") + "\r\n";
+					ret += savedTime.ToString("r") + "\r\n";
 				} else {
 					ret += FindObjectOfType<timeOfDay>().Time.ToString("r") + "\r\n";
 				}
-				if (scene == "UNDERWORLD" && tmi != -1)
+				if (scene == "UNDERWORLD" && savedIncrement != -1)
 				{
-					ret += tmi.ToString("r") + "\r\n";
+					ret += savedIncrement.ToString("r") + "\r\n";
 				} else {
 					ret += FindObjectOfType<timeOfDay>().incr.ToString("r") + "\r\n";
 				}
@@ -741,7 +741,7 @@ public class SaveLoad : MonoBehaviour
 		PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 		string[] save = System.IO.File.ReadAllLines(pData);
 		bool inventory = false;
-		int invslt = 0;
+		int slot = 0;
 		for (int i = 0; i < save.Length; i ++)
 		{
 			if (save[i].Length > 0)
@@ -757,10 +757,10 @@ public class SaveLoad : MonoBehaviour
 				} else if (inventory == true && save[i][0] == '*') {
 					if (ps.overrideUnderworld)
 					{
-						inv.SetItem(save[i+1], Convert.ToInt32(save[i+2]), invslt++);
+						inv.SetItem(save[i+1], Convert.ToInt32(save[i+2]), slot++);
 					} else if (!underworldSave)
 					{
-						inv.SetItem(save[i+1], Convert.ToInt32(save[i+2]), invslt++);
+						inv.SetItem(save[i+1], Convert.ToInt32(save[i+2]), slot++);
 					}
 				}
 
@@ -793,8 +793,8 @@ public class SaveLoad : MonoBehaviour
 							} else if (!underworldSave) {
 								ei.fishEq.SetItemInfo(save[i+8], Convert.ToInt16(save[i+9]), false);
 							}
-							ChangeColor[] ccb = FindObjectsOfType(typeof(ChangeColor)) as ChangeColor[];
-							foreach (ChangeColor cc in ccb)
+							ChangeColor[] colors = FindObjectsOfType(typeof(ChangeColor)) as ChangeColor[];
+							foreach (ChangeColor cc in colors)
 							{
 								if (cc.gameObject.name == "colorBody")
 								{
@@ -855,30 +855,30 @@ public class SaveLoad : MonoBehaviour
 					{
 						cn.xp = Convert.ToInt32(save[i+7]);
 					}
-					int v = i + 8;
+					int levelStart = i + 8;
 					for (int j = 0; j < cn.Levels.Length; j ++)
 					{
-						if (save[v+j][0] != '~')
+						if (save[levelStart+j][0] != '~')
 						{
-							cn.Levels[j].Value = Convert.ToInt32(save[v+j]);
+							cn.Levels[j].Value = Convert.ToInt32(save[levelStart+j]);
 						}
 					}
 				}
 
 				if (save[i][0] == '~')
 				{
-					string[] k = save[i+1].Split(":".ToCharArray());
-					if (k.Length != 0)
+					string[] names = save[i+1].Split(":".ToCharArray());
+					if (names.Length != 0)
 					{
-						for (int j = 0; j < k.Length; j ++)
+						for (int j = 0; j < names.Length; j ++)
 						{
-							if (k[j] != null)
+							if (names[j] != null)
 							{
-								if (k[j].Length > 0)
+								if (names[j].Length > 0)
 								{
-									if (!inv.discovered.Contains(k[j]))
+									if (!inv.discovered.Contains(names[j]))
 									{
-										inv.discovered.Add(k[j]);
+										inv.discovered.Add(names[j]);
 									}
 								}
 							}
@@ -903,14 +903,14 @@ public class SaveLoad : MonoBehaviour
 		for (int i = 0; i < rs.researchNames.Length; i ++)
 		{
 			ret += rs.researchNames[i] + "\r\n";
-			string oril = "!";
+			string state = "!";
 			if (rs.status[i] == true)
 			{
-				oril = "*";
+				state = "*";
 			} else {
-				oril = "0";
+				state = "0";
 			}
-			ret += oril + "\r\n";
+			ret += state + "\r\n";
 		}
 		System.IO.File.WriteAllText (pData, ret);
 		return;
@@ -1025,13 +1025,13 @@ public class SaveLoad : MonoBehaviour
 			string[] mtil = FormatToFile (MTiles, "!");
 			string[] bld = FormatToFile (Buildings, "$");
 			string[] sN = new string[]{sceneMode};
-			string[] what = new string[Saver.Count+sN.Length+fol.Length+mtil.Length+bld.Length];
-			Saver.ToArray().CopyTo(what, 0);
-			sN.CopyTo(what, Saver.Count);
-			fol.CopyTo(what, Saver.Count + sN.Length);
-			mtil.CopyTo(what, Saver.Count + sN.Length + fol.Length);
-			bld.CopyTo(what, Saver.Count + sN.Length + fol.Length + mtil.Length);
-			System.IO.File.WriteAllLines(file, what);
+			string[] lines = new string[Saver.Count+sN.Length+fol.Length+mtil.Length+bld.Length];
+			Saver.ToArray().CopyTo(lines, 0);
+			sN.CopyTo(lines, Saver.Count);
+			fol.CopyTo(lines, Saver.Count + sN.Length);
+			mtil.CopyTo(lines, Saver.Count + sN.Length + fol.Length);
+			bld.CopyTo(lines, Saver.Count + sN.Length + fol.Length + mtil.Length);
+			System.IO.File.WriteAllLines(file, lines);
 		} else {
 			List<string> Saver = new List<string>();
 			string[] fol = FormatToFile(Folliage, "@");
@@ -1166,20 +1166,20 @@ public class SaveLoad : MonoBehaviour
 	public void LoadObj(string[] obj, int start, string parent)
 	{
 		string f = obj[start];
-		int c = 0;
+		int objIndex = 0;
 		//if mesh tile don't convert to int
 		if (parent != "MeshTiles")
 		{
-			c = Convert.ToInt16(f);
+			objIndex = Convert.ToInt16(f);
 		}
-		if (c < mapTileObjs.Length)
+		if (objIndex < mapTileObjs.Length)
 		{
 			if (parent == "MeshTiles")
 			{
 				//Tagtype
 				string tag = obj[start+1];
 				//texture ID
-				int ml = Convert.ToInt32(obj[start+0]);
+				int materialIndex = Convert.ToInt32(obj[start+0]);
 				float merge = 0;
 				float gmerge = 0;
 				float slopeX = 0;
@@ -1188,17 +1188,17 @@ public class SaveLoad : MonoBehaviour
 				Vector3 corner = FromStringV3(obj[start+2]);
 				Vector3[] corners = new Vector3[]{corner, corner+new Vector3(4,0,0), corner+new Vector3(0,4,0),corner+new Vector3(4,4,0)};
 				string[] tris = obj[start+3].Split(",".ToCharArray());
-				int tril = tris.Length%3;
-				int[] rtris = new int[tris.Length-tril];
-				for (int i = 0; i < rtris.Length; i ++)
+				int extra = tris.Length%3;
+				int[] triangles = new int[tris.Length-extra];
+				for (int i = 0; i < triangles.Length; i ++)
 				{
 					if (tris[i].Length > 0)
 					{
-						rtris[i] = Convert.ToInt32(tris[i]);
+						triangles[i] = Convert.ToInt32(tris[i]);
 					}
 				}
 
-				if (tag == "floor" && !mapTileMaterials[ml].name.Contains("Stone") && !mapTileMaterials[ml].name.Contains("GG") && !mapTileMaterials[ml].name.Contains("Lava"))
+				if (tag == "floor" && !mapTileMaterials[materialIndex].name.Contains("Stone") && !mapTileMaterials[materialIndex].name.Contains("GG") && !mapTileMaterials[materialIndex].name.Contains("Lava"))
 				{
 					merge = (float)Convert.ToDouble(obj[start+4]);
 					gmerge = (float)Convert.ToDouble(obj[start+5]);
@@ -1212,13 +1212,13 @@ public class SaveLoad : MonoBehaviour
 				MapTile.Square s = new MapTile.Square
 				{
 					TileName = "Mesh",
-					Shade = mapTileMaterials[ml],
+					Shade = mapTileMaterials[materialIndex],
 					CornerPoints = corners,
 					Merge = merge,
 					GMerge = gmerge,
 					Edge = edge,
 					MergeSlope = new Vector2(slopeX, slopeY),
-					Triangles = rtris,
+					Triangles = triangles,
 					Uvs = new Vector2[]{new Vector2(0,0),new Vector2(1,0),new Vector2(0,1), new Vector2(1,1)}
 				};
 
@@ -1226,7 +1226,7 @@ public class SaveLoad : MonoBehaviour
 			} else {
 				Vector3 pos = FromStringV3(obj[start+1]);
 				Vector3 rot = FromStringV3(obj[start+2]);
-				GameObject md = Instantiate(mapTileObjs[c],pos, mapTileObjs[c].transform.rotation) as GameObject;
+				GameObject md = Instantiate(mapTileObjs[objIndex],pos, mapTileObjs[objIndex].transform.rotation);
 				if (obj.Length > start+3 && obj[start+3] != "+")
 				{
 					MoveTinGuard mt = md.GetComponent<MoveTinGuard>();
@@ -1331,11 +1331,11 @@ public class SaveLoad : MonoBehaviour
 						for (int i = 0; i < itms.Length; i ++)
 						{
 							if (itms[i] != null && itms[i].Contains(",")) {
-								int val = itms[i].LastIndexOf(',');
-								string f1 = itms[i].Substring(0, val);
-								int f2 = Convert.ToInt16(itms[i].Substring(val+1));
-								ch.itms[i] = f1;
-								ch.qty[i] = f2;
+								int comma = itms[i].LastIndexOf(',');
+								string itemName = itms[i].Substring(0, comma);
+								int quantity = Convert.ToInt16(itms[i].Substring(comma+1));
+								ch.itms[i] = itemName;
+								ch.qty[i] = quantity;
 							}
 						}
 						ch.LoadChest();
@@ -1344,30 +1344,30 @@ public class SaveLoad : MonoBehaviour
 					{
 						if (obj[start+4].Contains("#"))
 						{
-							string[] timu = obj[start+4].Split("#".ToCharArray());
-							if (timu.Length > 1)
+							string[] usableData = obj[start+4].Split("#".ToCharArray());
+							if (usableData.Length > 1)
 							{
 								UsableItem ut = md.GetComponent<UsableItem>();
 								if (ut != null)
 								{
-									ut.mode = timu[0];
-									ut.fuel = Convert.ToInt32(timu[1]);
-									if (timu.Length > 2)
+									ut.mode = usableData[0];
+									ut.fuel = Convert.ToInt32(usableData[1]);
+									if (usableData.Length > 2)
 									{
-										if (timu[2].Contains(","))
+										if (usableData[2].Contains(","))
 										{
-											string[] names = timu[2].Split(","[0]);
+											string[] names = usableData[2].Split(","[0]);
 											for (int i = 0; i < names.Length; i ++)
 											{
 												if (names[i] != null)
 												{
 													if (names[i].Contains(":"))
 													{
-														string[] fg = names[i].Split(":"[0]);
-														UsableItem.qUp form = new UsableItem.qUp();
-														form.name = fg[0];
-														form.qt = Convert.ToInt16(fg[1]);
-														ut.q_name.Add (form);
+														string[] entry = names[i].Split(":"[0]);
+														UsableItem.qUp queued = new UsableItem.qUp();
+														queued.name = entry[0];
+														queued.qt = Convert.ToInt16(entry[1]);
+														ut.q_name.Add (queued);
 													}
 												}
 											}
@@ -1378,24 +1378,24 @@ public class SaveLoad : MonoBehaviour
 									ut = md.GetComponentInChildren<UsableItem>();
 									if (ut != null)
 									{
-										ut.mode = timu[0];
-										ut.fuel = Convert.ToInt32(timu[1]);
-										if (timu.Length > 2)
+										ut.mode = usableData[0];
+										ut.fuel = Convert.ToInt32(usableData[1]);
+										if (usableData.Length > 2)
 										{
-											if (timu[2].Contains(","))
+											if (usableData[2].Contains(","))
 											{
-												string[] names = timu[2].Split(","[0]);
+												string[] names = usableData[2].Split(","[0]);
 												for (int i = 0; i < names.Length; i ++)
 												{
 													if (names[i] != null)
 													{
 														if (names[i].Contains(":"))
 														{
-															string[] fg = names[i].Split(":"[0]);
-															UsableItem.qUp form = new UsableItem.qUp();
-															form.name = fg[0];
-															form.qt = Convert.ToInt16(fg[1]);
-															ut.q_name.Add (form);
+															string[] entry = names[i].Split(":"[0]);
+															UsableItem.qUp queued = new UsableItem.qUp();
+															queued.name = entry[0];
+															queued.qt = Convert.ToInt16(entry[1]);
+															ut.q_name.Add (queued);
 														}
 													}
 												}
@@ -1411,11 +1411,11 @@ public class SaveLoad : MonoBehaviour
 							{
 								if (obj[start+4].Contains(":"))
 								{
-									string[] tims = obj[start+4].Split(":"[0]);
-									cb.first = tims[0];
-									cb.curTime = (float)Convert.ToDouble(tims[1]);
-									cb.curHarvest = Convert.ToInt16(tims[2]);
-									cb.maxHarvest = Convert.ToInt16(tims[3]);
+									string[] brewData = obj[start+4].Split(":"[0]);
+									cb.first = brewData[0];
+									cb.curTime = (float)Convert.ToDouble(brewData[1]);
+									cb.curHarvest = Convert.ToInt16(brewData[2]);
+									cb.maxHarvest = Convert.ToInt16(brewData[3]);
 								}
 							}
 						}
@@ -1453,7 +1453,7 @@ public class SaveLoad : MonoBehaviour
 
 	public TestGen.StarInfo GetSelectedStar()
 	{
-		return (selec);
+		return (selectedStar);
 	}
 
 	public List<TestGen.StarInfo> LoadStars()
@@ -1480,7 +1480,7 @@ public class SaveLoad : MonoBehaviour
 						star.planets = new List<GenPlanet.planet> ();
 						star.starName = info [i].Substring (1);
 						star.position = FromStringV3 (info [i + 1]);
-						selec = star;
+						selectedStar = star;
 						PlanetSelect ps = FindObjectOfType(typeof(PlanetSelect)) as PlanetSelect;
 						if (ps != null)
 						{
@@ -1645,11 +1645,11 @@ public class SaveLoad : MonoBehaviour
 
 	void Update()
 	{
-		if (!begining == true)
+		if (!loadStarted == true)
 		{
 			if (tmk.CheckStatus())
 			{
-				begining = true;
+				loadStarted = true;
 				StartLoad();
 				tmk.Stop();
 			}
