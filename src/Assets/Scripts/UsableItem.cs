@@ -75,7 +75,7 @@ public class UsableItem : MonoBehaviour
     // update every frame
     private void Update()
     {
-        if (Input.GetMouseButtonUp(0) && trgr){
+        if (Input.GetMouseButtonUp(0) && hovered){
             // check for ui and click events
 
             // check if right item & object
@@ -140,11 +140,11 @@ public class UsableItem : MonoBehaviour
             // work on queue system 
             if (q_name.Count > 0 && fuel > 0){
 
-                string ur_name = q_name[0].name;
+                string itemName = q_name[0].name;
 
                 if (q_name[0].qt > 0){
                     // stimulate item getting created from furnace
-                    Instantiate(inv.GetMagneticItem(ur_name, 1), this.gameObject.transform.position, this.gameObject.transform.rotation);
+                    Instantiate(inv.GetMagneticItem(itemName, 1), this.gameObject.transform.position, this.gameObject.transform.rotation);
                     q_name[0].qt -= 1;
 
                     // decrement fuel by 1 per item
@@ -158,15 +158,15 @@ public class UsableItem : MonoBehaviour
 
             // work on self activating conveyor
             if (q_name.Count > 0 && fuel == -1){
-                string ur_name = q_name[0].name;
+                string itemName = q_name[0].name;
 
                 if (q_name[0].qt > 0){
                     // stimulate item getting created from furnace
-                    GameObject item = GameObject.Find(ur_name);
+                    GameObject item = GameObject.Find(itemName);
                     if (item != null){
                         Instantiate(item, this.gameObject.transform.position, this.gameObject.transform.rotation);
                     }else{
-                        item = FindObjectOfType<InventorySquares>().GetMagneticItem(ur_name, 2);
+                        item = FindObjectOfType<InventorySquares>().GetMagneticItem(itemName, 2);
                         Instantiate(item, this.gameObject.transform.position, this.gameObject.transform.rotation);
                     }
                     q_name[0].qt -= 1;
@@ -386,9 +386,9 @@ public class UsableItem : MonoBehaviour
 
     }
 
-    bool trgr = false;
+    bool hovered = false;
     void OnMouseEnter(){
-        trgr = true;
+        hovered = true;
 
         // stop default cursor from interfering magnetic interactions
         if (objName != "pond"){
@@ -411,17 +411,17 @@ public class UsableItem : MonoBehaviour
             // pull apart mode
             string[] display = mode.Split(new char[1] { ',' });
             string item = display[0];
-            string f = display[1];
+            string weight = display[1];
 
             // disp work
-            transform.Find("text").GetComponent<CustomText>().Text = "Weight: " + f + " lbs";
+            transform.Find("text").GetComponent<CustomText>().Text = "Weight: " + weight + " lbs";
             transform.Find("text").GetComponent<CustomText>().Reset();
 
             transform.Find("back").GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.7f);
         }
     }
     void OnMouseExit(){
-        trgr = false;
+        hovered = false;
 
         mi.capture = false;
 
@@ -451,13 +451,13 @@ public class UsableItem : MonoBehaviour
             // pull apart mode
             string[] display = mode.Split(new char[1]{ ',' });
             string item = display[0];
-            string f = display[1];
+            string weight = display[1];
 
             // find appropriate item .... 
             GameItem found = library.GetItemByName(item);
-            DisplayItem found_d = library.GetDisplayByName(item);
+            DisplayItem foundDisplay = library.GetDisplayByName(item);
 
-            if (found != null && found_d != null){
+            if (found != null && foundDisplay != null){
                 // get mag image or store image
                 var itemI = found.MagneticImage;
                 if (itemI == null){
@@ -470,7 +470,7 @@ public class UsableItem : MonoBehaviour
                 transform.Find("item").GetComponent<SpriteRenderer>().sprite = itemI;
 
                 // update float text
-                transform.Find("text").GetComponent<CustomText>().Text = "Weight: " + f + " lbs";
+                transform.Find("text").GetComponent<CustomText>().Text = "Weight: " + weight + " lbs";
                 transform.Find("text").GetComponent<CustomText>().Reset();
 
                 // float needs to come back
@@ -515,10 +515,9 @@ public class UsableItem : MonoBehaviour
 
 
     // QUEUE PARSABLE ITEM - not instant var
-    public void queueUp(string nm, int qt)
+    public void queueUp(string itemName, int qt)
     {
-        qUp temp = new qUp() { name = nm, qt = qt };
-        q_name.Add(temp);
+        q_name.Add(new qUp() { name = itemName, qt = qt });
     }
 
     public bool Trashable(){
@@ -638,15 +637,15 @@ public class UsableItem : MonoBehaviour
                     DisplayItem found = library.GetDisplayByName(mi.ItemName);
 
                     // randomize weight as normal - w/ out catastrophic difference
-                    float rez = UnityEngine.Random.Range(found.Min, found.Min + (found.Max - found.Min)/2.0f);
+                    float weight = UnityEngine.Random.Range(found.Min, found.Min + (found.Max - found.Min)/2.0f);
 
                     // if within 10% then randomize weight completely
                     if(UnityEngine.Random.Range(1, 200) > 180){
-                        rez = UnityEngine.Random.Range(found.Min, found.Max);
+                        weight = UnityEngine.Random.Range(found.Min, found.Max);
                     }
 
                     // change the mode
-                    mode = mi.ItemName + "," + Math.Round(rez, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    mode = mi.ItemName + "," + Math.Round(weight, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                     // update display
                     if (DisplayUpdate()){
@@ -1141,10 +1140,10 @@ public class UsableItem : MonoBehaviour
             {
                 // create menu - for rocket
                 CloseXobj();
-                GameObject rkt = Instantiate(Menu, new Vector3(-274, -0.4f, -28.0f), Menu.transform.rotation);
+                GameObject rocketMenu = Instantiate(Menu, new Vector3(-274, -0.4f, -28.0f), Menu.transform.rotation);
 
                 // set up rocket object for fueling
-                rkt.GetComponentInChildren<addFuel>().SetRocket(gameObject);
+                rocketMenu.GetComponentInChildren<addFuel>().SetRocket(gameObject);
             }
 
         }
@@ -1167,13 +1166,13 @@ public class UsableItem : MonoBehaviour
         if (!mi.CheckForUI()){
             if (objName == "barrel"){
                 CloseXobj();
-                GameObject bMn = Instantiate(Menu, new Vector3(-274, -0.4f, -29.0f), Menu.transform.rotation);
+                GameObject barrelMenu = Instantiate(Menu, new Vector3(-274, -0.4f, -29.0f), Menu.transform.rotation);
 
                 // update refs on each prod item
-                ProductionItem[] escs = bMn.GetComponentsInChildren<ProductionItem>();
-                foreach (ProductionItem esc in escs)
+                ProductionItem[] entries = barrelMenu.GetComponentsInChildren<ProductionItem>();
+                foreach (ProductionItem entry in entries)
                 {
-                    esc.prodBld = gameObject.GetComponent<ProductionBuilding>();
+                    entry.prodBld = gameObject.GetComponent<ProductionBuilding>();
                 }
             }
         }
