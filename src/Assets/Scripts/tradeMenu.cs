@@ -138,8 +138,8 @@ public class tradeMenu : MonoBehaviour {
 
     }
     public string MerchantType() {
-        string[] outy = new string[6]{"Resource", "Fish", "Parts", "Produce", "Brewery", "Wood"};
-        return outy[Random.Range(0, outy.Length)];
+        string[] types = new string[6]{"Resource", "Fish", "Parts", "Produce", "Brewery", "Wood"};
+        return types[Random.Range(0, types.Length)];
     }
     public SpaceMerchant CreateMerchant() {
         SpaceMerchant temp = new SpaceMerchant();
@@ -232,14 +232,14 @@ public class tradeMenu : MonoBehaviour {
             }
             Color color = new Color(1, 1, 1);
             if (gi.ColorOver) color = gi.Color;
-            GameObject npc = Instantiate(package, tower.transform.position + new Vector3(Random.Range(-0.4f, 0.4f), 0, -0.4f), package.transform.rotation);
-            npc.transform.parent = GameObject.Find("Buildings").transform;
-            SpriteRenderer sr = npc.transform.Find("image").GetComponent<SpriteRenderer>();
+            GameObject crate = Instantiate(package, tower.transform.position + new Vector3(Random.Range(-0.4f, 0.4f), 0, -0.4f), package.transform.rotation);
+            crate.transform.parent = GameObject.Find("Buildings").transform;
+            SpriteRenderer sr = crate.transform.Find("image").GetComponent<SpriteRenderer>();
             if (sr != null) {
                 sr.color = color;
                 sr.sprite = itemImg;
             }
-            clickHarvest ch = npc.GetComponent<clickHarvest>();
+            clickHarvest ch = crate.GetComponent<clickHarvest>();
             if (ch != null) {
                 ch.ItemName = new string[] { Item };
                 ch.quantity = new int[] { qty };
@@ -278,12 +278,12 @@ public class tradeMenu : MonoBehaviour {
                         if (beginSell > merchant.SellList.Count - 4) beginSell = merchant.SellList.Count - 4;
                     }
                     inventory.RemoveItem(ItemName, qty);
-                    int temp = id.Cost * qty;
-                    Debug.Log(temp);
+                    int total = id.Cost * qty;
+                    Debug.Log(total);
 
-                    int g = temp / 100;
-                    int s = (temp - g * 100)/10;
-                    int c = (temp - (s * 10 + g * 100));
+                    int g = total / 100;
+                    int s = (total - g * 100)/10;
+                    int c = (total - (s * 10 + g * 100));
                     if (g > 0) {
                         GameObject go = inventory.GetMagneticItem("goldcoin", g);
                         Instantiate(go, tower.transform.position,go.transform.rotation);

@@ -9,8 +9,8 @@ public class tradeShipDock : MonoBehaviour
     CustomText.TimeKeeper tmkLeave = new CustomText.TimeKeeper();
     int min = 20;
     int max = 40;
-    int ct = 0;
-    int trgt = 0;
+    int waited = 0;
+    int waitTarget = 0;
     public tradeMenu.SpaceMerchant merchantInfo;
     // Start is called before the first frame update
     void Start()
@@ -21,38 +21,38 @@ public class tradeShipDock : MonoBehaviour
 
     public void Reset() {
         tmk.Stop();
-        trgt = 0;
-        ct = 0;
+        waitTarget = 0;
+        waited = 0;
         merchantInfo = null;
-        bgn = false;
-        bgleave = false;
+        arriving = false;
+        leaving = false;
     }
     public void Begin() {
-        if ((ct + trgt) == 0) {
-            trgt = Random.Range(min, max);
+        if ((waited + waitTarget) == 0) {
+            waitTarget = Random.Range(min, max);
             tmk.Start(1);
         }
     }
     public void Leave() {
-        bgleave = true;
+        leaving = true;
         docked = false;
     }
     public void BeginLeave() {
         tmkLeave.Start(60);
     }
-    bool bgn = false;
-    bool bgleave = false;
+    bool arriving = false;
+    bool leaving = false;
     // Update is called once per frame
     void Update()
     {
         if (tmk.CheckStatus()) {
-            if (ct++ < trgt) {
+            if (waited++ < waitTarget) {
                 tmk.Start(1);
             } else {
-                if (!docked && !bgleave) {
-                    bgn = true;
-                    ct = 0;
-                    trgt = Random.Range(min, max);
+                if (!docked && !leaving) {
+                    arriving = true;
+                    waited = 0;
+                    waitTarget = Random.Range(min, max);
                     tmk.Start(1);
                 }
             }
@@ -64,18 +64,18 @@ public class tradeShipDock : MonoBehaviour
 
         //begin incoming traffic to the tradeship dock
 
-        if (bgn) {
+        if (arriving) {
             transform.localPosition = Vector3.Lerp(transform.localPosition, dock, Time.deltaTime);
             if (Vector3.Distance(transform.localPosition, dock) < 0.1f) {
-                bgn = false;
+                arriving = false;
                 docked = true;
             }
         }
 
-        if (bgleave) {
+        if (leaving) {
             transform.localPosition = Vector3.Lerp(transform.localPosition, leave, Time.deltaTime/25);
             if (Vector3.Distance(transform.localPosition, leave) < 0.1f) {
-                bgleave = false;
+                leaving = false;
                 Reset();
             }
         }
