@@ -24,7 +24,7 @@ public class MapDraw : MonoBehaviour
 
     public void CreateMap(bool only = false)
     {
-        GameObject empty = GameObject.Find("MTiles");
+        GameObject tiles = GameObject.Find("MTiles");
 
         GameObject building = GameObject.Find("Buildings");
 
@@ -44,7 +44,7 @@ public class MapDraw : MonoBehaviour
             Destroy(flag);
         }
 
-        flag = (GameObject)Instantiate(character, Vector3.zero, character.transform.rotation);
+        flag = Instantiate(character, Vector3.zero, character.transform.rotation);
         flag.transform.parent = transform;
 
         Vector3 v = body.transform.position / 10;
@@ -54,22 +54,22 @@ public class MapDraw : MonoBehaviour
 
         if (!only)
         {
-            int f = empty.transform.childCount;
+            int tileCount = tiles.transform.childCount;
 
-            for (int i = 0; i < f; i++)
+            for (int i = 0; i < tileCount; i++)
             {
-                Transform g = empty.transform.GetChild(i);
+                Transform g = tiles.transform.GetChild(i);
                 if (!(g.gameObject.name.Contains("Wave") || g.gameObject.name.Contains("Sea") || g.gameObject.name.Contains("Water")))
                 {
                     GameObject obj = null;
 
-                    if (f == 1)
+                    if (tileCount == 1)
                     {
-                        obj = (GameObject)Instantiate(LargeTile, Vector3.zero, LargeTile.transform.rotation);
+                        obj = Instantiate(LargeTile, Vector3.zero, LargeTile.transform.rotation);
                     }
                     else
                     {
-                        obj = (GameObject)Instantiate(tile, Vector3.zero, tile.transform.rotation);
+                        obj = Instantiate(tile, Vector3.zero, tile.transform.rotation);
                     }
 
                     obj.transform.parent = transform;
@@ -90,7 +90,7 @@ public class MapDraw : MonoBehaviour
                 
                 if (g.gameObject.name.Contains("Water") || g.gameObject.transform.tag == "lava")
                 {
-                    GameObject obj = (GameObject)Instantiate(water, Vector3.zero, tile.transform.rotation);
+                    GameObject obj = Instantiate(water, Vector3.zero, tile.transform.rotation);
 
                     obj.transform.parent = transform;
 
@@ -111,7 +111,7 @@ public class MapDraw : MonoBehaviour
             }
         }
 
-        int b = building.transform.childCount;
+        int buildingCount = building.transform.childCount;
 
         if(bench.Count > 0)
         {
@@ -122,13 +122,13 @@ public class MapDraw : MonoBehaviour
             bench = new List<GameObject>();
         }
 
-        for (int i = 0; i < b; i++)
+        for (int i = 0; i < buildingCount; i++)
         {
             Transform g = building.transform.GetChild(i);
 
             if (g.gameObject.name.Contains("carpenter"))
             {
-                GameObject obj = (GameObject)Instantiate(workbench, Vector3.zero, workbench.transform.rotation);
+                GameObject obj = Instantiate(workbench, Vector3.zero, workbench.transform.rotation);
 
                 obj.transform.parent = transform;
                 Vector3 v2 = g.position / 10;

@@ -165,7 +165,7 @@ public class MenuControl : MonoBehaviour
             Destroy(m.InGameObject);
         }
 
-        instance = (GameObject)Instantiate(m.Object, new Vector3(0, 0, -1), m.Object.transform.rotation);
+        instance = Instantiate(m.Object, new Vector3(0, 0, -1), m.Object.transform.rotation);
         if (m.isPrefab)
         {
             Transform trans = instance.transform.Find("Cont").transform.Find("MoveCont").transform;
