@@ -18,7 +18,7 @@ public class PirateEye : MonoBehaviour
 
     public Vector3 pstL;
     public Vector3 pstR;
-    private bool rl;
+    private bool pistolRight;
     // Use this for initialization
     void Start()
     {
@@ -51,7 +51,7 @@ public class PirateEye : MonoBehaviour
                 {
                     if (bdy.position.x > transform.position.x)
                     {
-                        if (!rl)
+                        if (!pistolRight)
                         {
                             Destroy(gpistol);
                             gpistol = null;
@@ -63,7 +63,7 @@ public class PirateEye : MonoBehaviour
                     }
                     else
                     {
-                        if (rl)
+                        if (pistolRight)
                         {
                             Destroy(gpistol);
                             gpistol = null;
@@ -78,7 +78,7 @@ public class PirateEye : MonoBehaviour
                 {
                     if (bdy.position.x > transform.position.x)
                     {
-                        rl = true;
+                        pistolRight = true;
                         gpistol = Instantiate(Pistol, pstR, Pistol.transform.rotation);
                         gpistol.transform.eulerAngles = new Vector3(0, 0, 0);
                         gpistol.transform.parent = transform;
@@ -87,7 +87,7 @@ public class PirateEye : MonoBehaviour
                     }
                     else
                     {
-                        rl = false;
+                        pistolRight = false;
                         gpistol = Instantiate(Pistol, pstL, Pistol.transform.rotation);
                         gpistol.transform.parent = transform;
                         gpistol.transform.localPosition = pstL;

@@ -60,8 +60,8 @@ public class ShotSpin : MonoBehaviour
     public float MouseAngle(Vector3 plyer, Vector3 arrow)
     {
         float ang = 0;
-        Vector2 P1 = new Vector2(plyer.x, plyer.y) - new Vector2(arrow.x, arrow.y);
-        ang = Mathf.Atan2(P1.x, P1.y);
+        Vector2 offset = new Vector2(plyer.x, plyer.y) - new Vector2(arrow.x, arrow.y);
+        ang = Mathf.Atan2(offset.x, offset.y);
         float aCalc = ang * Mathf.Rad2Deg;
         if (aCalc > 0)
         {

@@ -4,26 +4,26 @@ using UnityEngine.UI;
 public class monitorHE : MonoBehaviour {
 
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
-    CustomText cth;
-    CustomText cte;
+    CustomText healthText;
+    CustomText energyText;
     public shotHit hl;
     public energyLevel el;
     void Start() {
-        cth = transform.Find("hText").GetComponent<CustomText>();
-        cte = transform.Find("eText").GetComponent<CustomText>();
+        healthText = transform.Find("hText").GetComponent<CustomText>();
+        energyText = transform.Find("eText").GetComponent<CustomText>();
         tmk.Start(0.8f);
     }
 
     // Update is called once per frame
     void Update() {
         if (tmk.CheckStatus()) {
-            if (cth.Text != ((int)hl.hp).ToString()) {
-                cth.Text = ((int)hl.hp).ToString();
-                cth.Reset();
+            if (healthText.Text != ((int)hl.hp).ToString()) {
+                healthText.Text = ((int)hl.hp).ToString();
+                healthText.Reset();
             }
-            if (cte.Text != ((int)el.currentE).ToString()) {
-                cte.Text = ((int)el.currentE).ToString();
-                cte.Reset();
+            if (energyText.Text != ((int)el.currentE).ToString()) {
+                energyText.Text = ((int)el.currentE).ToString();
+                energyText.Reset();
             }
             tmk.Start(0.8f);
         }

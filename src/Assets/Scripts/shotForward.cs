@@ -6,7 +6,7 @@ public class shotForward : MonoBehaviour
     public string Owner = "pirate";
     public bool rdm = false;
     Vector3 direct;
-    Vector3 rt;
+    Vector3 spin;
     CustomText.TimeKeeper tk = new CustomText.TimeKeeper();
     public GameObject snd;
     public GameObject Explosion;
@@ -18,7 +18,7 @@ public class shotForward : MonoBehaviour
         shoth = FindObjectOfType<shotHit>();
         if (rdm)
         {
-            rt = new Vector3(0, 0, Random.Range(-1, 2));
+            spin = new Vector3(0, 0, Random.Range(-1, 2));
             float x1 = Random.Range(-1f, 1f);
             float y1 = Random.Range(-1f, 1f);
             direct = new Vector3(x1, y1, 0);
@@ -80,7 +80,7 @@ public class shotForward : MonoBehaviour
         }
         if (rdm)
         {
-            transform.Rotate(rt);
+            transform.Rotate(spin);
         }
         
     }

@@ -7,19 +7,19 @@ public class SwingSword : MonoBehaviour {
 
 	private bool hit;
 
-	int val = 5;
+	int reach = 5;
 
 	Transform t1;
 	Transform t2;
 	Transform t3;
-	Vector3 vt;
+	Vector3 direction;
 
 	// Start is called before the first frame update
 	void Start() {
 		t1 = transform.GetChild (0);
 		t2 = transform.GetChild (1);
 		t3 = transform.GetChild (2);
-		vt = transform.forward;
+		direction = transform.forward;
 	}
 	// Update is called once per frame
 	void Update() {
@@ -27,13 +27,13 @@ public class SwingSword : MonoBehaviour {
 			Vector3 modify = new Vector3 (0, 0, -4);
 
 			if (transform.eulerAngles.y == 180) {
-				vt = -transform.forward;
+				direction = -transform.forward;
 			}
 
 
 			RaycastHit hit;
 			UnitHealth statCode;
-			if (Physics.Raycast (t1.position + modify, vt, out hit, val)) {
+			if (Physics.Raycast (t1.position + modify, direction, out hit, reach)) {
 				for (int i = 0; i < hitsTag.Length; i++) {
 					if (hit.transform.tag == hitsTag [i]) {
 						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();
@@ -48,7 +48,7 @@ public class SwingSword : MonoBehaviour {
 				}
 			}
 
-			if (Physics.Raycast (t2.position + modify, vt, out hit, val) && !this.hit) {
+			if (Physics.Raycast (t2.position + modify, direction, out hit, reach) && !this.hit) {
 				for (int i = 0; i < hitsTag.Length; i++) {
 					if (hit.transform.tag == hitsTag [i]) {
 						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();
@@ -63,7 +63,7 @@ public class SwingSword : MonoBehaviour {
 				}
 			}
 
-			if (Physics.Raycast (t3.position + modify, vt, out hit, val) && !this.hit) {
+			if (Physics.Raycast (t3.position + modify, direction, out hit, reach) && !this.hit) {
 				for (int i = 0; i < hitsTag.Length; i++) {
 					if (hit.transform.tag == hitsTag [i]) {
 						statCode = hit.transform.gameObject.GetComponent<UnitHealth> ();

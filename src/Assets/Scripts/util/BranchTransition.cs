@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class BranchTransition : MonoBehaviour
 {
-    private int spri;
-    private int c = 0;
+    private int target;
+    private int current = 0;
     public Sprite[] sprites;
     private CustomText.TimeKeeper tm = new CustomText.TimeKeeper();
 
@@ -11,7 +11,7 @@ public class BranchTransition : MonoBehaviour
     {
         if(i > -1 && i < sprites.Length)
         {
-            spri = i;
+            target = i;
         }
     }
 
@@ -24,12 +24,12 @@ public class BranchTransition : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(spri > c)
+        if(target > current)
         {
             if (tm.CheckStatus())
             {
-                c++;
-                this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[c];
+                current++;
+                this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[current];
                 tm.Start(0.1f);
             }
         }
