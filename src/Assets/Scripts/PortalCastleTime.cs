@@ -14,10 +14,10 @@ public class PortalCastleTime : MonoBehaviour
         if (plt != null)
         {
             var sv = FindObjectOfType<SaveLoad>();
-            int pl = 20;
+            int level = 20;
             sv.SaveToFile(true, sv.folderName + sv.fileName);
-            sv.SwapScenes("underworld", false, pl);
-            plt.underworld = pl;
+            sv.SwapScenes("underworld", false, level);
+            plt.underworld = level;
         }
     }
 

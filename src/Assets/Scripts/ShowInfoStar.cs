@@ -19,7 +19,7 @@ public class ShowInfoStar : MonoBehaviour
     {
         PlanetSelect planetChanger = FindObjectOfType<PlanetSelect>();
         SaveLoad saver = new SaveLoad();
-        LoadSpecific specif = FindObjectOfType<LoadSpecific>();
+        LoadSpecific load = FindObjectOfType<LoadSpecific>();
 
         // already there? fail
         if (planetChanger.ChosenStar.starName == StarName)
@@ -30,7 +30,7 @@ public class ShowInfoStar : MonoBehaviour
 
 
         // check for fuel
-        if (specif.fuel >= fuelCost){
+        if (load.fuel >= fuelCost){
 
             // find star w/ name
             for (int i = 0; i < planetChanger.stars.Count; i++){
@@ -45,16 +45,16 @@ public class ShowInfoStar : MonoBehaviour
             }
 
             // save our fuel qt
-            specif.fuel -= fuelCost;
+            load.fuel -= fuelCost;
 
             // level diff adjustment
-            specif.difficulty = fuelCost;
+            load.difficulty = fuelCost;
 
             // manual load in
             SceneManager.LoadScene("spacePirates");
         }
         else{
-            FindObjectOfType<notifyMessage>().CreateMessage("Need " + (fuelCost - specif.fuel).ToString() + " fuel! ", 0.0f);
+            FindObjectOfType<notifyMessage>().CreateMessage("Need " + (fuelCost - load.fuel).ToString() + " fuel! ", 0.0f);
         }
 
     }

@@ -19,17 +19,17 @@ public class UnderworldMenu : MonoBehaviour
     private void OnMouseDown() {
         PlanetSelect ps = FindObjectOfType<PlanetSelect>();
         SaveLoad save = FindObjectOfType<SaveLoad>();
-        int mNum = -1;
+        int level = -1;
         if (ps != null) {
             if (ps.underworld < -50) ps.underworld = -1;
-            mNum = ps.underworld + 1;
-            if (mNum >= 0 && mNum <= 12) {
-                if (mNum == 0) {
+            level = ps.underworld + 1;
+            if (level >= 0 && level <= 12) {
+                if (level == 0) {
                     save.SaveToFile(true, save.folderName + save.fileName);
                 }
-                save.SwapScenes("underworld",false, mNum);
+                save.SwapScenes("underworld",false, level);
             }
-            ps.underworld = mNum;
+            ps.underworld = level;
             
         }
     }
