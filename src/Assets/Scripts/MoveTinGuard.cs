@@ -86,37 +86,37 @@ public class MoveTinGuard : MonoBehaviour
                 if (s.Contains(":"))
                 {
                     string[] seg = s.Split(':');
-                    string cc = seg[0];
-                    string col = seg[1];
+                    string dye = seg[0];
+                    string part = seg[1];
                     for (int i = 0; i < tinGuard.dyeColor.Count; i++)
                     {
-                        if (cc == tinGuard.Dye[i])
+                        if (dye == tinGuard.Dye[i])
                         {
-                            if (col == "h")
+                            if (part == "h")
                             {
                                 tinGuard.Head.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "ht")
+                            else if (part == "ht")
                             {
                                 tinGuard.Hat.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "p")
+                            else if (part == "p")
                             {
                                 tinGuard.Pocket.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "b")
+                            else if (part == "b")
                             {
                                 tinGuard.Bow.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "t")
+                            else if (part == "t")
                             {
                                 tinGuard.Tie.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "e")
+                            else if (part == "e")
                             {
                                 tinGuard.EyeClosed.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }
-                            else if (col == "v")
+                            else if (part == "v")
                             {
                                 tinGuard.Vest.GetComponent<SpriteRenderer>().color = tinGuard.dyeColor[i];
                             }

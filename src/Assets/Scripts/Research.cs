@@ -32,17 +32,17 @@ public class Research : MonoBehaviour
             {
                 if (mc.IsOpen("science") && tp.totalProg < 25)
                 {
-                    int num = meetsReq();
-                    if(num != -1)
+                    int index = meetsReq();
+                    if(index != -1)
                     {
-                        int adder = mi.quantity;
+                        int held = mi.quantity;
                         
-                        for (int i = 0; i < adder; i++)
+                        for (int i = 0; i < held; i++)
                         {
                             if (tp.totalProg <= 25)
                             {
                                 mi.quantity--;
-                                tp.Progress(values[num], true);
+                                tp.Progress(values[index], true);
                             }
                         }
 
@@ -55,16 +55,16 @@ public class Research : MonoBehaviour
 
     int meetsReq()
     {
-        int num = -1;
+        int index = -1;
         for (int i = 0; i < Items.Length; i++)
         {
             if (mi.ItemName == Items[i])
             {
-                num = i;
+                index = i;
                 break;
             }
         }
-        return num;
+        return index;
     }
 
     private void OnMouseOver()

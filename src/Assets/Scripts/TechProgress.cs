@@ -23,7 +23,7 @@ public class TechProgress : MonoBehaviour {
     float last;
 
     private CustomText.TimeKeeper tkm = new CustomText.TimeKeeper();
-    int hit = 0;
+    int frames = 0;
     void Start() {
         left = transform.Find("Left")
                                             .GetComponentInChildren<BranchTransition>();
@@ -106,29 +106,29 @@ public class TechProgress : MonoBehaviour {
         }
     }
     public bool meetsReq(){
-        bool flag = true;
+        bool met = true;
         researchStatus research = GameObject.Find("ScienceMenu").GetComponent<researchStatus>();
         for (int i = 0; i < requiredTech.Length; i++) {
-            flag = research.CheckResearch(requiredTech[i]);
-            if (!flag) {
+            met = research.CheckResearch(requiredTech[i]);
+            if (!met) {
                 //Theres a missing reqtech
                 return false;
             }
         }
-        return flag;
+        return met;
     }
     private Vector3 hidden;
     private Vector3 org;
     // Update is called once per frame
     void Update() {
-        if (hit > 20 && hit < 500) {
+        if (frames > 20 && frames < 500) {
             SpriteRenderer[] allRenderers = gameObject.GetComponentsInChildren<SpriteRenderer>();
             foreach (SpriteRenderer sr in allRenderers) {
                 sr.maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
             }
-            hit = 5555;
+            frames = 5555;
         }
-        else { hit++; }
+        else { frames++; }
 
         if (tkm.CheckStatus()) {
             if (meetsReq()) {
