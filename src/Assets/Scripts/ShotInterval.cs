@@ -31,8 +31,7 @@ public class ShotInterval : MonoBehaviour
 
     float AngleTo(Vector3 pos, Vector3 target)
     {
-        float angle = Vector2.Angle(pos, target);
-        return angle;
+        return Vector2.Angle(pos, target);
     }
 
 
