@@ -1226,10 +1226,10 @@ public class SaveLoad : MonoBehaviour
 			} else {
 				Vector3 pos = FromStringV3(obj[start+1]);
 				Vector3 rot = FromStringV3(obj[start+2]);
-				GameObject md = Instantiate(mapTileObjs[objIndex],pos, mapTileObjs[objIndex].transform.rotation);
+				GameObject placed = Instantiate(mapTileObjs[objIndex],pos, mapTileObjs[objIndex].transform.rotation);
 				if (obj.Length > start+3 && obj[start+3] != "+")
 				{
-					MoveTinGuard mt = md.GetComponent<MoveTinGuard>();
+					MoveTinGuard mt = placed.GetComponent<MoveTinGuard>();
 					if (mt != null)
 					{
 						mt.StartIt ();
@@ -1237,40 +1237,40 @@ public class SaveLoad : MonoBehaviour
 						mt.Patrol = FromStringV3(obj[start+4]);
 						mt.SetColor(obj[start+5]);
 					}
-					GroundPlant gp = md.GetComponent<GroundPlant>();
+					GroundPlant gp = placed.GetComponent<GroundPlant>();
 					if (gp != null)
 					{
 						gp.finished = Convert.ToBoolean(obj[start+3]);
 						gp.current = (float)Convert.ToDouble(obj[start+4]);
 					}
-					FairyHut fh = md.GetComponent<FairyHut>();
+					FairyHut fh = placed.GetComponent<FairyHut>();
 					if (fh != null)
 					{
 						fh.HutID = obj[start+3];
 						fh.HutName = obj[start+4];
 						fh.TaskAssignment = obj[start+5];
 					}
-					FairyControl fct = md.GetComponent<FairyControl>();
+					FairyControl fct = placed.GetComponent<FairyControl>();
 					if (fct != null)
 					{
 						fct.Load(obj, start+3);
 					}
-					FairyMove fm = md.GetComponent<FairyMove>();
+					FairyMove fm = placed.GetComponent<FairyMove>();
 					if (fm != null)
 					{
 						fm.LoadIdentity (obj, start+3);
 					}
-					GrowHut gh = md.GetComponent<GrowHut>();
+					GrowHut gh = placed.GetComponent<GrowHut>();
 					if (gh != null)
 					{
 						gh.current = (float)Convert.ToDouble(obj[start+3]);
 					}
-					CropGrow cg = md.GetComponent<CropGrow>();
+					CropGrow cg = placed.GetComponent<CropGrow>();
 					if (cg != null)
 					{
 						cg.crnt = (float)Convert.ToDouble(obj[start+3]);
 					} else {
-						CropGrow[] cgc = md.GetComponentsInChildren<CropGrow>();
+						CropGrow[] cgc = placed.GetComponentsInChildren<CropGrow>();
 						if (cgc.Length != 0)
 						{
 							string[] gs = obj[start+3].Split(":".ToCharArray());
@@ -1282,7 +1282,7 @@ public class SaveLoad : MonoBehaviour
 								}
 							}
 						} else { 
-							BeeMove bm = md.GetComponent<BeeMove>();
+							BeeMove bm = placed.GetComponent<BeeMove>();
 							if (bm != null)
 							{
 								string[] gs = obj[start+3].Split(":".ToCharArray());
@@ -1293,7 +1293,7 @@ public class SaveLoad : MonoBehaviour
 									bm.moveRight = Convert.ToBoolean(gs[3]);
 								}
 							} else {
-								harvestOnClick hc = md.GetComponent<harvestOnClick>();
+								harvestOnClick hc = placed.GetComponent<harvestOnClick>();
 								if (hc != null)
 								{
 									if (obj[start+3].Contains(":"))
@@ -1310,7 +1310,7 @@ public class SaveLoad : MonoBehaviour
 										}
 									}
 								} else {
-									beeHive bh = md.GetComponent<beeHive>();
+									beeHive bh = placed.GetComponent<beeHive>();
 									if (bh != null)
 									{
 										string[] gs = obj[start+3].Split(":".ToCharArray());
@@ -1324,7 +1324,7 @@ public class SaveLoad : MonoBehaviour
 				}
 				if (parent == "Buildings")
 				{
-					chestStore ch = md.GetComponent<chestStore>();
+					chestStore ch = placed.GetComponent<chestStore>();
 					if (ch != null)
 					{
 						string[] itms = obj[start+3].Split(":".ToCharArray());
@@ -1347,7 +1347,7 @@ public class SaveLoad : MonoBehaviour
 							string[] usableData = obj[start+4].Split("#".ToCharArray());
 							if (usableData.Length > 1)
 							{
-								UsableItem ut = md.GetComponent<UsableItem>();
+								UsableItem ut = placed.GetComponent<UsableItem>();
 								if (ut != null)
 								{
 									ut.mode = usableData[0];
@@ -1375,7 +1375,7 @@ public class SaveLoad : MonoBehaviour
 									}
 									ut.LoadIn();
 								} else {
-									ut = md.GetComponentInChildren<UsableItem>();
+									ut = placed.GetComponentInChildren<UsableItem>();
 									if (ut != null)
 									{
 										ut.mode = usableData[0];
@@ -1406,7 +1406,7 @@ public class SaveLoad : MonoBehaviour
 								}
 							}
 						} else {
-							ProductionBuilding cb = md.GetComponent<ProductionBuilding>();
+							ProductionBuilding cb = placed.GetComponent<ProductionBuilding>();
 							if (cb != null)
 							{
 								if (obj[start+4].Contains(":"))
@@ -1421,8 +1421,8 @@ public class SaveLoad : MonoBehaviour
 						}
 					}
 				}
-				md.transform.rotation = Quaternion.Euler(rot.x, rot.y, rot.z);
-				md.transform.parent = GameObject.Find(parent).transform;
+				placed.transform.rotation = Quaternion.Euler(rot.x, rot.y, rot.z);
+				placed.transform.parent = GameObject.Find(parent).transform;
 			}
 		}
 	}
