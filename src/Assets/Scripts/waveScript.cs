@@ -4,8 +4,8 @@ public class waveScript : MonoBehaviour
 {
     public GameObject wave;
     CustomText.TimeKeeper tmk = new CustomText.TimeKeeper();
-    private Vector3 s1;
-    private Vector3 e1;
+    private Vector3 startPoint;
+    private Vector3 endPoint;
 
     // Use this for initialization
     void Start()
@@ -13,11 +13,11 @@ public class waveScript : MonoBehaviour
         begin(transform.position, transform.position);
     }
 
-    public void begin(Vector3 s, Vector3 e)
+    public void begin(Vector3 start, Vector3 end)
     {
         tmk.Start(2.1f);
-        s1 = s;
-        e1 = e;
+        startPoint = start;
+        endPoint = end;
     }
 
     // Update is called once per frame
