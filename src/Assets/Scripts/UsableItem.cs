@@ -64,7 +64,7 @@ public class UsableItem : MonoBehaviour
         inv = GameObject.Find("container").GetComponent<InventorySquares>();
         rs = GameObject.Find("ScienceMenu").GetComponent<researchStatus>();
 
-        tmk.Start(1.25f);
+        tmk.Start(time);
 
     }
 

@@ -66,7 +66,7 @@ public class shotArrow : MonoBehaviour
             }
 
             // real work
-            if (Physics.Raycast(gameObject.transform.position + new Vector3(0, 0, offz), gameObject.transform.forward, out hit, (float)reach, layerMask)){
+            if (Physics.Raycast(gameObject.transform.position + new Vector3(0, 0, offz), gameObject.transform.forward, out hit, reach, layerMask)){
                 // disperse check
                 for (int i = 0; i < hitsTag.Length; i++){
                     // check for similar tags to array
